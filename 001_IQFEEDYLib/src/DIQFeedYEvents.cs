@@ -65,41 +65,33 @@ namespace IQFEEDYLib {
     
     /// <summary>_DIQFeedYEvents_IQConnectStatusEventHandler delegate</summary>
     [System.Runtime.InteropServices.ComVisibleAttribute(false)]
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(16)))]
     public delegate void _DIQFeedYEvents_IQConnectStatusEventHandler([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] ref string strStatus);
     
     /// <summary>_DIQFeedYEvents_NewsMessageEventHandler delegate</summary>
     [System.Runtime.InteropServices.ComVisibleAttribute(false)]
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(16)))]
     public delegate void _DIQFeedYEvents_NewsMessageEventHandler([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] ref string strNewsData);
     
     /// <summary>_DIQFeedYEvents_SystemMessageEventHandler delegate</summary>
     [System.Runtime.InteropServices.ComVisibleAttribute(false)]
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(16)))]
     public delegate void _DIQFeedYEvents_SystemMessageEventHandler([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] ref string strSystemData);
     
     /// <summary>_DIQFeedYEvents_TimeStampMessageEventHandler delegate</summary>
     [System.Runtime.InteropServices.ComVisibleAttribute(false)]
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(16)))]
     public delegate void _DIQFeedYEvents_TimeStampMessageEventHandler([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] ref string strTimeStampData);
     
     /// <summary>_DIQFeedYEvents_QuoteMessageEventHandler delegate</summary>
     [System.Runtime.InteropServices.ComVisibleAttribute(false)]
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(16)))]
     public delegate void _DIQFeedYEvents_QuoteMessageEventHandler([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] ref string strQuoteData);
     
     /// <summary>_DIQFeedYEvents_SummaryMessageEventHandler delegate</summary>
     [System.Runtime.InteropServices.ComVisibleAttribute(false)]
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(16)))]
     public delegate void _DIQFeedYEvents_SummaryMessageEventHandler([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] ref string strSummaryData);
     
     /// <summary>_DIQFeedYEvents_RegionalMessageEventHandler delegate</summary>
     [System.Runtime.InteropServices.ComVisibleAttribute(false)]
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(16)))]
     public delegate void _DIQFeedYEvents_RegionalMessageEventHandler([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] ref string strRegionalData);
     
     /// <summary>_DIQFeedYEvents_FundamentalMessageEventHandler delegate</summary>
     [System.Runtime.InteropServices.ComVisibleAttribute(false)]
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(16)))]
     public delegate void _DIQFeedYEvents_FundamentalMessageEventHandler([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] ref string strFundamentalData);
 }

@@ -735,7 +735,6 @@ namespace IQFEEDYLib
 		
 		public void Dispose()
 		{
-			this.Finalize();
 			System.GC.SuppressFinalize(this);
 		}
 	}

@@ -114,19 +114,15 @@ namespace ObvaVan
     /// interface method exactly, including the MarshalAs attributes.
     /// </summary>
     [ComVisible(false)]
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     public delegate void _IHistoryLookupEvents_TickProgressEventHandler(int lTicksLoaded);
     
     [ComVisible(false)]
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     public delegate void _IHistoryLookupEvents_MinuteProgressEventHandler(int lMinutesLoaded);
     
     [ComVisible(false)]
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     public delegate void _IHistoryLookupEvents_DayProgressEventHandler(int lDaysLoaded);
     
     [ComVisible(false)]
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     public delegate void _IHistoryLookupEvents_WeekProgressEventHandler(int lWeeksLoaded);
     
     /// <summary>
@@ -134,7 +130,6 @@ namespace ObvaVan
     /// component, so long work in a handler holds up later progress events.
     /// </summary>
     [ComVisible(false)]
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     public delegate void _IHistoryLookupEvents_TickCompletedEventHandler(
                 int lTicksLoaded, 
                 [MarshalAs(UnmanagedType.Struct)] object Time, 
@@ -145,7 +140,6 @@ namespace ObvaVan
                 [MarshalAs(UnmanagedType.Struct)] object TradeSize);
     
     [ComVisible(false)]
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     public delegate void _IHistoryLookupEvents_MinuteCompletedEventHandler(
                 int lMinutesLoaded, 
                 [MarshalAs(UnmanagedType.Struct)] object Time, 
@@ -157,7 +151,6 @@ namespace ObvaVan
                 [MarshalAs(UnmanagedType.Struct)] object IntVolume);
     
     [ComVisible(false)]
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     public delegate void _IHistoryLookupEvents_DayCompletedEventHandler(
                 int lDaysLoaded, 
                 [MarshalAs(UnmanagedType.Struct)] object Time, 
@@ -168,7 +161,6 @@ namespace ObvaVan
                 [MarshalAs(UnmanagedType.Struct)] object Volume);
     
     [ComVisible(false)]
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     public delegate void _IHistoryLookupEvents_WeekCompletedEventHandler(
                 int lWeeksLoaded, 
                 [MarshalAs(UnmanagedType.Struct)] object Time, 
@@ -179,15 +171,12 @@ namespace ObvaVan
                 [MarshalAs(UnmanagedType.Struct)] object Volume);
     
     [ComVisible(false)]
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     public delegate void _IHistoryLookupEvents_AbortedLoadEventHandler([MarshalAs(UnmanagedType.BStr)] string bsReason);
     
     [ComVisible(false)]
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     public delegate void _IHistoryLookupEvents_MonthProgressEventHandler(int lMonthsLoaded);
     
     [ComVisible(false)]
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     public delegate void _IHistoryLookupEvents_MonthCompletedEventHandler(
                 int lMonthsLoaded, 
                 [MarshalAs(UnmanagedType.Struct)] object Time, 

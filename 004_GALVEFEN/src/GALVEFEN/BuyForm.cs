@@ -1,4 +1,3 @@
-using ATSModels;
 using System;
 using System.Data;
 using System.Drawing;

@@ -1,7 +1,4 @@
 using System;
-using TTDataEngine;
-using TTBase;
-using TTChartLib;
 using System.Net;
 using System.IO;
 using System.Text;
@@ -114,17 +111,17 @@ namespace GALVEFEN
                         case "Monthly":
                         case "Weekly":
                         case "Daily":
-                            priceData.m_granularity = PriceData.Granularity.eDayData;
+                            priceData.m_granularity = PriceData.Granularity.EndOfDay;
                             break;
 
                         case "30 Minutes":
                         case "5 Minutes":
                         case "1 Minute":
-                            priceData.m_granularity = PriceData.Granularity.eMinuteData;
+                            priceData.m_granularity = PriceData.Granularity.Minute;
                             break;
 
                         case "Tick":
-                            priceData.m_granularity = PriceData.Granularity.eTickData;
+                            priceData.m_granularity = PriceData.Granularity.Tick;
                             break;
                     }
 

@@ -5,7 +5,6 @@ using System.Data;
 using System.IO;
 using System.Xml.Serialization;
 using TD.SandBar;
-using TTBase.AlertDataClasses;
 
 
 namespace GALVEFEN

@@ -4,25 +4,13 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using System.IO;
-using SandBar;
 
-using TTBase;
-using NPNinja;
 using TTPlugins;
 
-using UtCsv;
-using UtNPWeb;
 using PelveVan;
-using CCUtility;
-using UtSystem;
-using WindowsApplication1;
 
-using DataFeeds;
-using CrystalDecisions;
 using CrystalDecisions.Shared;
-using CrystalDecisions.CrystalReports;
 using CrystalDecisions.CrystalReports.Engine;
-using CrystalDecisions.Windows;
 namespace GALVEFEN
 {
 	public partial class Form1 : System.Windows.Forms.Form

@@ -10,8 +10,6 @@ using System.Xml.Serialization;
 using System.Runtime.Remoting;
 using System.Runtime.Remoting.Messaging;
 using System.Data ;
-using MelreVexCommands;
-using TTBase;
 using TTPlugins;
 using NoProgress;
 using ToolBoxLib;
@@ -27,33 +25,6 @@ namespace GALVEFEN
 	/// </summary>
 	public partial class Form1 : System.Windows.Forms.Form
 	{
-		private PricePanel               pricePanel;
-		private string                   m_equity;
-		private MasterConfig             masterConfig;
-		private System.Windows.Forms.Panel         configurationPanel;
-		private System.Windows.Forms.DataGrid      purchasesGrid;
-		private System.Windows.Forms.TabPage       value;
-		private FlatComboBox      leftAttribute;
-		private FlatComboBox      alertOperator;
-		private System.Windows.Forms.TextBox       leftValue;
-		private System.Windows.Forms.TextBox       rightValue;
-		private FlatComboBox      rightAttribute;
-		private System.Windows.Forms.DataGrid      holdingsGrid;
-		private System.Windows.Forms.PrintPreviewDialog printPreviewDialog;
-        private System.Windows.Forms.DataGrid watchGrid;
-        private CrystalDecisions.Windows.Forms.CrystalReportViewer crystalReportViewer2;
-        private FlatComboBox reportToExecute2;
-        private System.Windows.Forms.Label drawingColor;
-        private System.Windows.Forms.DataGrid alertGrid;
-        private System.Windows.Forms.TextBox alertEquity;
-        private TD.SandBar.ToolBar toolBar1;
-        private FlatComboBox scrollSpeed;
-        private MenuBarItem indicatorMenuBar;
-        private MenuBarItem portfolioMenuBarItem;
-        private ComboBox ReportPeriodPort;
-        private ComboBox financialYearsPort;
-        private DateTimePicker reportToDatePort;
-        private DateTimePicker reportFromDatePort;
         private void printPreview_Click(object sender, System.EventArgs e)
 		{
 			PrintDocument pd = new PrintDocument();

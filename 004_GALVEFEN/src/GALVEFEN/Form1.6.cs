@@ -10,15 +10,11 @@ using CrystalDecisions.Shared;
 using CrystalDecisions.CrystalReports.Engine;
 using ToolBoxLib;
 using NoProgress;
-using TTBase;
-using MelreVexCommands;
-using WSIPlugin;
-using DTNPlugin;
 using TTPlugins;
 
 namespace GALVEFEN
 {
-		public unsafe partial class Form1 : System.Windows.Forms.Form
+		public partial class Form1 : System.Windows.Forms.Form
 		{
             
             private void technicalButton_Activate(object sender, System.EventArgs e)

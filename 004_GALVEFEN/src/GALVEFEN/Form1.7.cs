@@ -16,7 +16,6 @@ namespace GALVEFEN
 {
 	public partial class Form1 : System.Windows.Forms.Form
     {
-        private PricePanel pricePanel;
 
         private void loadChart_Click(object sender, System.EventArgs e)
         {
@@ -178,8 +177,8 @@ namespace GALVEFEN
                 // everything that reads chart data.
                 if (pricePanel.currentChart.equity == null || pricePanel.currentChart.equity == "") 
                 {
-                    MenuButtonItem sector = new MenuButtonItem("Sector Comparison",new System.EventHandler(this.treeViewMenuSectorComparison));
-                    indicatorMenuBar.MenuItems.Add(sector);
+                    MenuButtonItem sectorOnly = new MenuButtonItem("Sector Comparison",new System.EventHandler(this.treeViewMenuSectorComparison));
+                    indicatorMenuBar.MenuItems.Add(sectorOnly);
                     panelMenu_Popup(sender, e);
                     return;
                 }

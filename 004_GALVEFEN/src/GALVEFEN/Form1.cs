@@ -160,7 +160,7 @@ namespace GALVEFEN
 		private MenuButtonItem agreementMenu;
 		private ContextMenu treeViewMenu;
 		private ContextMenu panelMenu;
-		private ToolBar toolBar1;
+		private TD.SandBar.ToolBar toolBar1;
 		private ButtonItem printChart;
 		private ButtonItem printPreviewChart;
 		private ButtonItem zoomXIn;
@@ -181,7 +181,7 @@ namespace GALVEFEN
 		private ButtonItem technicalButton;
 		private ButtonItem candidatesButton;
 		private ButtonItem alertsButton;
-		private ToolBar mainToolBar;
+		private TD.SandBar.ToolBar mainToolBar;
 		private ContainerBar rightContainer;
 		private ButtonItem linksButton;
 		private AxSHDocVw.AxWebBrowser axWebBrowser1;

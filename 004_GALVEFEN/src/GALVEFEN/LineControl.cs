@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 
 using TTPlugins;
-using TTBase;
 
 namespace GALVEFEN
 {
