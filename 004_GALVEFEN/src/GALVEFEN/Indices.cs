@@ -230,6 +230,156 @@ namespace GALVEFEN
 				}
 			}
 		}
+
+		static readonly Color[] s_overlayColours = { Color.Blue, Color.Red, Color.Green, Color.Orange, Color.Purple, Color.Brown };
+
+		/// <summary>
+		/// Draws on the price panel, before the bars: each overlay chart's closes as a line, rebased to
+		/// the close of the first visible bar, and the indicators of panel 0 on the price scale, each
+		/// with a legend line at the panel's top left.
+		/// </summary>
+		public static void drawPrimaryIndicators(SavedChart chart, PriceData priceData, PriceData[] overlayPriceData, Indicators.PanelInfo primary, Indicators.PanelInfo[] secondary)
+		{
+			int legends = 0;
+			for (int o = 0; overlayPriceData != null && o < overlayPriceData.Length; o++)
+			{
+				PriceData overlay = overlayPriceData[o];
+				if (overlay == null || overlay.numPrices == 0)
+					continue;
+				// The overlay bar at, or else after, the first visible bar's date is rebased to its close.
+				int start = Array.BinarySearch(overlay.m_date, 0, overlay.numPrices, priceData.m_date[priceData.m_firstVisibleIndex]);
+				if (start < 0)
+					start = Math.Min(~start, overlay.numPrices - 1);
+				float factor = priceData.m_close[priceData.m_firstVisibleIndex] / overlay.m_close[start];
+				Color colour = s_overlayColours[o % s_overlayColours.Length];
+				Pen pen = new Pen(colour);
+				Point last = Point.Empty;
+				for (int i = 0; i < overlay.numPrices; i++)
+				{
+					Point p = new Point(TTDraw.convertDateTimeToMouseX(new DateTime(overlay.m_date[i]), priceData, chart),
+						TTDraw.convertPriceToMouseY(overlay.m_close[i] * factor, priceData, primary.maxHeight, chart));
+					if (i > 0)
+						primary.g.DrawLine(pen, last, p);
+					last = p;
+				}
+				drawLegend(primary, legends++, overlay.equity, colour);
+			}
+			for (int i = 0; i < chart.indicators.Length; i++)
+			{
+				if (chart.indicators[i].panelIndex != 0)
+					continue;
+				foreach (TTPlugins.IndicatorItem item in buildIndicator(chart.indicators[i], priceData))
+				{
+					drawIndicatorItem(item, priceData, primary, delegate(float v) { return TTDraw.convertPriceToMouseY(v, priceData, primary.maxHeight, chart); });
+					drawLegend(primary, legends++, item.legendText, item.legendColour);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Draws the indicators of indicator panel 1..numPanels into secondary[panelIndex - 1], scaled
+		/// to the lowest and highest value of that panel's items (0 included when one is a histogram),
+		/// with legends at the top left and the value scale on the panel's axis.
+		/// </summary>
+		public static void drawSecondaryIndicators(SavedChart chart, PriceData priceData, PriceData[] overlayPriceData, Indicators.PanelInfo primary, Indicators.PanelInfo[] secondary)
+		{
+			for (int p = 0; p < secondary.Length; p++)
+			{
+				ArrayList items = new ArrayList();
+				for (int i = 0; i < chart.indicators.Length; i++)
+					if (chart.indicators[i].panelIndex == p + 1)
+						items.AddRange(buildIndicator(chart.indicators[i], priceData));
+				float min = float.MaxValue, max = float.MinValue;
+				foreach (TTPlugins.IndicatorItem item in items)
+				{
+					if (item.chartStyle == TTPlugins.ChartStyle.HISTOGRAM)
+					{
+						min = Math.Min(min, 0);
+						max = Math.Max(max, 0);
+					}
+					foreach (float v in item.indicatorPrices)
+						if (!float.IsNaN(v) && !float.IsInfinity(v))
+						{
+							min = Math.Min(min, v);
+							max = Math.Max(max, v);
+						}
+				}
+				if (min > max)
+					continue;
+				if (max == min)
+					max = min + 1;
+				Indicators.PanelInfo panel = secondary[p];
+				System.Func<float, int> toY = delegate(float v) { return panel.maxHeight - 1 - (int)((v - min) / (max - min) * (panel.maxHeight - 2)); };
+				for (int i = 0; i < items.Count; i++)
+				{
+					TTPlugins.IndicatorItem item = (TTPlugins.IndicatorItem)items[i];
+					drawIndicatorItem(item, priceData, panel, toY);
+					drawLegend(panel, i, item.legendText, item.legendColour);
+				}
+				Font font = new Font("Arial", 10, GraphicsUnit.Pixel);
+				for (int k = 0; k <= 2; k++)
+				{
+					float v = min + (max - min) * k / 2;
+					int y = Math.Max(0, Math.Min(panel.axisMaxHeight - 12, toY(v) - 6));
+					panel.axisg.DrawString(valueText(v), font, Brushes.Black, 0, y);
+				}
+			}
+		}
+
+		/// <summary>The items the plug-in registered under the indicator's name builds (none if it is not loaded).</summary>
+		static TTPlugins.IndicatorItem[] buildIndicator(Indicator indicator, PriceData priceData)
+		{
+			ArrayList items = new ArrayList();
+			if (s_indicators != null && indicator.name != null && s_indicators.ContainsKey(indicator.name))
+			{
+				TTPlugins.IIndicator plugin = (TTPlugins.IIndicator)s_indicators[indicator.name];
+				ChartParameterSet parameters = indicator.m_chartParameterSet != null ? indicator.m_chartParameterSet : plugin.getParameters();
+				TTPlugins.IndicatorItem[] built = plugin.buildIndicator(priceData, parameters);
+				for (int i = 0; built != null && i < built.Length; i++)
+					if (built[i] != null && built[i].indicatorPrices != null)
+						items.Add(built[i]);
+			}
+			return (TTPlugins.IndicatorItem[])items.ToArray(typeof(TTPlugins.IndicatorItem));
+		}
+
+		/// <summary>
+		/// Draws an item's values on the last bars of the series (n values cover the last n bars), as
+		/// a line or as histogram bars from the value 0 (kept inside the panel).
+		/// </summary>
+		static void drawIndicatorItem(TTPlugins.IndicatorItem item, PriceData priceData, Indicators.PanelInfo panel, System.Func<float, int> toY)
+		{
+			Pen pen = new Pen(item.legendColour);
+			int zero = Math.Max(0, Math.Min(panel.maxHeight, toY(0)));
+			int firstBar = priceData.numPrices - item.indicatorPrices.Length;
+			for (int j = 0; j < item.indicatorPrices.Length; j++)
+			{
+				float v = item.indicatorPrices[j];
+				if (firstBar + j < 0 || float.IsNaN(v) || float.IsInfinity(v))
+					continue;
+				int x = priceData.m_indexPlot[firstBar + j];
+				if (item.chartStyle == TTPlugins.ChartStyle.HISTOGRAM)
+					panel.g.DrawLine(pen, x, zero, x, toY(v));
+				else if (j > 0 && firstBar + j > 0 && !float.IsNaN(item.indicatorPrices[j - 1]) && !float.IsInfinity(item.indicatorPrices[j - 1]))
+					panel.g.DrawLine(pen, priceData.m_indexPlot[firstBar + j - 1], toY(item.indicatorPrices[j - 1]), x, toY(v));
+			}
+		}
+
+		/// <summary>Legend line number line at the panel's top left.</summary>
+		static void drawLegend(Indicators.PanelInfo panel, int line, string text, Color colour)
+		{
+			panel.g.DrawString(text, new Font("Arial", 10, GraphicsUnit.Pixel), new SolidBrush(colour), 2, 2 + 12 * line);
+			panel.legendDone = true;
+		}
+
+		/// <summary>A value short enough for the 40 px axis: 1.5M, 250K, 12.34.</summary>
+		static string valueText(float v)
+		{
+			if (Math.Abs(v) >= 1000000)
+				return (v / 1000000).ToString("0.#") + "M";
+			if (Math.Abs(v) >= 1000)
+				return (v / 1000).ToString("0.#") + "K";
+			return v.ToString("0.##");
+		}
 	}
 
 	public class Indice

@@ -57,7 +57,7 @@ namespace GALVEFEN
                     {
                         // The record's file number names the price file, e.g. 12 gives F12.dat in
                         // the same folder.
-                        String equityFile = metaHome + "\\F" + Convert.ToString(eMasterData.file_num) + ".dat";
+                        String equityFile = metaHome + "\\F" + Convert.ToString((int)eMasterData.file_num) + ".dat";
                         FileStream equityDatFile = File.Open(equityFile, FileMode.Open);
                         Byte[] myEquityArray = new byte[equityDatFile.Length];
                         equityDatFile.Read(myEquityArray, 0, (int)equityDatFile.Length);

@@ -605,7 +605,7 @@ namespace nticker
 		private void BuildRightMouseMenu()
 		{
 			MenuItem[] menuitems =
-				new MenuItem[] { new MenuItem("Exit",new EventHandler(OnExit)) };
+				new MenuItem[] { new MenuItem("Exit",new EventHandler(OnExit)), new MenuItem("Settings...",new EventHandler(OnSettings)) };
 
 			rmenu = new ContextMenu(menuitems);
 			menuitems[0].DefaultItem = true;
