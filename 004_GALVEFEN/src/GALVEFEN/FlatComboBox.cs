@@ -2,8 +2,12 @@ using System.Windows.Forms;
 
 namespace GALVEFEN
 {
-	/// <summary>The program's combo box.</summary>
+	/// <summary>The program's combo box, drawn flat.</summary>
 	public class FlatComboBox : ComboBox
 	{
+		public FlatComboBox()
+		{
+			FlatStyle = FlatStyle.Flat;
+		}
 	}
 }

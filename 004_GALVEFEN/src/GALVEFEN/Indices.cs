@@ -231,7 +231,7 @@ namespace GALVEFEN
 			}
 		}
 
-		static readonly Color[] s_overlayColours = { Color.Blue, Color.Red, Color.Green, Color.Orange, Color.Purple, Color.Brown };
+		static readonly Color[] s_overlayColours = { Color.DarkOrange, Color.Teal, Color.Magenta, Color.Olive, Color.SteelBlue, Color.Brown };
 
 		/// <summary>
 		/// Draws on the price panel, before the bars: each overlay chart's closes as a line, rebased to
