@@ -134,9 +134,9 @@ namespace GALVEFEN
 
 			// A date already present is ignored, so the first bar added for a given timestamp wins
 			// and later duplicates are lost.
-			if(m_dateCache.Count > 0 && dateIndex > 0)
+			if(m_dateCache.Count > 0)
 			{
-				if(m_dateCache.Count >= dateIndex && (long)m_dateCache[dateIndex-1] == dateTicks)
+				if(dateIndex > 0 && (long)m_dateCache[dateIndex-1] == dateTicks)
 					return;
 				if(m_dateCache.Count >= dateIndex + 1 && (long)m_dateCache[dateIndex] == dateTicks)
 					return;
