@@ -600,7 +600,7 @@ namespace GALVEFEN
 
                     // Create the csv file.
                     string filename = masterLocation +
-                        updateDate.ToString("yyyyMMdd") + ".txt";
+                        updateDate.ToString("yyyyMMdd") + "." + m_masterConfig.csvExtension;
                     if (File.Exists(filename))
                         File.Delete(filename);
                     String currentData = streamReader.ReadToEnd();

@@ -288,7 +288,7 @@ namespace GALVEFEN
 				myResetEvent.WaitOne();
 				if(this.shutdownStartupThread)
 					break;
-				loadEquityConfiguration(false);
+				Invoke(new MethodInvoker(delegate { loadEquityConfiguration(false); }));
 			
 				firstLoad = false;
 			}

@@ -340,6 +340,7 @@ namespace GALVEFEN
                     holdingsGrid.TableStyles.Add(this.CreateHoldingsStyle());
 
                     //If this is the first load spin a new thread
+                    startupThread.IsBackground = true;
                     startupThread.Start();
                 }
 

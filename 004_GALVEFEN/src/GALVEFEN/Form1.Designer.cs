@@ -1384,7 +1384,9 @@ namespace GALVEFEN
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
 			this.Text = TTBuildInfo.CYNENOR_NAME;
 			this.Closing += new System.ComponentModel.CancelEventHandler(this.Form1_Closing);
-			this.Load += new System.EventHandler(this.Form1_Load);
+			// Form1_Load runs once the window is on screen: under Mono a data window that the
+			// start-up load opens while the main window is still being mapped never opens again.
+			this.Shown += new System.EventHandler(this.Form1_Load);
 			this.Layout += new System.Windows.Forms.LayoutEventHandler(this.Form1_Layout);
 			this.Resize += new System.EventHandler(this.Form1_Resize);
 			this.topSandBarDock.ResumeLayout(false);

@@ -48,7 +48,9 @@ namespace GALVEFEN
         {
             currentChart = new SavedChart();
             trendLine = new TrendLine();
+            trendLine.complete = true;
             fibonacci = new Fibonacci();
+            fibonacci.complete = true;
             indicatorPanels = new Panel[0];
             indicatorAxisPanels = new Panel[0];
             m_masterConfig = new MasterConfig().load();
