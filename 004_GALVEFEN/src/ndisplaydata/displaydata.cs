@@ -77,7 +77,8 @@ namespace ndisplaydata
 		{
 			try
 			{
-				dc.DrawString(s,mFont,b,pt);
+				// GDI+ under Mono must not draw from two threads at once: the window's thread draws.
+				t.Invoke(new MethodInvoker(delegate { dc.DrawString(s,mFont,b,pt); }));
 			}
 			catch (Exception )
 			{
@@ -102,8 +103,8 @@ namespace ndisplaydata
 								 new Point (pt.X+len*t.FontWidth,pt.Y),
 								 new Point (pt.X+len*t.FontWidth,t.ClientSize.Height),
 								 new Point (pt.X,t.ClientSize.Height) };
-    
-			dc.FillPolygon(mEraseBrush,ptArr);
+			Point[] poly = ptArr;
+			t.Invoke(new MethodInvoker(delegate { dc.FillPolygon(mEraseBrush,poly); }));
 
 		}
 
