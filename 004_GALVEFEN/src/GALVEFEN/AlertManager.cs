@@ -26,8 +26,8 @@ namespace GALVEFEN {
 			try {
 				// Without the file, the DataSet has no tables, and the check below returns an
 				// empty list.
-				if (File.Exists(masterConfig.masterHome + @"\Config\Alerts.xml")) {
-					alertSet.ReadXml(masterConfig.masterHome + @"\Config\Alerts.xml");
+				if (File.Exists(masterConfig.masterHome + @"\config\Alerts.xml")) {
+					alertSet.ReadXml(masterConfig.masterHome + @"\config\Alerts.xml");
 				}
 			}
 			catch (Exception) {

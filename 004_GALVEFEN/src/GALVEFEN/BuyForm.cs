@@ -271,7 +271,12 @@ namespace GALVEFEN
 				if (m_row == -1)
 				{
 					row = dataTable.NewRow();
+					// Added unbound: Mono's read-only DataGrid, bound to a list that grows from
+					// empty, fails to move to the first row and from then on keeps its current row.
+					object source = m_dataGrid.DataSource;
+					m_dataGrid.SetDataBinding(null, "");
 					dataTable.Rows.Add(row);
+					m_dataGrid.SetDataBinding(source, "Purchases");
 				}
 				else
 				{
@@ -336,7 +341,7 @@ namespace GALVEFEN
 							// previous contents.
 							DataSet outputSet = new DataSet("AlertSet");
 							outputSet.Tables.Add(alertTable.Copy());
-							outputSet.WriteXml(m_masterConfig.masterHome+"\\Config\\Alerts.xml");
+							outputSet.WriteXml(m_masterConfig.masterHome+"\\config\\Alerts.xml");
 						}
 						catch(Exception e2)
 						{

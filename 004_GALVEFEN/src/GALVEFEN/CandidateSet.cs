@@ -254,7 +254,7 @@ namespace GALVEFEN
 				}
 
 				char[] seperators = {' ', '\t'};
-				candidates = condidateString.Split(seperators);
+				candidates = condidateString.Split(seperators, StringSplitOptions.RemoveEmptyEntries);
 			}
 			return candidates;
 		}

@@ -21,6 +21,7 @@ namespace GALVEFEN
         private Portfolio m_portfolio;
         private static DateTime m_lastFromDate;
         private static DateTime m_lastToDate;
+        private static bool m_lastFilter;
         private NoProgress.NoProgressBar noProgressBar1;
         private static DateTime m_maxYahooDate;
 
@@ -98,6 +99,7 @@ namespace GALVEFEN
 
                 if ((m_lastFromDate != fromDate) ||
                     (m_lastToDate != toDate) ||
+                    (m_lastFilter != m_masterConfig.enableFilter) ||
                     priceData == null ||
                     (priceData.equity != equity) ||
                     (priceData.m_period != period)
@@ -105,6 +107,7 @@ namespace GALVEFEN
                 {
                     m_lastFromDate = fromDate;
                     m_lastToDate = toDate;
+                    m_lastFilter = m_masterConfig.enableFilter;
 
                     switch (period)
                     {

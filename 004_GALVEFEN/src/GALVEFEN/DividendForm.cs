@@ -640,7 +640,12 @@ namespace GALVEFEN
                 else
                 {
                     dividendRow = dividendTable.NewRow();
+                    // Added unbound: Mono's read-only DataGrid, bound to a list that grows from
+                    // empty, fails to move to the first row and from then on keeps its current row.
+                    object source = m_dataGrid.DataSource;
+                    m_dataGrid.SetDataBinding(null, "");
                     dividendTable.Rows.Add(dividendRow);
+                    m_dataGrid.SetDataBinding(source, "Dividends");
                 }
 
                 // Dropping the time of day through a short-date string and reparsing it means the

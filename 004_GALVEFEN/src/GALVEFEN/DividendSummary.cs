@@ -78,7 +78,7 @@ namespace GALVEFEN
 		{
 			// Reads every saved history file under the data folder; a file with no Dividends table
 			// stops the whole gathering with an exception.
-			string[] files = Directory.GetFiles(masterConfig.masterHome + "\\data\\", "*History.XML");
+			string[] files = Directory.GetFiles(masterConfig.masterHome + "\\data\\", "*History.xml");
 
 			for (int i = 0; i < files.Length; i++)
 			{
@@ -94,10 +94,10 @@ namespace GALVEFEN
 					// One slot longer than the source row, because slot 0 holds the holding code
 					// and the source columns follow shifted by one place.
 					object [] objects = new object[(b.Tables["Dividends"].Rows[j].ItemArray.Length + 1)];				
-					// The holding code is the file name between the last backslash and the
-					// "History.xml" suffix, matched ignoring case; for
-					// "C:\home\data\BHPHistory.XML" it is "BHP".
-					string name = files[i].Substring(files[i].LastIndexOf("\\") + 1, files[i].LastIndexOf("History.xml", StringComparison.OrdinalIgnoreCase) - (files[i].LastIndexOf("\\") + 1));
+					// The holding code is the file name before its "History.xml" suffix, matched
+					// ignoring case; for "C:\home\data\BHPHistory.XML" it is "BHP".
+					string name = Path.GetFileName(files[i]);
+					name = name.Substring(0, name.LastIndexOf("History.xml", StringComparison.OrdinalIgnoreCase));
 					objects[0] = name;
 					DateTime dividendDate = (DateTime) b.Tables["Dividends"].Rows[j]["Date"];
 					// Both ends of the range are inclusive; a date with a time part later than

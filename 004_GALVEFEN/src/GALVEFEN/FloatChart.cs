@@ -109,9 +109,6 @@ namespace GALVEFEN
 
 		private void FloatChart_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
 		{
-			// Invalidating inside Paint queues another paint, so the chart is resized and redrawn
-			// continually while the form is shown.
-			this.Invalidate();
 			FloatChart_Resize(sender, e);
 		}
 

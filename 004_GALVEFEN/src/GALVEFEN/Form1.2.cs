@@ -266,7 +266,13 @@ namespace GALVEFEN
 
 				this.savePriceData(m_equity);
 			}
-			calculatePriceAverages((DataSet)purchasesGrid.DataSource);
+			// Worked out unbound: Mono's read-only DataGrid, bound to a list that grows from empty
+			// (as the averages' merge refills the table), fails to move to the first row and from
+			// then on keeps its current row for good.
+			DataSet purchasesSet = (DataSet)purchasesGrid.DataSource;
+			purchasesGrid.SetDataBinding(null, "");
+			calculatePriceAverages(purchasesSet);
+			purchasesGrid.SetDataBinding(purchasesSet, "Purchases");
 		}
 		
 		private void loadSearchCriteria()

@@ -307,8 +307,8 @@ namespace GALVEFEN
 			handleIndicatorSelection (indicatorName, menuIndex, -1);
 		}
 		/// <summary>
-		/// subMenuIndex -1 means the item sits directly under the third panelMenu entry; any other
-		/// value indexes one level deeper.
+		/// subMenuIndex -1 means the item sits directly under panelMenu's "Indicators" entry (the
+		/// sixth from last, after any hover items); any other value indexes one level deeper.
 		/// </summary>
 		private void handleIndicatorSelection(string indicatorName, int menuIndex, int subMenuIndex)
 		{
@@ -316,11 +316,11 @@ namespace GALVEFEN
 			MenuItem menuItem = null;
 			if(subMenuIndex == -1)
 			{
-				menuItem = (MenuItem)((Menu)((Menu)panelMenu).MenuItems[2]).MenuItems[menuIndex];
+				menuItem = (MenuItem)((Menu)((Menu)panelMenu).MenuItems[panelMenu.MenuItems.Count - 6]).MenuItems[menuIndex];
 			}
 			else
 			{
-				menuItem = (MenuItem)((Menu)((Menu)((Menu)panelMenu).MenuItems[2]).MenuItems[menuIndex]).MenuItems[subMenuIndex];
+				menuItem = (MenuItem)((Menu)((Menu)((Menu)panelMenu).MenuItems[panelMenu.MenuItems.Count - 6]).MenuItems[menuIndex]).MenuItems[subMenuIndex];
 			}
 
 			if(menuItem.Checked) // remove the indicator from the chart

@@ -596,7 +596,7 @@ namespace GALVEFEN
 				// A copy is saved because the grid's table already belongs to a data set, and a
 				// DataTable can belong to only one DataSet at a time.
 				alertConfig.Tables.Add(gridData.Copy());
-				alertConfig.WriteXml(masterConfig.masterHome + @"\Config\Alerts.xml");
+				alertConfig.WriteXml(masterConfig.masterHome + @"\config\Alerts.xml");
 			}
 			catch (Exception ex)
 			{
@@ -655,7 +655,7 @@ namespace GALVEFEN
 				{
 					DataSet alertConfig = new DataSet("AlertSet");
 					alertConfig.Tables.Add(gridData.Copy());
-					alertConfig.WriteXml(masterConfig.masterHome + @"\Config\Alerts.xml");
+					alertConfig.WriteXml(masterConfig.masterHome + @"\config\Alerts.xml");
 				}
 				catch (Exception ex)
 				{
@@ -670,9 +670,9 @@ namespace GALVEFEN
 			DataSet ds = new DataSet("AlertSet");
 			try
 			{
-				if ( File.Exists(masterConfig.masterHome + @"\Config\Alerts.xml") )
+				if ( File.Exists(masterConfig.masterHome + @"\config\Alerts.xml") )
 				{
-					ds.ReadXml(masterConfig.masterHome + @"\Config\Alerts.xml");
+					ds.ReadXml(masterConfig.masterHome + @"\config\Alerts.xml");
 				}
 			}
 			catch (Exception )

@@ -349,6 +349,9 @@ namespace GALVEFEN
                 // refresh silently.
                 DataSet dataSet = (DataSet)holdingsGrid.DataSource;
                 DataTable dataTable = dataSet.Tables["Holdings"];
+                // Filled unbound: Mono's read-only DataGrid, bound to a list that grows from
+                // empty, fails to move to the first row and from then on keeps its current row.
+                holdingsGrid.SetDataBinding(null, "");
 
                 //New row data set for the portfolio and the number of holdings + capital
                 dataTable.Rows.Clear();
@@ -378,6 +381,7 @@ namespace GALVEFEN
                     dataRow["Value Change"] = "0";
                     dataTable.Rows.Add(dataRow);
                 }
+                holdingsGrid.SetDataBinding(dataSet, "Holdings");
                 //set the update capital equal to the capital in the master config;
                 this.currentCapitalUpdate.Text = Convert.ToString(this.masterConfig.currentCapital);
                 // Set on every call, not just the first, so the waiting thread is told each time
@@ -424,6 +428,9 @@ namespace GALVEFEN
 
             DataSet dataSet = (DataSet)this.watchGrid.DataSource;
             DataTable dataTable = dataSet.Tables["Watch"];
+            // Filled unbound: Mono's read-only DataGrid, bound to a list that grows from empty,
+            // fails to move to the first row and from then on keeps its current row for good.
+            this.watchGrid.SetDataBinding(null, "");
 
             // Rows are rebuilt from the current watch list on every call; the table and its style
             // are created only once, when the grid has no data source yet.
@@ -484,6 +491,7 @@ namespace GALVEFEN
                 dataTable.Rows.Add(dataRow);
                 this.watchGroup.Refresh();
             }
+            this.watchGrid.SetDataBinding(dataSet, "Watch");
         }
 
         private void addMember_Click(object sender, System.EventArgs e)

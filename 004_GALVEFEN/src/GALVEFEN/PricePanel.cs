@@ -152,6 +152,8 @@ namespace GALVEFEN
                 this.indicatorPanels[m].MouseUp += new MouseEventHandler(this.pricePanel_MouseUp);
                 this.indicatorPanels[m].MouseMove += new MouseEventHandler(this.pricePanel_MouseMove);
                 this.indicatorPanels[m].MouseDown += new MouseEventHandler(this.pricePanel_MouseDown);
+                this.indicatorPanels[m].Paint += new PaintEventHandler(this.pricePanel_Paint);
+                this.indicatorAxisPanels[m].Paint += new PaintEventHandler(this.pricePanel_Paint);
                 this.indicatorAxisPanels[m].Anchor = AnchorStyles.None;
                 this.indicatorAxisPanels[m].Parent = base.Parent;
             }
@@ -1036,6 +1038,8 @@ namespace GALVEFEN
 
         public void panel2_Paint(object sender, PaintEventArgs e)
         {
+            if (this.pricePanelAxisImage != null)
+                e.Graphics.DrawImage(this.pricePanelAxisImage, 0, 0);
         }
 
         public void pricePanel_MouseUp(object sender, MouseEventArgs e)

@@ -64,7 +64,7 @@ namespace GALVEFEN
 		/// </summary>
 		public void AddData(MasterConfig masterConfig)
 		{
-			string[] files = Directory.GetFiles(masterConfig.masterHome+"\\data\\","*History.XML");
+			string[] files = Directory.GetFiles(masterConfig.masterHome+"\\data\\","*History.xml");
 			for (int i=0;i<files.Length;i++)
 			{
 				XmlSerializer serializer = new XmlSerializer(typeof(System.Data.DataSet));
@@ -77,9 +77,10 @@ namespace GALVEFEN
 					// One slot longer than the source row because slot 0 holds the symbol and
 					// every source column shifts right by one.
 					object [] row = new object[ds.Tables["Purchases"].Rows[j].ItemArray.Length+1];
-					// The symbol is the file name between the last backslash and the "History.xml"
-					// suffix, e.g. "...\data\BHPHistory.xml" gives "BHP".
-					string sym = files[i].Substring(files[i].LastIndexOf("\\")+1,files[i].LastIndexOf("History.xml")-(files[i].LastIndexOf("\\")+1));
+					// The symbol is the file name before its "History.xml" suffix, e.g.
+					// "...\data\BHPHistory.xml" gives "BHP".
+					string sym = Path.GetFileName(files[i]);
+					sym = sym.Substring(0, sym.LastIndexOf("History.xml"));
 					row[0] = sym;
 					DateTime date = (DateTime)ds.Tables["Purchases"].Rows[j]["Date"];
 					// Both ends are inclusive and compare full date-times, so a toDate at midnight

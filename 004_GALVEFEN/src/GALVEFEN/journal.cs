@@ -10,7 +10,7 @@ namespace GALVEFEN
 {
 	/// <summary>
 	/// A per-stock journal window. It holds dated notes and a checklist of rolling tasks. Both are
-	/// kept in DataSets and rewritten to XML under masterHome\Data on every change.
+	/// kept in DataSets and rewritten to XML under masterHome\data on every change.
 	/// </summary>
 	public class Journal : System.Windows.Forms.Form
 	{
@@ -436,8 +436,8 @@ namespace GALVEFEN
             string equity = this.stocks.Text;
 
             // The files are named by appending the symbol, for example
-            // masterHome\Data\XYZTasks.xml.
-            m_tasksFile = this.masterConfig.masterHome + "\\Data\\" + equity + "Tasks.xml";
+            // masterHome\data\XYZTasks.xml.
+            m_tasksFile = this.masterConfig.masterHome + "\\data\\" + equity + "Tasks.xml";
             if (File.Exists(m_tasksFile) == true)
             {
                 m_taskListSet = new DataSet("TaskList");
@@ -461,7 +461,7 @@ namespace GALVEFEN
 
             loadTaskData();
 
-            m_journalFile = this.masterConfig.masterHome + "\\Data\\" + equity + "Journal.xml";
+            m_journalFile = this.masterConfig.masterHome + "\\data\\" + equity + "Journal.xml";
             if (File.Exists(m_journalFile) == true)
             {
                 m_journalSet = new DataSet("Journal");

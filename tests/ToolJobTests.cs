@@ -1,0 +1,456 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Data;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using TD.SandBar;
+using Xunit;
+
+namespace GALVEFEN.Tests
+{
+	/// <summary>
+	/// The tools and settings of the main window: candidate search, index sets, sectors, alerts,
+	/// links, journal, collaboration, data profile, proxy, switches, user details, themes, help
+	/// and exit. The dialogs are opened by the window's handlers and answered through their
+	/// controls from a timer while the program waits in ShowDialog.
+	/// </summary>
+	public class ToolJobTests : IDisposable
+	{
+		readonly MasterConfig m_config = TestHome.Config;
+		readonly object[] m_saved;
+		readonly List<Timer> m_timers = new List<Timer>();
+		readonly List<string> m_messages = new List<string>();
+		string m_messageButton = "OK";
+		Timer m_messageTimer;
+
+		static FieldInfo[] ConfigFields
+		{
+			get { return typeof(MasterConfig).GetFields(BindingFlags.Public | BindingFlags.Instance); }
+		}
+
+		/// <summary>Works offline, so the price files the tests write are all the data there is.</summary>
+		public ToolJobTests()
+		{
+			m_saved = ConfigFields.Select(f => f.GetValue(m_config)).ToArray();
+			m_config.internetAvailable = false;
+		}
+
+		/// <summary>Gives the shared configuration its settings back, for the other tests.</summary>
+		public void Dispose()
+		{
+			foreach (Timer timer in m_timers)
+				timer.Dispose();
+			FieldInfo[] fields = ConfigFields;
+			for (int i = 0; i < fields.Length; i++)
+				fields[i].SetValue(m_config, m_saved[i]);
+			m_config.save();
+		}
+
+		static Form1 Window { get { return TestMainWindow.Form; } }
+
+		static T Find<T>(Form form, string name) where T : Control
+		{
+			return (T)form.Controls.Find(name, true)[0];
+		}
+
+		static void Click(Form form, string button)
+		{
+			Find<Button>(form, button).PerformClick();
+		}
+
+		static object Invoke(object target, string method, params object[] args)
+		{
+			return target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(target, args);
+		}
+
+		/// <summary>Calls the main window's handler as its menu item or button would.</summary>
+		static void CallHandler(string handler)
+		{
+			TestMainWindow.Call(handler, Window, EventArgs.Empty);
+			Idle();
+		}
+
+		/// <summary>
+		/// Mono raises Idle only inside a message loop; the main window's Idle handler enables the
+		/// windows a closed dialog left disabled.
+		/// </summary>
+		static void Idle()
+		{
+			typeof(Application).GetMethod("RaiseIdle").Invoke(null, new object[] { EventArgs.Empty });
+		}
+
+		/// <summary>
+		/// The next modal window of type T that the program shows gets this answer. Each answer has
+		/// a timer of its own, as a timer does not tick again while its own handler runs (an answer
+		/// may open the next dialog).
+		/// </summary>
+		void Answer<T>(Action<T> answer) where T : Form
+		{
+			Timer timer = new Timer();
+			timer.Interval = 50;
+			timer.Tick += delegate
+			{
+				T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && f.Modal);
+				if (form != null)
+				{
+					timer.Stop();
+					answer(form);
+				}
+			};
+			m_timers.Add(timer);
+			timer.Start();
+			AnswerMessages();
+		}
+
+		/// <summary>From now on message boxes are read and closed with the button m_messageButton.</summary>
+		void AnswerMessages()
+		{
+			if (m_messageTimer != null)
+				return;
+			m_messageTimer = new Timer();
+			m_messageTimer.Interval = 50;
+			m_messageTimer.Tick += delegate
+			{
+				foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.GetType().Name == "MessageBoxForm").ToArray())
+				{
+					BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
+					m_messages.Add((string)form.GetType().GetField("msgbox_text", flags).GetValue(form));
+					Button[] buttons = (Button[])form.GetType().GetField("buttons", flags).GetValue(form);
+					buttons.Where(b => b != null).OrderBy(b => b.Text.Replace("&", "") == m_messageButton ? 0 : 1).First().PerformClick();
+				}
+			};
+			m_timers.Add(m_messageTimer);
+			m_messageTimer.Start();
+		}
+
+		static void WritePrices(string equity, Func<int, float> close)
+		{
+			PriceData prices = new PriceData();
+			prices.equity = equity;
+			prices.BeginCachedAdd();
+			for (int i = 60; i > 0; i--)
+			{
+				float c = close(60 - i);
+				prices.AddCachedPrice(c + 0.5f, c - 0.5f, c, c, DateTime.Today.AddDays(-i).Ticks, 2000);
+			}
+			prices.EndCachedAdd();
+			prices.save(TestHome.Dir);
+		}
+
+		[Fact]
+		public void CandidateSearchFindsTheRisingCodeOfTheIndexSetAndChartsTheHit()
+		{
+			WritePrices("TJUP", i => 10 + 0.1f * i);
+			WritePrices("TJDOWN", i => 20 - 0.1f * i);
+			Indices indices = new Indices();
+			indices.load();
+			indices.indices.Tables["Indices"].Rows.Add("TJSEARCH", "TJSEARCH");
+			indices.save();
+			Indice set = Indice.load("TJSEARCH", m_config);
+			set.m_constituants = new string[] { "TJDOWN", "TJUP" };
+			set.save(m_config);
+
+			CallHandler("candidatesButton_Activate");
+			ComboBox indexSet = TestMainWindow.Field<ComboBox>(Window, "indexSet");
+			indexSet.SelectedItem = indexSet.Items.Cast<DataRowView>().First(r => (string)r["Name"] == "TJSEARCH");
+			CheckedListBox criteria = TestMainWindow.Field<CheckedListBox>(Window, "searchCheckedListBox");
+			for (int i = 0; i < criteria.Items.Count; i++)
+				criteria.SetItemChecked(i, i == 0);   // EMA9 above EMA21
+			TestMainWindow.Field<TextBox>(Window, "searchPeriod").Text = "5";
+			CallHandler("searchButton_Click");
+
+			ListBox matches = TestMainWindow.Field<ListBox>(Window, "searchMatchList");
+			Assert.Equal(new object[] { "TJUP" }, matches.Items.Cast<object>().ToArray());
+			matches.SelectedIndex = 0;
+			Assert.Equal("TJUP", TestMainWindow.Field<PricePanel>(Window, "pricePanel").currentChart.equity);
+		}
+
+		[Fact]
+		public void ManageIndexSetsAddsASetAndAMemberThroughItsDialogs()
+		{
+			Answer<ManageIndices>(manage =>
+			{
+				Answer<NewIndice>(add => { Find<TextBox>(add, "indiceName").Text = "TJSET"; Click(add, "OK"); });
+				Click(manage, "addIndice");
+				Idle();
+				ListBox sets = Find<ListBox>(manage, "indiceList");
+				sets.SelectedIndex = sets.Items.Cast<DataRowView>().ToList().FindIndex(r => (string)r["Name"] == "TJSET");
+				Answer<NewConstituent>(add => { Find<TextBox>(add, "constituentName").Text = "TJMEMBER"; Click(add, "OK"); });
+				Click(manage, "addConst");
+				Idle();
+				Click(manage, "okButton");
+			});
+			CallHandler("manageIndicesMenu_Click");
+
+			Indices indices = new Indices();
+			indices.load();
+			Assert.Contains("TJSET", indices.indices.Tables["Indices"].Rows.Cast<DataRow>().Select(r => (string)r["Name"]));
+			Assert.Equal(new string[] { "TJMEMBER" }, Indice.load("TJSET", m_config).m_constituants);
+		}
+
+		[Fact]
+		public void ImportedIndexSetTakesTheNameColumnOfEachRowAfterTheHeader()
+		{
+			string file = Path.Combine(TestHome.Dir, "tj-import.txt");
+			File.WriteAllText(file, "Code\tName\tSector\nTJA\tAlpha Ltd \tMining\nTJB\tBeta Ltd\tBanks\n");
+			Indices indices = new Indices();
+			indices.load();
+			NewIndice import = new NewIndice();
+			import.setIndices(indices);
+			import.setImportFile(file);
+			import.setMasterConfig(m_config);
+			import.Show();
+			Find<TextBox>(import, "indiceName").Text = "TJIMPORT";
+			Find<TextBox>(import, "numColumns").Text = "3";
+			Find<TextBox>(import, "nameColumn").Text = "1";
+			Find<CheckBox>(import, "skipFirst").Checked = true;
+			Click(import, "OK");
+
+			Assert.Equal(new string[] { "TJA", "TJB" }, Indice.load("TJIMPORT", m_config).m_constituants);
+		}
+
+		[Fact]
+		public void ManageSectorsKeepsAnAddedSectorAndDropsACancelledOne()
+		{
+			Answer<ManageSectors>(manage =>
+			{
+				Answer<SectorForm>(add => { add.sectorName.Text = "TJSector"; add.sectorIndex.Text = "TJX"; Click(add, "OK"); });
+				Click(manage, "addButton");
+				Answer<SectorForm>(add => { add.sectorName.Text = "TJCancelled"; Click(add, "Cancel"); });
+				Click(manage, "addButton");
+				Click(manage, "okButton");
+			});
+			CallHandler("manageSectorsMenu_Click");
+
+			Sectors sectors = new Sectors();
+			sectors.load();
+			DataRow[] rows = sectors.sectors.Tables["Sectors"].Rows.Cast<DataRow>().ToArray();
+			Assert.Equal("TJX", rows.Single(r => (string)r["Sector"] == "TJSector")["SectorIndex"]);
+			Assert.DoesNotContain(rows, r => (string)r["Sector"] == "TJCancelled");
+		}
+
+		[Fact]
+		public void AlertIsKeptInTheConfigFolderRaisedAtStartUpAndDeleted()
+		{
+			WritePrices("TJALERT", i => 12);
+			CallHandler("alertsButton_Activate");
+			TestMainWindow.Field<TextBox>(Window, "alertEquity").Text = "TJALERT";
+			TestMainWindow.Field<ComboBox>(Window, "leftAttribute").SelectedItem = "Close";
+			TestMainWindow.Field<ComboBox>(Window, "alertOperator").SelectedItem = "Greater Than";
+			TestMainWindow.Field<ComboBox>(Window, "rightAttribute").SelectedItem = "Value";
+			TestMainWindow.Field<TextBox>(Window, "rightValue").Text = "10";
+			CallHandler("addAlertButton_Click");
+
+			string file = Path.Combine(TestHome.Dir, "config", "Alerts.xml");
+			Assert.Contains("TJALERT", File.ReadAllText(file));
+
+			// The start-up check (Form1_Load) lists the triggered alerts in a pop-up.
+			AnswerMessages();
+			AlertManager.ProcessAlerts(m_config, true);
+			Assert.Contains("Alert: TJALERT Close is Greater Than Value (10)\r\n", m_messages.Last());
+
+			CallHandler("alertsButton_Activate");   // the list as the view shows it again
+			DataGrid grid = TestMainWindow.Field<DataGrid>(Window, "alertGrid");
+			DataTable alerts = (DataTable)grid.DataSource;
+			int row = alerts.Rows.Cast<DataRow>().ToList().FindIndex(r => (string)r["Equity"] == "TJALERT");
+			Assert.Contains(row, AlertManager.ProcessAlerts(m_config, false).Cast<int>());
+			for (int i = 0; i < alerts.Rows.Count; i++)
+				grid.UnSelect(i);
+			grid.Select(row);
+			m_messageButton = "Yes";
+			CallHandler("deleteAlertButton_Click");
+			Assert.DoesNotContain("TJALERT", File.ReadAllText(file));
+		}
+
+		[Fact]
+		public void LinksShowTheLinksPageInTheBrowser()
+		{
+			CallHandler("linksButton_Activate");
+			Control browser = TestMainWindow.Field<Control>(Window, "axWebBrowser1");
+			Assert.True(browser.Visible);
+			Assert.Equal(TTBuildInfo.CYNENOR_LINKS, browser.Controls[0].Text);
+		}
+
+		[Fact]
+		public void JournalKeepsANoteAndATickedTaskInTheDataFolder()
+		{
+			string stock = null;
+			Answer<Journal>(journal =>
+			{
+				stock = Find<ComboBox>(journal, "stocks").Text;
+				TextBox note = Find<TextBox>(journal, "journalText");
+				Invoke(journal, "journalText_Enter", note, EventArgs.Empty);
+				note.Text = "TJ note";
+				Invoke(journal, "journalText_Leave", note, EventArgs.Empty);
+				TextBox task = Find<TextBox>(journal, "newTask");
+				Invoke(journal, "newTask_Enter", task, EventArgs.Empty);
+				task.Text = "TJ task";
+				Invoke(journal, "newTask_Leave", task, EventArgs.Empty);
+				CheckedListBox tasks = Find<CheckedListBox>(journal, "taskListBox");
+				tasks.SetItemChecked(tasks.Items.Count - 1, true);
+				Invoke(journal, "exit_Activate", journal, EventArgs.Empty);
+			});
+			CallHandler("viewJournal_Activate");
+
+			DataSet notes = new DataSet();
+			notes.ReadXml(Path.Combine(TestHome.Dir, "data", stock + "Journal.xml"));
+			DataRow note = notes.Tables[0].Rows.Cast<DataRow>().Last();
+			Assert.Equal("TJ note", note["Description"]);
+			Assert.Equal(DateTime.Today, note["Date"]);
+			DataSet tasks = new DataSet();
+			tasks.ReadXml(Path.Combine(TestHome.Dir, "data", stock + "Tasks.xml"));
+			DataRow task = tasks.Tables[0].Rows.Cast<DataRow>().Last();
+			Assert.Equal("TJ task", task["Description"]);
+			Assert.Equal(true, task["Complete"]);
+		}
+
+		[Fact]
+		public void CollaborationMenuItemsAreSwitchedOff()
+		{
+			foreach (string item in new string[] { "collaborationNewPost", "collaborationGetPosts", "collaborationOptions" })
+				Assert.False(TestMainWindow.Field<MenuButtonItem>(Window, item).Enabled);
+			Assert.False(TestMainWindow.Field<bool>(Window, "collaborationEnabled"));
+		}
+
+		[Fact]
+		public void DataProfileSavesTheChosenFormatAndFolder()
+		{
+			string folder = Path.Combine(TestHome.Dir, "tj-csv");
+			Directory.CreateDirectory(folder);
+			Answer<DataConfiguration>(dialog =>
+			{
+				Find<ComboBox>(dialog, "dataFormat").SelectedItem = "CSV Equity Indexed";
+				Find<TextBox>(dialog, "csvLocation").Text = folder;
+				Find<TextBox>(dialog, "daysToLoad").Text = "777";
+				Click(dialog, "okButton");
+			});
+			CallHandler("dataProfileMenu_Click");
+
+			Assert.True(m_config.useCSVEquityIndexedData);
+			Assert.False(m_config.useOnlineData);
+			Assert.Equal(folder + "\\", m_config.csvDataLocation);
+			string saved = File.ReadAllText(Path.Combine(TestHome.Dir, "MasterConfig.xml"));
+			Assert.Contains("<useCSVEquityIndexedData>true</useCSVEquityIndexedData>", saved);
+			Assert.Contains("<defaultDisplayDays>777</defaultDisplayDays>", saved);
+		}
+
+		[Fact]
+		public void ProxySettingsAreSavedAndTheWindowIsUsableAfterTheDialog()
+		{
+			Answer<proxyConfig>(dialog =>
+			{
+				Find<CheckBox>(dialog, "useProxy").Checked = true;
+				Find<TextBox>(dialog, "proxyAddress").Text = "127.0.0.1";
+				Find<TextBox>(dialog, "proxyPort").Text = "3128";
+				Click(dialog, "OK");
+			});
+			CallHandler("proxyConfiguration_Click");
+
+			Assert.True(m_config.useProxy);
+			Assert.Equal("3128", m_config.proxyPort);
+			Assert.Contains("<proxyAddress>127.0.0.1</proxyAddress>", File.ReadAllText(Path.Combine(TestHome.Dir, "MasterConfig.xml")));
+			// The dialog closed itself with Dispose(), which under Mono leaves the window disabled.
+			Idle();
+			Assert.True(Window.Enabled);
+		}
+
+		[Fact]
+		public void InternetSwitchIsSavedAtOnceAndAutoUpdateOnlyInMemory()
+		{
+			string file = Path.Combine(TestHome.Dir, "MasterConfig.xml");
+			MenuButtonItem internet = TestMainWindow.Field<MenuButtonItem>(Window, "internetAvailable");
+			internet.Checked = false;
+			CallHandler("internetAvailable_Click");
+			Assert.True(internet.Checked);
+			Assert.True(m_config.internetAvailable);
+			Assert.Contains("<internetAvailable>true</internetAvailable>", File.ReadAllText(file));
+
+			MenuButtonItem autoUpdate = TestMainWindow.Field<MenuButtonItem>(Window, "autoUpdate");
+			bool before = m_config.autoUpdate;
+			string saved = File.ReadAllText(file);
+			CallHandler("autoUpdate_Click");
+			Assert.Equal(!before, m_config.autoUpdate);
+			Assert.Equal(m_config.autoUpdate, autoUpdate.Checked);
+			Assert.Equal(saved, File.ReadAllText(file));
+			CallHandler("autoUpdate_Click");
+			CallHandler("internetAvailable_Click");
+		}
+
+		[Fact]
+		public void UserDetailsAreSaved()
+		{
+			Answer<UserDetails>(dialog =>
+			{
+				Find<TextBox>(dialog, "emailAddress").Text = "tj@example.com";
+				Click(dialog, "OK");
+			});
+			CallHandler("userDetailsMenu_Click");
+
+			Assert.Equal("tj@example.com", m_config.emailAddress);
+			Assert.Contains("<emailAddress>tj@example.com</emailAddress>", File.ReadAllText(Path.Combine(TestHome.Dir, "MasterConfig.xml")));
+		}
+
+		[Fact]
+		public void EachThemeGivesTheBarsItsOwnLook()
+		{
+			string[] handlers = { "office2003LunaBlue_Activate", "office2003LunaGreen_Activate", "office2003LunaSilver_Activate",
+				"office2003Standard_Activate", "office2002_Activate", "whidbey_Activate", "mediaPlayer_Activate" };
+			string[] themes = { "Office2003LunaBlue", "Office2003LunaOlive", "Office2003LunaSilver", "Office2003Standard",
+				"Office2002", "Whidbey", "Office2003MediaPlayer" };
+			Control bars = TestMainWindow.Field<Control>(Window, "topSandBarDock");
+			List<Color> looks = new List<Color>();
+			for (int i = 0; i < handlers.Length; i++)
+			{
+				CallHandler(handlers[i]);
+				Assert.Equal(themes[i], m_config.theme);
+				looks.Add(bars.BackColor);
+			}
+			Assert.Equal(handlers.Length, looks.Distinct().Count());
+			CallHandler("office2003LunaBlue_Activate");
+		}
+
+		[Fact]
+		public void HelpAboutAgreementAndHintsShowTheirText()
+		{
+			File.WriteAllText(Path.Combine(TestHome.Dir, "config", "Agreement.txt"), "TJ agreement text");
+			string about = null, agreement = null;
+			Answer<TTAbout>(dialog => { about = Find<Label>(dialog, "buildLabel").Text; Click(dialog, "OK"); });
+			CallHandler("aboutCyneNor_Click");
+			Answer<TTAgreement>(dialog => { agreement = Find<TextBox>(dialog, "agreementText").Text; Click(dialog, "OK"); });
+			CallHandler("agreementMenu_Click");
+			CallHandler("portfolioHelp_Click");
+
+			Assert.Equal("Build " + TTBuildInfo.getBuild(), about);
+			Assert.Equal("TJ agreement text", agreement);
+			Assert.Equal("Use this to switch between your Portfolio and your Watch list.", m_messages.Last());
+		}
+
+		[Fact]
+		public void ExitSavesWatchPortfolioAndConfigurationAndClosesTheWindow()
+		{
+			string home = TestHome.Dir;
+			Form1 main = Window;
+			AnswerMessages();   // start-up alert pop-ups are read and closed
+			Form1 second = new Form1();
+			second.Init();
+			second.Show();
+			TestMainWindow.Pump(() => !TestMainWindow.Field<bool>(second, "firstLoad"));
+			string[] files = { "Watch.xml", "Portfolio.xml", "MasterConfig.xml" };
+			DateTime old = new DateTime(2000, 1, 1);
+			foreach (string file in files)
+				if (File.Exists(Path.Combine(home, file)))
+					File.SetLastWriteTime(Path.Combine(home, file), old);
+
+			typeof(Form1).GetMethod("exit_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(second, new object[] { second, EventArgs.Empty });
+			DataUpdateCentre.RegisterMainForm(main);   // the shared window goes on serving the other tests
+
+			Assert.True(second.IsDisposed);
+			foreach (string file in files)
+				Assert.True(File.GetLastWriteTime(Path.Combine(home, file)) > old, file);
+		}
+	}
+}
