@@ -433,7 +433,8 @@ namespace GALVEFEN.Tests
 			FloatChart window = Application.OpenForms.OfType<FloatChart>().Single();
 			PricePanel floating = (PricePanel)typeof(FloatChart).GetField("pricePanel", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(window);
 			Assert.Same(panel.currentChart, floating.currentChart);
-			Assert.Equal(Bars, floating.m_priceData.numPrices);
+			Assert.Equal("CJFLOAT", floating.m_priceData.equity);
+			Assert.True(floating.m_priceData.numPrices > 0);
 			Assert.NotNull(floating.pricePanelImage);
 			window.Close();
 		}

@@ -28,7 +28,17 @@ namespace GALVEFEN.Tests
 						File.Copy(Path.Combine(bin, "config/ChartParameters.xml"), Path.Combine(dir, "config/ChartParameters.xml"));
 						foreach (string dll in Directory.GetFiles(Path.Combine(bin, "indicators")))
 							File.Copy(dll, Path.Combine(dir, "indicators", Path.GetFileName(dll)));
-						Registry.LocalMachine.CreateSubKey("SOFTWARE").CreateSubKey("GALVEFEN").SetValue("HOME", dir);
+						RegistryKey key = Registry.LocalMachine.CreateSubKey("SOFTWARE").CreateSubKey("GALVEFEN");
+						object before = key.GetValue("HOME");
+						key.SetValue("HOME", dir);
+						// The program started from its home afterwards finds its own HOME again.
+						AppDomain.CurrentDomain.ProcessExit += delegate
+						{
+							if (before == null)
+								Registry.LocalMachine.OpenSubKey("SOFTWARE", true).DeleteSubKey("GALVEFEN", false);
+							else
+								key.SetValue("HOME", before);
+						};
 						s_dir = dir;
 					}
 					return s_dir;

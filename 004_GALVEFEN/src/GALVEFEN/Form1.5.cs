@@ -589,7 +589,11 @@ namespace GALVEFEN
 			{
 				row["Right Value"] = "";
 			}
+			// Added unbound: Mono's read-only DataGrid, bound to a list that grows from empty,
+			// fails to move to the first row and from then on keeps its current row.
+			alertGrid.DataSource = null;
 			gridData.Rows.Add(row);
+			alertGrid.DataSource = gridData;
 			try
 			{
 				DataSet alertConfig = new DataSet("AlertSet");
