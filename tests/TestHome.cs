@@ -28,17 +28,10 @@ namespace GALVEFEN.Tests
 						File.Copy(Path.Combine(bin, "config/ChartParameters.xml"), Path.Combine(dir, "config/ChartParameters.xml"));
 						foreach (string dll in Directory.GetFiles(Path.Combine(bin, "indicators")))
 							File.Copy(dll, Path.Combine(dir, "indicators", Path.GetFileName(dll)));
-						RegistryKey key = Registry.LocalMachine.CreateSubKey("SOFTWARE").CreateSubKey("GALVEFEN");
-						object before = key.GetValue("HOME");
-						key.SetValue("HOME", dir);
-						// The program started from its home afterwards finds its own HOME again.
-						AppDomain.CurrentDomain.ProcessExit += delegate
-						{
-							if (before == null)
-								Registry.LocalMachine.OpenSubKey("SOFTWARE", true).DeleteSubKey("GALVEFEN", false);
-							else
-								key.SetValue("HOME", before);
-						};
+						// A registry of the test home's own (Mono reads its place when first used), so the
+						// program's HOME in the machine's registry stays as it is.
+						Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(dir, "registry"));
+						Registry.LocalMachine.CreateSubKey("SOFTWARE").CreateSubKey("GALVEFEN").SetValue("HOME", dir);
 						s_dir = dir;
 					}
 					return s_dir;
