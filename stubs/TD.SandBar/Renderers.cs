@@ -46,6 +46,7 @@ namespace TD.SandBar
 			{
 				containerBar.m_renderer = this;
 				containerBar.BackColor = m_background;
+				containerBar.ForeColor = m_text;
 				containerBar.Invalidate();
 			}
 			foreach (Control child in control.Controls)
