@@ -16,85 +16,18 @@ namespace GALVEFEN.Tests
 	/// tool bar and controls call them; dialogs are answered through their controls from a timer
 	/// while the program waits in ShowDialog. Codes start with "CJ".
 	/// </summary>
-	public class ChartJobTests : IDisposable
+	public class ChartJobTests : WindowJobTests
 	{
 		const int Bars = 60;
-		readonly MasterConfig m_config = TestHome.Config;
-		readonly object[] m_saved;
-		readonly List<Timer> m_timers = new List<Timer>();
-		readonly List<string> m_messages = new List<string>();
 
-		static FieldInfo[] ConfigFields
-		{
-			get { return typeof(MasterConfig).GetFields(BindingFlags.Public | BindingFlags.Instance); }
-		}
-
-		/// <summary>Offline, so the price files the tests write are all the data there is; message boxes are read and closed.</summary>
+		/// <summary>Offline, so the price files the tests write are all the data there is.</summary>
 		public ChartJobTests()
 		{
-			m_saved = ConfigFields.Select(f => f.GetValue(m_config)).ToArray();
 			m_config.useOnlineData = false;
 			m_config.enableFilter = false;
-			Timer messages = new Timer();
-			messages.Interval = 50;
-			messages.Tick += delegate
-			{
-				foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.GetType().Name == "MessageBoxForm").ToArray())
-				{
-					BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
-					m_messages.Add((string)box.GetType().GetField("msgbox_text", flags).GetValue(box));
-					((Button[])box.GetType().GetField("buttons", flags).GetValue(box)).First(b => b != null).PerformClick();
-				}
-			};
-			m_timers.Add(messages);
-			messages.Start();
 		}
 
-		/// <summary>Gives the shared configuration its settings back, for the other tests.</summary>
-		public void Dispose()
-		{
-			foreach (Timer timer in m_timers)
-				timer.Dispose();
-			FieldInfo[] fields = ConfigFields;
-			for (int i = 0; i < fields.Length; i++)
-				fields[i].SetValue(m_config, m_saved[i]);
-			m_config.save();
-		}
-
-		static Form1 Window { get { return TestMainWindow.Form; } }
 		static PricePanel ChartPanel { get { return TestMainWindow.Field<PricePanel>(Window, "pricePanel"); } }
-
-		static T Field<T>(string name) { return TestMainWindow.Field<T>(Window, name); }
-
-		/// <summary>Calls the handler as its menu item or button would; then Idle lets the window enable itself again after a dialog.</summary>
-		static void Call(string handler)
-		{
-			TestMainWindow.Call(handler, Window, EventArgs.Empty);
-			typeof(Application).GetMethod("RaiseIdle").Invoke(null, new object[] { EventArgs.Empty });
-		}
-
-		static T Find<T>(Form form, string name) where T : Control
-		{
-			return (T)form.Controls.Find(name, true)[0];
-		}
-
-		/// <summary>The next modal window of type T that the program shows gets this answer.</summary>
-		void Answer<T>(Action<T> answer, string typeName = null) where T : Form
-		{
-			Timer timer = new Timer();
-			timer.Interval = 50;
-			timer.Tick += delegate
-			{
-				T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && f.Modal && (typeName == null || f.GetType().Name == typeName));
-				if (form != null)
-				{
-					timer.Stop();
-					answer(form);
-				}
-			};
-			m_timers.Add(timer);
-			timer.Start();
-		}
 
 		/// <summary>Daily bars on the days before today, closing at 10 + i for the i-th bar.</summary>
 		static void WritePrices(string equity)

@@ -18,46 +18,21 @@ namespace GALVEFEN.Tests
 	/// handlers; dialogs are answered through their controls from a timer while the program waits
 	/// in ShowDialog, message boxes are read and closed. Codes start with "PJ".
 	/// </summary>
-	public class PortfolioJobTests : IDisposable
+	public class PortfolioJobTests : WindowJobTests
 	{
 		static readonly DateTime Today = DateTime.Today;
-		readonly MasterConfig m_config = TestHome.Config;
-		readonly object[] m_saved;
-		readonly List<Timer> m_timers = new List<Timer>();
-		readonly List<string> m_messages = new List<string>();
-		string m_messageButton = "OK";
-
-		static FieldInfo[] ConfigFields
-		{
-			get { return typeof(MasterConfig).GetFields(BindingFlags.Public | BindingFlags.Instance); }
-		}
 
 		/// <summary>Offline, so the price files the tests write are all the data there is.</summary>
 		public PortfolioJobTests()
 		{
-			m_saved = ConfigFields.Select(f => f.GetValue(m_config)).ToArray();
 			m_config.useOnlineData = false;
 			m_config.internetAvailable = false;
 			m_config.enableFilter = false;
 			m_config.currentCapital = 1000;
-			Timer messages = new Timer();
-			messages.Interval = 50;
-			messages.Tick += delegate
-			{
-				foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.GetType().Name == "MessageBoxForm").ToArray())
-				{
-					BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
-					m_messages.Add((string)box.GetType().GetField("msgbox_text", flags).GetValue(box));
-					Button[] buttons = (Button[])box.GetType().GetField("buttons", flags).GetValue(box);
-					buttons.Where(b => b != null).OrderBy(b => b.Text.Replace("&", "") == m_messageButton ? 0 : 1).First().PerformClick();
-				}
-			};
-			m_timers.Add(messages);
-			messages.Start();
 		}
 
 		/// <summary>Takes the test's codes out of the lists and gives the configuration back.</summary>
-		public void Dispose()
+		public override void Dispose()
 		{
 			Portfolio portfolio = Field<Portfolio>("portfolio"), watch = Field<Portfolio>("watch");
 			foreach (string code in portfolio.holdings.Where(c => c.StartsWith("PJ")).ToArray())
@@ -65,56 +40,9 @@ namespace GALVEFEN.Tests
 			foreach (string code in watch.holdings.Where(c => c.StartsWith("PJ")).ToArray())
 				watch.removeHolding(code);
 			Detail();
-			foreach (Timer timer in m_timers)
-				timer.Dispose();
-			FieldInfo[] fields = ConfigFields;
-			for (int i = 0; i < fields.Length; i++)
-				fields[i].SetValue(m_config, m_saved[i]);
-			m_config.save();
+			base.Dispose();
 			portfolio.save(m_config);
 			watch.save(m_config);
-		}
-
-		static Form1 Window { get { return TestMainWindow.Form; } }
-
-		static T Field<T>(string name)
-		{
-			return TestMainWindow.Field<T>(Window, name);
-		}
-
-		static T Find<T>(Form form, string name) where T : Control
-		{
-			return (T)form.Controls.Find(name, true)[0];
-		}
-
-		static void Click(Form form, string button)
-		{
-			Find<Button>(form, button).PerformClick();
-		}
-
-		/// <summary>Calls a handler as its button or menu would; Idle lets the window enable itself after a dialog.</summary>
-		static void Call(string handler)
-		{
-			TestMainWindow.Call(handler, Window, EventArgs.Empty);
-			typeof(Application).GetMethod("RaiseIdle").Invoke(null, new object[] { EventArgs.Empty });   // Mono's
-		}
-
-		/// <summary>The next modal dialog of type T the program shows gets this answer.</summary>
-		void Answer<T>(Action<T> answer) where T : Form
-		{
-			Timer timer = new Timer();
-			timer.Interval = 50;
-			timer.Tick += delegate
-			{
-				T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && f.Modal);
-				if (form != null)
-				{
-					timer.Stop();
-					answer(form);
-				}
-			};
-			m_timers.Add(timer);
-			timer.Start();
 		}
 
 		/// <summary>Daily bars for the 60 days before today; bar i closes at 10 + i / 4.</summary>

@@ -18,113 +18,17 @@ namespace GALVEFEN.Tests
 	/// and exit. The dialogs are opened by the window's handlers and answered through their
 	/// controls from a timer while the program waits in ShowDialog.
 	/// </summary>
-	public class ToolJobTests : IDisposable
+	public class ToolJobTests : WindowJobTests
 	{
-		readonly MasterConfig m_config = TestHome.Config;
-		readonly object[] m_saved;
-		readonly List<Timer> m_timers = new List<Timer>();
-		readonly List<string> m_messages = new List<string>();
-		string m_messageButton = "OK";
-		Timer m_messageTimer;
-
-		static FieldInfo[] ConfigFields
-		{
-			get { return typeof(MasterConfig).GetFields(BindingFlags.Public | BindingFlags.Instance); }
-		}
-
 		/// <summary>Works offline, so the price files the tests write are all the data there is.</summary>
 		public ToolJobTests()
 		{
-			m_saved = ConfigFields.Select(f => f.GetValue(m_config)).ToArray();
 			m_config.internetAvailable = false;
-		}
-
-		/// <summary>Gives the shared configuration its settings back, for the other tests.</summary>
-		public void Dispose()
-		{
-			foreach (Timer timer in m_timers)
-				timer.Dispose();
-			FieldInfo[] fields = ConfigFields;
-			for (int i = 0; i < fields.Length; i++)
-				fields[i].SetValue(m_config, m_saved[i]);
-			m_config.save();
-		}
-
-		static Form1 Window { get { return TestMainWindow.Form; } }
-
-		static T Find<T>(Form form, string name) where T : Control
-		{
-			return (T)form.Controls.Find(name, true)[0];
-		}
-
-		static void Click(Form form, string button)
-		{
-			Find<Button>(form, button).PerformClick();
 		}
 
 		static object Invoke(object target, string method, params object[] args)
 		{
 			return target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(target, args);
-		}
-
-		/// <summary>Calls the main window's handler as its menu item or button would.</summary>
-		static void CallHandler(string handler)
-		{
-			TestMainWindow.Call(handler, Window, EventArgs.Empty);
-			Idle();
-		}
-
-		/// <summary>
-		/// Mono raises Idle only inside a message loop; the main window's Idle handler enables the
-		/// windows a closed dialog left disabled.
-		/// </summary>
-		static void Idle()
-		{
-			typeof(Application).GetMethod("RaiseIdle").Invoke(null, new object[] { EventArgs.Empty });
-		}
-
-		/// <summary>
-		/// The next modal window of type T that the program shows gets this answer. Each answer has
-		/// a timer of its own, as a timer does not tick again while its own handler runs (an answer
-		/// may open the next dialog).
-		/// </summary>
-		void Answer<T>(Action<T> answer) where T : Form
-		{
-			Timer timer = new Timer();
-			timer.Interval = 50;
-			timer.Tick += delegate
-			{
-				T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && f.Modal);
-				if (form != null)
-				{
-					timer.Stop();
-					answer(form);
-				}
-			};
-			m_timers.Add(timer);
-			timer.Start();
-			AnswerMessages();
-		}
-
-		/// <summary>From now on message boxes are read and closed with the button m_messageButton.</summary>
-		void AnswerMessages()
-		{
-			if (m_messageTimer != null)
-				return;
-			m_messageTimer = new Timer();
-			m_messageTimer.Interval = 50;
-			m_messageTimer.Tick += delegate
-			{
-				foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.GetType().Name == "MessageBoxForm").ToArray())
-				{
-					BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
-					m_messages.Add((string)form.GetType().GetField("msgbox_text", flags).GetValue(form));
-					Button[] buttons = (Button[])form.GetType().GetField("buttons", flags).GetValue(form);
-					buttons.Where(b => b != null).OrderBy(b => b.Text.Replace("&", "") == m_messageButton ? 0 : 1).First().PerformClick();
-				}
-			};
-			m_timers.Add(m_messageTimer);
-			m_messageTimer.Start();
 		}
 
 		static void WritePrices(string equity, Func<int, float> close)
@@ -154,14 +58,14 @@ namespace GALVEFEN.Tests
 			set.m_constituants = new string[] { "TJDOWN", "TJUP" };
 			set.save(m_config);
 
-			CallHandler("candidatesButton_Activate");
+			Call("candidatesButton_Activate");
 			ComboBox indexSet = TestMainWindow.Field<ComboBox>(Window, "indexSet");
 			indexSet.SelectedItem = indexSet.Items.Cast<DataRowView>().First(r => (string)r["Name"] == "TJSEARCH");
 			CheckedListBox criteria = TestMainWindow.Field<CheckedListBox>(Window, "searchCheckedListBox");
 			for (int i = 0; i < criteria.Items.Count; i++)
 				criteria.SetItemChecked(i, i == 0);   // EMA9 above EMA21
 			TestMainWindow.Field<TextBox>(Window, "searchPeriod").Text = "5";
-			CallHandler("searchButton_Click");
+			Call("searchButton_Click");
 
 			ListBox matches = TestMainWindow.Field<ListBox>(Window, "searchMatchList");
 			Assert.Equal(new object[] { "TJUP" }, matches.Items.Cast<object>().ToArray());
@@ -184,7 +88,7 @@ namespace GALVEFEN.Tests
 				Idle();
 				Click(manage, "okButton");
 			});
-			CallHandler("manageIndicesMenu_Click");
+			Call("manageIndicesMenu_Click");
 
 			Indices indices = new Indices();
 			indices.load();
@@ -224,7 +128,7 @@ namespace GALVEFEN.Tests
 				Click(manage, "addButton");
 				Click(manage, "okButton");
 			});
-			CallHandler("manageSectorsMenu_Click");
+			Call("manageSectorsMenu_Click");
 
 			Sectors sectors = new Sectors();
 			sectors.load();
@@ -237,23 +141,22 @@ namespace GALVEFEN.Tests
 		public void AlertIsKeptInTheConfigFolderRaisedAtStartUpAndDeleted()
 		{
 			WritePrices("TJALERT", i => 12);
-			CallHandler("alertsButton_Activate");
+			Call("alertsButton_Activate");
 			TestMainWindow.Field<TextBox>(Window, "alertEquity").Text = "TJALERT";
 			TestMainWindow.Field<ComboBox>(Window, "leftAttribute").SelectedItem = "Close";
 			TestMainWindow.Field<ComboBox>(Window, "alertOperator").SelectedItem = "Greater Than";
 			TestMainWindow.Field<ComboBox>(Window, "rightAttribute").SelectedItem = "Value";
 			TestMainWindow.Field<TextBox>(Window, "rightValue").Text = "10";
-			CallHandler("addAlertButton_Click");
+			Call("addAlertButton_Click");
 
 			string file = Path.Combine(TestHome.Dir, "config", "Alerts.xml");
 			Assert.Contains("TJALERT", File.ReadAllText(file));
 
 			// The start-up check (Form1_Load) lists the triggered alerts in a pop-up.
-			AnswerMessages();
 			AlertManager.ProcessAlerts(m_config, true);
 			Assert.Contains("Alert: TJALERT Close is Greater Than Value (10)\r\n", m_messages.Last());
 
-			CallHandler("alertsButton_Activate");   // the list as the view shows it again
+			Call("alertsButton_Activate");   // the list as the view shows it again
 			DataGrid grid = TestMainWindow.Field<DataGrid>(Window, "alertGrid");
 			DataTable alerts = (DataTable)grid.DataSource;
 			int row = alerts.Rows.Cast<DataRow>().ToList().FindIndex(r => (string)r["Equity"] == "TJALERT");
@@ -262,14 +165,14 @@ namespace GALVEFEN.Tests
 				grid.UnSelect(i);
 			grid.Select(row);
 			m_messageButton = "Yes";
-			CallHandler("deleteAlertButton_Click");
+			Call("deleteAlertButton_Click");
 			Assert.DoesNotContain("TJALERT", File.ReadAllText(file));
 		}
 
 		[Fact]
 		public void LinksShowTheLinksPageInTheBrowser()
 		{
-			CallHandler("linksButton_Activate");
+			Call("linksButton_Activate");
 			Control browser = TestMainWindow.Field<Control>(Window, "axWebBrowser1");
 			Assert.True(browser.Visible);
 			Assert.Equal(TTBuildInfo.CYNENOR_LINKS, browser.Controls[0].Text);
@@ -294,7 +197,7 @@ namespace GALVEFEN.Tests
 				tasks.SetItemChecked(tasks.Items.Count - 1, true);
 				Invoke(journal, "exit_Activate", journal, EventArgs.Empty);
 			});
-			CallHandler("viewJournal_Activate");
+			Call("viewJournal_Activate");
 
 			DataSet notes = new DataSet();
 			notes.ReadXml(Path.Combine(TestHome.Dir, "data", stock + "Journal.xml"));
@@ -328,7 +231,7 @@ namespace GALVEFEN.Tests
 				Find<TextBox>(dialog, "daysToLoad").Text = "777";
 				Click(dialog, "okButton");
 			});
-			CallHandler("dataProfileMenu_Click");
+			Call("dataProfileMenu_Click");
 
 			Assert.True(m_config.useCSVEquityIndexedData);
 			Assert.False(m_config.useOnlineData);
@@ -348,7 +251,7 @@ namespace GALVEFEN.Tests
 				Find<TextBox>(dialog, "proxyPort").Text = "3128";
 				Click(dialog, "OK");
 			});
-			CallHandler("proxyConfiguration_Click");
+			Call("proxyConfiguration_Click");
 
 			Assert.True(m_config.useProxy);
 			Assert.Equal("3128", m_config.proxyPort);
@@ -364,7 +267,7 @@ namespace GALVEFEN.Tests
 			string file = Path.Combine(TestHome.Dir, "MasterConfig.xml");
 			MenuButtonItem internet = TestMainWindow.Field<MenuButtonItem>(Window, "internetAvailable");
 			internet.Checked = false;
-			CallHandler("internetAvailable_Click");
+			Call("internetAvailable_Click");
 			Assert.True(internet.Checked);
 			Assert.True(m_config.internetAvailable);
 			Assert.Contains("<internetAvailable>true</internetAvailable>", File.ReadAllText(file));
@@ -372,12 +275,12 @@ namespace GALVEFEN.Tests
 			MenuButtonItem autoUpdate = TestMainWindow.Field<MenuButtonItem>(Window, "autoUpdate");
 			bool before = m_config.autoUpdate;
 			string saved = File.ReadAllText(file);
-			CallHandler("autoUpdate_Click");
+			Call("autoUpdate_Click");
 			Assert.Equal(!before, m_config.autoUpdate);
 			Assert.Equal(m_config.autoUpdate, autoUpdate.Checked);
 			Assert.Equal(saved, File.ReadAllText(file));
-			CallHandler("autoUpdate_Click");
-			CallHandler("internetAvailable_Click");
+			Call("autoUpdate_Click");
+			Call("internetAvailable_Click");
 		}
 
 		[Fact]
@@ -388,7 +291,7 @@ namespace GALVEFEN.Tests
 				Find<TextBox>(dialog, "emailAddress").Text = "tj@example.com";
 				Click(dialog, "OK");
 			});
-			CallHandler("userDetailsMenu_Click");
+			Call("userDetailsMenu_Click");
 
 			Assert.Equal("tj@example.com", m_config.emailAddress);
 			Assert.Contains("<emailAddress>tj@example.com</emailAddress>", File.ReadAllText(Path.Combine(TestHome.Dir, "MasterConfig.xml")));
@@ -405,12 +308,12 @@ namespace GALVEFEN.Tests
 			List<Color> looks = new List<Color>();
 			for (int i = 0; i < handlers.Length; i++)
 			{
-				CallHandler(handlers[i]);
+				Call(handlers[i]);
 				Assert.Equal(themes[i], m_config.theme);
 				looks.Add(bars.BackColor);
 			}
 			Assert.Equal(handlers.Length, looks.Distinct().Count());
-			CallHandler("office2003LunaBlue_Activate");
+			Call("office2003LunaBlue_Activate");
 		}
 
 		[Fact]
@@ -419,10 +322,10 @@ namespace GALVEFEN.Tests
 			File.WriteAllText(Path.Combine(TestHome.Dir, "config", "Agreement.txt"), "TJ agreement text");
 			string about = null, agreement = null;
 			Answer<TTAbout>(dialog => { about = Find<Label>(dialog, "buildLabel").Text; Click(dialog, "OK"); });
-			CallHandler("aboutCyneNor_Click");
+			Call("aboutCyneNor_Click");
 			Answer<TTAgreement>(dialog => { agreement = Find<TextBox>(dialog, "agreementText").Text; Click(dialog, "OK"); });
-			CallHandler("agreementMenu_Click");
-			CallHandler("portfolioHelp_Click");
+			Call("agreementMenu_Click");
+			Call("portfolioHelp_Click");
 
 			Assert.Equal("Build " + TTBuildInfo.getBuild(), about);
 			Assert.Equal("TJ agreement text", agreement);
@@ -434,7 +337,6 @@ namespace GALVEFEN.Tests
 		{
 			string home = TestHome.Dir;
 			Form1 main = Window;
-			AnswerMessages();   // start-up alert pop-ups are read and closed
 			Form1 second = new Form1();
 			second.Init();
 			second.Show();
