@@ -109,7 +109,7 @@ namespace GALVEFEN
 			return -1;
 		}
 
-		private static T[] append<T>(T[] array, T item)
+		internal static T[] append<T>(T[] array, T item)
 		{
 			T[] result = new T[array.Length + 1];
 			array.CopyTo(result, 0);
@@ -138,10 +138,7 @@ namespace GALVEFEN
 		/// <summary>Adds the chart at the end, also when another chart has the same name.</summary>
 		public void addSavedChart(SavedChart chart)
 		{
-			SavedChart[] charts = new SavedChart[m_savedCharts.Length + 1];
-			m_savedCharts.CopyTo(charts, 0);
-			charts[m_savedCharts.Length] = chart;
-			m_savedCharts = charts;
+			m_savedCharts = SavedChart.append(m_savedCharts, chart);
 		}
 	}
 
