@@ -295,6 +295,41 @@ namespace GALVEFEN.Tests
 		}
 
 		[Fact]
+		public void ChartOpensWithTheTemplateNamedDefaultWhichKeepsNoneOfTheCodeOrDrawingsOfItsChart()
+		{
+			PricePanel panel = Chart("CJDEF");
+			Action<int, string> saveTemplate = (style, name) =>
+			{
+				Field<ComboBox>("chartStyleCombo").SelectedIndex = style;
+				Answer<NewTemplate>(dialog =>
+				{
+					Find<TextBox>(dialog, "templateName").Text = name;
+					Find<Button>(dialog, "OK").PerformClick();
+				});
+				Call("saveTemplate_Activate");
+			};
+			saveTemplate(2, "CJ candle");
+			panel.currentChart.addTrendLine(new TrendLine());
+			panel.currentChart.addOverlayChart("CJOVER");
+			saveTemplate(0, "Default");
+			SavedCharts templates;
+			using (StreamReader reader = new StreamReader(Path.Combine(TestHome.Dir, "config", "Templates.xml")))
+				templates = (SavedCharts)new System.Xml.Serialization.XmlSerializer(typeof(SavedCharts)).Deserialize(reader);
+			SavedChart saved = templates.m_savedCharts.Single(t => t.name == "Default");
+			Assert.Equal(1, saved.chartStyle);
+			Assert.Equal("", saved.equity);
+			Assert.Empty(saved.trendLines);
+			Assert.Empty(saved.overlayCharts);
+
+			// "Default" is not the first template, and a new chart takes it.
+			Assert.NotEqual("Default", templates.m_savedCharts[0].name);
+			Field<ComboBox>("chartStyleCombo").SelectedIndex = 2;
+			Chart("CJDEF2");
+			Assert.Equal("Default", Field<ComboBox>("templateCombo").Text);
+			Assert.Equal(1, ChartPanel.currentChart.chartStyle);
+		}
+
+		[Fact]
 		public void SavedChartIsListedUnderItsCodeAndReopensWithItsDrawings()
 		{
 			PricePanel panel = Chart("CJSAVE");

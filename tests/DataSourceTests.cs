@@ -106,6 +106,28 @@ namespace GALVEFEN.Tests
 		}
 
 		[Fact]
+		public void TodayIsNotAskedForBeforeItsDataTime()
+		{
+			string dir = Folder("delayed");
+			DateTime today = DateTime.Today;
+			for (DateTime day = today.AddDays(-7); day <= today; day = day.AddDays(1))
+				File.WriteAllText(Path.Combine(dir, day.ToString("yyyyMMdd") + ".TXT"), "DSTODAY," + day.ToString("yyyyMMdd") + ",1.0,1.5,0.5,1.2,100\r\n");
+			MasterConfig mc = Profile(m => { m.useCSVData = true; m.csvDataLocation = dir + "\\"; m.csvExtension = "TXT"; });
+			int hour = mc.dataAvailableHour;
+			mc.dataAvailableHour = 24;   // today's prices are never available yet
+			try
+			{
+				PriceData pd = Load(mc, "DSTODAY", "Daily", today.AddDays(-7), today);
+				Assert.Equal(5, pd.numPrices);   // the weekdays of the week before today
+				Assert.DoesNotContain(today, Dates(pd));
+			}
+			finally
+			{
+				mc.dataAvailableHour = hour;
+			}
+		}
+
+		[Fact]
 		public void IntradayEquityCsvKeepsTheBarsInsideTheRange()
 		{
 			string dir = Folder("intraday");
@@ -230,10 +252,10 @@ namespace GALVEFEN.Tests
 			try
 			{
 				nticker.stock s = new nticker.stock("DSTICK.AX", true);  // as the preferences add a holding
-				t.GetStockList["DSTICK"] = s;
+				t.GetStockList[s.symbol] = s;
 				t.GetStockDisplayList[s.symbol] = s;                      // as LoadDisplayList shows it
 				nticker.stock none = new nticker.stock("DSNONE.AX", true); // no price file: no quote line
-				t.GetStockList["DSNONE"] = none;
+				t.GetStockList[none.symbol] = none;
 				t.GetStockDisplayList[none.symbol] = none;
 				t.quotes.GetQuoteFromServer();
 				t.SetDisplayLocations();
@@ -256,6 +278,51 @@ namespace GALVEFEN.Tests
 				t.GetDisplay.OnExit();
 				t.Dispose();
 				server.Stop();
+			}
+		}
+
+		[Fact]
+		public void TickerSettingsApplyOnOkAndSavedSettingsComeBackInTheNextTicker()
+		{
+			MasterConfig mc = TestHome.Config;
+			Portfolio watch = new Portfolio("Watch").load(mc);
+			watch.addHolding("DSWATCH");
+			watch.save(mc);
+			WebStandIn.Server server = StandIn(mc, PriceFolder("tickersettings", "DSWATCH"));
+			nticker.ticker t = new nticker.ticker(), next = null;
+			try
+			{
+				nsettingsdlg.settingsdlg dialog = new nsettingsdlg.settingsdlg(t);
+				dialog.Show();
+				Func<string, System.Windows.Forms.Control> control = name => dialog.Controls.Find(name, true)[0];
+				control("OpacityTextBox").Text = "50";
+				control("QRefreshTimeTB").Text = "3000";
+				System.Windows.Forms.CheckedListBox stocks = (System.Windows.Forms.CheckedListBox)control("StockCLBox");
+				stocks.SetItemChecked(stocks.Items.IndexOf("DSWATCH.AX"), false);   // a Watch code, filed under its symbol
+				((System.Windows.Forms.Button)control("SaveButton")).PerformClick();
+				((System.Windows.Forms.Button)control("OKbutton")).PerformClick();
+				Assert.Equal(0.5, t.Opacity);
+				Assert.Equal(3000, t.QuoteInterval);
+				Assert.False(t.GetStockDisplayList.Contains("DSWATCH.AX"));
+
+				next = new nticker.ticker();
+				Assert.Equal(0.5, next.Opacity);
+				Assert.Equal(3000, next.QuoteInterval);
+				Assert.False(((nticker.stock)next.GetStockList["DSWATCH.AX"]).display);
+				Assert.False(next.GetStockDisplayList.Contains("DSWATCH.AX"));
+			}
+			finally
+			{
+				foreach (nticker.ticker ticker in new[] { t, next })
+					if (ticker != null)
+					{
+						ticker.GetDisplay.OnExit();
+						ticker.Dispose();
+					}
+				server.Stop();
+				watch.removeHolding("DSWATCH");
+				watch.save(mc);
+				File.Delete(Path.Combine(TestHome.Dir, "config", "Ticker.xml"));
 			}
 		}
 	}

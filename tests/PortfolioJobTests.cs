@@ -301,17 +301,18 @@ namespace GALVEFEN.Tests
 		}
 
 		[Fact]
-		public void ValueChartPlotsThePriceTimesTheUnitsHeldRisingWithThePrice()
+		public void ValueChartPlotsThePriceTimesTheUnitsHeldRisingWithThePriceAndOpensOnTheLatestValues()
 		{
 			WritePrices("PJVALUE");
 			ShowHolding("PJVALUE");
-			Buy(Today.AddDays(-60), "10", "100");
+			Buy(Today.AddDays(-10), "10", "100");
 			TabControl tabs = Field<TabControl>("configurationTabs");
 			tabs.SelectedTab = Field<TabPage>("value");
 			PricePanel prices = Field<PricePanel>("pricePanel");
-			prices.currentChart.indexScale = 5;
+			// The price chart at its home position: its last bar 40 px from the right edge.
+			prices.currentChart.indexScale = 20;
 			prices.currentChart.pricePanelBaseY = 0;
-			prices.currentChart.pricePanelBaseX = -40;   // scrolled to the first bar, as the < button stops
+			prices.currentChart.pricePanelBaseX = 20 * prices.m_priceData.numPrices - prices.Width + 40;
 			Panel panel = Field<Panel>("valuePanel");
 			Application.DoEvents();
 			TestMainWindow.Call("valuePanel_Paint", panel, null);
@@ -328,6 +329,7 @@ namespace GALVEFEN.Tests
 						line.Add(new Point(x, y));
 			Assert.NotEmpty(line);
 			Assert.True(line.First().Y > line.Last().Y + plotHeight / 2);
+			Assert.InRange(line.Last().X, panel.Width - 60, panel.Width - 20);
 			Assert.Equal(2, prices.currentChart.chartStyle);
 		}
 

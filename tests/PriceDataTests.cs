@@ -58,10 +58,14 @@ namespace GALVEFEN.Tests
 		}
 
 		[Fact]
-		public void FilterKeepsWholeDaysBetweenTheDates()
+		public void FilterKeepsWholeDaysBetweenTheDatesAndTheSector()
 		{
-			PriceData pd = Series("F", 1, 2, 3, 4, 5).filter(Day.AddDays(1).AddHours(15), Day.AddDays(3).AddHours(1));
+			PriceData series = Series("F", 1, 2, 3, 4, 5);
+			series.sector = "Banks";
+			// The From value carries the time, seconds included, of the moment it was set.
+			PriceData pd = series.filter(Day.AddDays(1).AddHours(15).AddSeconds(42).AddMilliseconds(7), Day.AddDays(3).AddHours(1));
 			Assert.Equal(new float[] { 2, 3, 4 }, pd.m_close);
+			Assert.Equal("Banks", pd.sector);
 		}
 
 		[Fact]
@@ -72,8 +76,10 @@ namespace GALVEFEN.Tests
 			for (int i = 0; i < closes.Length; i++)
 				closes[i] = i + 1;
 			PriceData daily = Series("P", closes);
+			daily.sector = "Miners";
 
 			PriceData monthly = daily.periodChange("Monthly");
+			Assert.Equal("Miners", monthly.sector);
 			Assert.Equal(2, monthly.numPrices);
 			Assert.Equal(new float[] { 1, 32 }, monthly.m_open);
 			Assert.Equal(new float[] { 31, 40 }, monthly.m_close);
@@ -85,6 +91,9 @@ namespace GALVEFEN.Tests
 			PriceData weekly = daily.periodChange("Weekly");
 			Assert.Equal(new float[] { 1, 7, 14, 21, 28, 35 }, weekly.m_open);
 			Assert.Equal(new float[] { 6, 13, 20, 27, 34, 40 }, weekly.m_close);
+			// A week's volume is the sum of its days' (day i has 100 * (i + 1)).
+			Assert.Equal(100 * (1 + 2 + 3 + 4 + 5 + 6), weekly.m_volume[0]);
+			Assert.Equal(100 * (35 + 36 + 37 + 38 + 39 + 40), weekly.m_volume[5]);
 		}
 	}
 }

@@ -74,6 +74,27 @@ namespace GALVEFEN.Tests
 		}
 
 		[Fact]
+		public void TurnoverSearchDropsACodeWithFewerBarsThanThePeriodsAskedFor()
+		{
+			PriceData prices = new PriceData();
+			prices.equity = "TJTURN";
+			prices.BeginCachedAdd();
+			for (int i = 60; i > 0; i--)
+				prices.AddCachedPrice(10.5f, 9.5f, 10, 10, DateTime.Today.AddDays(-i).Ticks, 1000000);   // turnover 10,000,000 a day
+			prices.EndCachedAdd();
+			prices.save(TestHome.Dir);
+			Indice set = Indice.load("TJTURN", m_config);
+			set.m_constituants = new string[] { "TJTURN" };
+			set.save(m_config);
+			CheckedListBox criteria = new CheckedListBox();
+			criteria.Items.AddRange(new object[] { "EMA9 below", "EMA9 above", "Turnover", "Golden cross", "EMA9 cross" });
+			criteria.SetItemChecked(2, true);
+
+			Assert.Equal(new string[] { "TJTURN" }, CandidateSet.executeSearch(criteria, "5", "TJTURN", m_config));
+			Assert.Empty(CandidateSet.executeSearch(criteria, "70", "TJTURN", m_config));
+		}
+
+		[Fact]
 		public void ManageIndexSetsAddsASetAndAMemberThroughItsDialogs()
 		{
 			Answer<ManageIndices>(manage =>

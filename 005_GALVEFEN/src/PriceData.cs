@@ -335,12 +335,13 @@ namespace GALVEFEN
 				if(m_low[i] < ((PriceData)tmpAggregates[index]).m_low[0])
 					((PriceData)tmpAggregates[index]).m_low[0] = m_low[i];
 				((PriceData)tmpAggregates[index]).m_close[0] = m_close[i];
-				((PriceData)tmpAggregates[index]).m_volume[0] = m_volume[i];
+				((PriceData)tmpAggregates[index]).m_volume[0] += m_volume[i];
 				lastPeriod = index;
 				lastClose = m_close[i];
 			}
 			PriceData retPd = new PriceData();
 			retPd.equity = this.equity;
+			retPd.sector = this.sector;
 			// The result goes through the cached add, so bars with zero prices or repeated dates
 			// are dropped again; an unknown period string gives every bar key 0, which collapses
 			// them into one bar.
@@ -362,13 +363,13 @@ namespace GALVEFEN
 		public PriceData filter(DateTime fromDate, DateTime toDate)
 		{
 			//Round off to start and end of day
-			fromDate = fromDate.AddHours(fromDate.Hour*-1);
-			fromDate = fromDate.AddMinutes(fromDate.Minute*-1);
+			fromDate = fromDate.Date;
 			toDate = toDate.AddHours(23-toDate.Hour);
 			toDate = toDate.AddMinutes(59-toDate.Minute);
 			
 			PriceData retPd = new PriceData();
 			retPd.equity = this.equity;
+			retPd.sector = this.sector;
 			retPd.BeginCachedAdd();
 			for(int i = 0; i < this.numPrices; i++)
 			{

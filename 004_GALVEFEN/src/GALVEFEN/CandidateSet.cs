@@ -65,7 +65,7 @@ namespace GALVEFEN
 		{
 			string[] candidates = null;
 			// The period counts back from the newest bar. Values above the number of loaded bars
-			// mark an equity as failing rather than throwing, except in the turnover filter.
+			// mark an equity as failing rather than throwing.
 			int SEARCHPERIOD = Convert.ToInt32(searchPeriod);
 
 			if(selectedIndex != "")
@@ -236,9 +236,8 @@ namespace GALVEFEN
 						{
 							for(int j=1;j<=SEARCHPERIOD;j++)
 							{
-								// No length check here, so a SEARCHPERIOD larger than numPrices
-								// indexes before the array start.
-								if((prices.m_close[prices.numPrices-j] * prices.m_volume[prices.numPrices-j]) < 1000000)
+								// Too few bars drop the equity, as in the other filters.
+								if(prices.numPrices < j || (prices.m_close[prices.numPrices-j] * prices.m_volume[prices.numPrices-j]) < 1000000)
 								{
 									goodEquity = false;
 									break;

@@ -426,6 +426,10 @@ namespace GALVEFEN
 			// Paths and login are loaded whatever the format, so switching format in the dialog
 			// still shows the saved values.
 			csvLocation.Text = m_masterConfig.csvDataLocation;
+			// The list picks an item that matches ignoring case; a saved spelling of its own is
+			// added so the box keeps it (file names are case-sensitive).
+			if(!csvExtension.Items.Contains(m_masterConfig.csvExtension))
+				csvExtension.Items.Add(m_masterConfig.csvExtension);
 			csvExtension.Text = m_masterConfig.csvExtension;
 			metastockLocation.Text = m_masterConfig.metastockDataLocation;
 

@@ -138,7 +138,6 @@ namespace GALVEFEN
                     }
 
                     DateTime incrementFromDate = fromDate;
-                    DateTime incrementToDate = toDate;
 
                     // delayed data protection
                     if (toDate.Date.CompareTo(DateTime.Now.Date) > 0)
@@ -154,6 +153,7 @@ namespace GALVEFEN
                             toDate = toDate.AddDays(-1);
                         }
                     }
+                    DateTime incrementToDate = toDate;
 
                     if (priceData.numPrices == 0)
                     {

@@ -73,6 +73,7 @@ namespace GALVEFEN
 				}
 				ovPriceData.EndCachedAdd();
 				ovPriceData.description = description;
+				ovPriceData.equity = overlayEquity;
 
 				// The array grows by one each time, so earlier overlays keep their order and the
 				// new one goes last.

@@ -105,6 +105,11 @@ namespace GALVEFEN
 			// panel.
 			bool dynamic = pricePanel.currentChart.useDynamicPriceRange;
 			pricePanel.currentChart.useDynamicPriceRange = false;
+			// The value series starts at the first purchase, so for drawing it is moved by the bars
+			// it lacks and by the difference in width, to end where the price chart ends; the
+			// price chart's scroll offset is restored below.
+			int baseX = pricePanel.currentChart.pricePanelBaseX;
+			pricePanel.currentChart.pricePanelBaseX -= pricePanel.currentChart.indexScale * (pricePanel.m_priceData.numPrices - priceData.numPrices) + ((Control)valuePanel).Width - pricePanel.Width;
 			
 			if(!panelSelect)
 			{
@@ -128,8 +133,9 @@ namespace GALVEFEN
 					pricePanel.drawDateAxis(((Control)valuePanel).CreateGraphics(), (((Control)valuePanel).Height - pricePanel.dateBorder), ((Control)valuePanel).Width, priceData);
 				}
 			}
-			// Restores the dynamic-range flag saved above.
+			// Restores the dynamic-range flag and the scroll offset saved above.
 			pricePanel.currentChart.useDynamicPriceRange = dynamic;
+			pricePanel.currentChart.pricePanelBaseX = baseX;
 		}
 
 		/// <summary>
@@ -526,7 +532,9 @@ namespace GALVEFEN
 
 		private void menuItem3_Click(object sender, System.EventArgs e) 
 		{
-			Help.ShowHelp(this, helpProvider1.HelpNamespace);
+			// The help file lies in the home folder; the viewer is another program, so it gets the
+			// path in the system's own form.
+			Help.ShowHelp(this, Path.Combine(masterConfig.masterHome.Replace('\\', Path.DirectorySeparatorChar), helpProvider1.HelpNamespace));
 		}
 
 		private void valuePanel_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e) 
@@ -814,9 +822,9 @@ namespace GALVEFEN
 				{								
 					((ComboBox)templateCombo).Items.Add(savedCharts.m_savedCharts[i].name);
 				}
-				((ComboBox)templateCombo).SelectedText = "Default";
 				if(loadDefaultTemplate)
 				{
+					((ComboBox)templateCombo).SelectedItem = "Default";
 					if(((ListControl)templateCombo).SelectedIndex < 0 && ((ComboBox)templateCombo).Items.Count > 0)
 					{
 						((ListControl)templateCombo).SelectedIndex = 0;

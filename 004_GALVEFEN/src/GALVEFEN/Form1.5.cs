@@ -244,8 +244,13 @@ namespace GALVEFEN
 		//=================================================================
 		private void SetWatchCellFormat(object sender, DataGridFormatCellEventArgs e) 
 		{
-			// Same rule as the holdings grid. Column 3 is "Change" in the watch style too.
-			if ( System.Convert.ToSingle(watchGrid[e.Row, 3]) > 0 )
+			// Same rule as the holdings grid. Column 3 is "Change" in the watch style too; a member
+			// with no change (no prices, or only one) is shown as unchanged.
+			if ( watchGrid[e.Row, 3] is DBNull )
+			{
+				e.BackBrush = new SolidBrush(Color.LightBlue);
+			}
+			else if ( System.Convert.ToSingle(watchGrid[e.Row, 3]) > 0 )
 			{
 				e.BackBrush = new SolidBrush(Color.LightGreen);
 			}

@@ -446,12 +446,14 @@ namespace GALVEFEN
 
                 dataRow = dataTable.NewRow();
                 dataRow["Equity"] = this.watch.holdings[holdings];
-                // Reads the last element, so a share with no price data (numPrices of 0) indexes
-                // at -1 and throws here; nothing in this method catches it.
+                // A share with no price data gets no figures.
+                if (priceData.numPrices > 0)
+                {
                 dataRow["Last Change"] = new System.DateTime(priceData.m_date[priceData.numPrices - 1]).ToShortDateString();
 
                 dataRow["Last Volume"] = Convert.ToString(priceData.m_volume[priceData.numPrices - 1]);
                 dataRow["Last Price"] = Convert.ToString(priceData.m_close[priceData.numPrices - 1]);
+                }
 
                 // Change columns need two closes; with a single price the row keeps the table's
                 // default for "Change" and "% Change", which are left unset.

@@ -118,8 +118,14 @@ namespace GALVEFEN
 			if (templateName.Text == "")
 				return;
 
+			// A template keeps the chart's style, scale setting, period, panels and indicators; not
+			// its code, dates, position, drawings or overlays, which belong to one chart.
 			SavedChart template = new SavedChart();
-			m_currentChart.CopyTo(ref template);
+			template.chartStyle = m_currentChart.chartStyle;
+			template.useDynamicPriceRange = m_currentChart.useDynamicPriceRange;
+			template.period = m_currentChart.period;
+			template.numPanels = m_currentChart.numPanels;
+			template.indicators = m_currentChart.indicators;
 			template.name = templateName.Text;
 
 			// A template of the same name is replaced, since the first template of a name is the

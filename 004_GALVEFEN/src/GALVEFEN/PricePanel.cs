@@ -244,7 +244,6 @@ namespace GALVEFEN
                 // the next mouse move does not draw an "erase" pass that would instead leave a
                 // stray pair behind.
                 this.crossHairDetails.crossHairsDrawn = false;
-                if (this.m_priceData.numPrices == 0) return;
                 if (Width == 0 || Height == 0) return;
 
                 this.pricePanelImage = new Bitmap(this.Width, this.Height);
@@ -284,6 +283,8 @@ namespace GALVEFEN
                     secondaryPanelInfo[i].axisMaxHeight = this.indicatorAxisPanels[i].Height;
                     secondaryPanelInfo[i].axisMaxWidth = this.indicatorAxisPanels[i].Width;
                 }
+                // With no prices the blank pictures are shown, so no earlier chart stays drawn.
+                if (this.m_priceData.numPrices == 0) { this.pricePanel_Paint(this, null); return; }
 
                 // Plot positions (m_indexPlot and the high/low plots) are computed for every bar
                 // before anything is drawn. Highlights, markers, the date axis and hover
@@ -345,7 +346,7 @@ namespace GALVEFEN
 
                 for (int i = 0; i < this.currentChart.trendLines.Length; i++)
                 {
-                    TTDraw.drawTrendLine(this.currentChart.trendLines[i], primaryPanelInfo, this.m_priceData, this.currentChart);
+                    TTDraw.drawTrendLine(ref this.currentChart.trendLines[i], primaryPanelInfo, this.m_priceData, this.currentChart);
                 }
                 for (int i = 0; i < this.currentChart.fibonaccis.Length; i++)
                 {
@@ -1317,9 +1318,8 @@ namespace GALVEFEN
 
         private void drawOperation(float price, DateTime operationDate)
         {
-            // Drawn straight to the screen, not to pricePanelImage, so these marks are lost on the
-            // next Paint re-blit.
-            Graphics g = this.CreateGraphics();
+            // Drawn into pricePanelImage, so the marks are copied to the screen with the chart.
+            Graphics g = Graphics.FromImage(this.pricePanelImage);
             Pen myPen = new Pen(Color.Green);
             myPen.Width = 1;
 

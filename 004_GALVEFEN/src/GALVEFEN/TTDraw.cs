@@ -200,18 +200,19 @@ namespace GALVEFEN
 			g.DrawRectangle(pen, x - 3, y - 3, 6, 6);
 		}
 
-		public static void drawTrendLine(TrendLine t, Indicators.PanelInfo panel, PriceData priceData, SavedChart chart)
+		/// <summary>Puts the line's current screen ends into X1,Y1 and X2,Y2, which the move command reads.</summary>
+		public static void drawTrendLine(ref TrendLine t, Indicators.PanelInfo panel, PriceData priceData, SavedChart chart)
 		{
-			int x1 = convertDateTimeToMouseX(t.fromDate, priceData, chart);
-			int y1 = convertPriceToMouseY(t.fromPrice, priceData, panel.maxHeight, chart);
-			int x2 = convertDateTimeToMouseX(t.toDate, priceData, chart);
-			int y2 = convertPriceToMouseY(t.toPrice, priceData, panel.maxHeight, chart);
+			t.X1 = convertDateTimeToMouseX(t.fromDate, priceData, chart);
+			t.Y1 = convertPriceToMouseY(t.fromPrice, priceData, panel.maxHeight, chart);
+			t.X2 = convertDateTimeToMouseX(t.toDate, priceData, chart);
+			t.Y2 = convertPriceToMouseY(t.toPrice, priceData, panel.maxHeight, chart);
 			Pen pen = new Pen(Color.FromArgb(t.lineColor), t.selected ? 2 : 1);
-			panel.g.DrawLine(pen, x1, y1, x2, y2);
+			panel.g.DrawLine(pen, t.X1, t.Y1, t.X2, t.Y2);
 			if (t.selected)
 			{
-				drawHandle(panel.g, pen, x1, y1);
-				drawHandle(panel.g, pen, x2, y2);
+				drawHandle(panel.g, pen, t.X1, t.Y1);
+				drawHandle(panel.g, pen, t.X2, t.Y2);
 			}
 		}
 

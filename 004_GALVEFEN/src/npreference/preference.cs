@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Drawing;
+using System.IO;
 using System.Xml;
 using nsettingsdlg;
 
@@ -24,9 +25,10 @@ namespace npreference
 		private string xmlFile;
 
 		/// <summary>
-		/// Loads the Portfolio and Watch holdings from the master config and adds any not already
-		/// present as displayed ".AX" stocks keyed by the bare holding code; the font is then reset
-		/// to 8 pt regular Verdana.
+		/// Starts from an opaque, top-most ticker asking for quotes every 6 minutes in 8 pt regular
+		/// Verdana, takes the saved list and options from config\Ticker.xml when it exists, then
+		/// adds the Portfolio and Watch holdings not already present as displayed ".AX" stocks
+		/// keyed by their symbol.
 		/// </summary>
 		public preference(SortedList pQList)
 		{
@@ -34,25 +36,30 @@ namespace npreference
             GALVEFEN.Portfolio portfolio = new GALVEFEN.Portfolio("Portfolio").load(config);
             GALVEFEN.Portfolio watch = new GALVEFEN.Portfolio("Watch").load(config);
 
+            mOpacity = 1.0;
+            mRefreshTime = 360000;
+            mTopMost = true;
+            mFontName = "Verdana";
+			mFontSize = 8;
+			mFontStyle = FontStyle.Regular;
+            xmlFile = config.masterHome + "\\config\\Ticker.xml";
+            if (File.Exists(xmlFile))
+                ReadXMLDoc(pQList);
+			mFont = new Font(mFontName,mFontSize,mFontStyle);
+
             for (int i = 0; i < portfolio.holdings.Length; i++) {
                 // The Contains check skips codes held in both lists, because SortedList.Add throws
                 // on a duplicate key.
-                if (!pQList.Contains(portfolio.holdings[i])) {
-                    pQList.Add(portfolio.holdings[i],new nticker.stock(portfolio.holdings[i] + ".AX", true));
+                if (!pQList.Contains(portfolio.holdings[i] + ".AX")) {
+                    pQList.Add(portfolio.holdings[i] + ".AX",new nticker.stock(portfolio.holdings[i] + ".AX", true));
                 }
             }
 
             for (int i = 0; i < watch.holdings.Length; i++) {
-                if (!pQList.Contains(watch.holdings[i])) {
-                    pQList.Add(watch.holdings[i],new nticker.stock(watch.holdings[i] + ".AX", true));
+                if (!pQList.Contains(watch.holdings[i] + ".AX")) {
+                    pQList.Add(watch.holdings[i] + ".AX",new nticker.stock(watch.holdings[i] + ".AX", true));
                 }
             }
-
-
-            mFontName = "Verdana";
-			mFontSize = 8;
-			mFontStyle = FontStyle.Regular;
-			mFont = new Font(mFontName,mFontSize,mFontStyle);
 		}
 
 		/// <summary>

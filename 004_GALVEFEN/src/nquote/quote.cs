@@ -168,7 +168,9 @@ namespace nquote
 					}
 					record = StockStreamReader.ReadLine();
 				}
-				
+				// An open response holds one of the two connections allowed to the server, so the
+				// third request would wait for ever on the window's thread.
+				wresp.Close();
 			}
 			catch(Exception)
 			{

@@ -806,7 +806,7 @@ namespace nsettingsdlg
 			// settingsdlg
 			// 
 			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
-			this.ClientSize = new System.Drawing.Size(292, 284);
+			this.ClientSize = new System.Drawing.Size(292, 304);
 			this.ControlBox = false;
 			this.Controls.Add(this.SaveButton);
 			this.Controls.Add(this.Cancelbutton);

@@ -435,14 +435,15 @@ namespace nticker
 
 		public void LoadSettings()
 		{
-			// FontWidth is set by hand to match the 8-point font and is not measured.
-			FontWidth = 8;
-			Font = new Font("Verdana",8);
-			Opacity = 1.00;
-			// This replaces the 10000 ms interval set in InitializeComponent. 360000 ms is 6
-			// minutes between quote requests.
-			GetStockTimer.Interval = 360000;			
-			TopMost = true;	
+			// The preference object holds the options; its starting values are an 8-point
+			// Verdana, opaque, top-most ticker asking for quotes every 360000 ms (6 minutes).
+			// FontWidth follows the font's size, as in SetDisplayLocations.
+			FontWidth = (int)Math.Ceiling(pref.FontDisplay.SizeInPoints);
+			Font = pref.FontDisplay;
+			Opacity = pref.Opacity;
+			// This replaces the 10000 ms interval set in InitializeComponent.
+			GetStockTimer.Interval = pref.RefreshTime;
+			TopMost = pref.TopMost;
 		}		
 
 		public void LoadDisplayList()
