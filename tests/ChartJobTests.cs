@@ -274,17 +274,23 @@ namespace GALVEFEN.Tests
 			Assert.Equal(Color.Black.ToArgb(), panel.currentChart.markers[1].markerColor);
 		}
 
+		/// <summary>Picks the chart style (the combo's index) and saves the chart as a template through Save Tpl.</summary>
+		void SaveTemplate(int style, string name)
+		{
+			Field<ComboBox>("chartStyleCombo").SelectedIndex = style;
+			Answer<NewTemplate>(dialog =>
+			{
+				Find<TextBox>(dialog, "templateName").Text = name;
+				Find<Button>(dialog, "OK").PerformClick();
+			});
+			Call("saveTemplate_Activate");
+		}
+
 		[Fact]
 		public void TemplateSavedFromTheChartIsOfferedAndAppliedByTheTemplateList()
 		{
 			PricePanel panel = Chart("CJTPL");
-			Field<ComboBox>("chartStyleCombo").SelectedIndex = 3;
-			Answer<NewTemplate>(dialog =>
-			{
-				Find<TextBox>(dialog, "templateName").Text = "CJ equivolume";
-				Find<Button>(dialog, "OK").PerformClick();
-			});
-			Call("saveTemplate_Activate");
+			SaveTemplate(3, "CJ equivolume");
 			ComboBox templates = Field<ComboBox>("templateCombo");
 			Assert.Contains("CJ equivolume", templates.Items.Cast<object>());
 
@@ -298,23 +304,11 @@ namespace GALVEFEN.Tests
 		public void ChartOpensWithTheTemplateNamedDefaultWhichKeepsNoneOfTheCodeOrDrawingsOfItsChart()
 		{
 			PricePanel panel = Chart("CJDEF");
-			Action<int, string> saveTemplate = (style, name) =>
-			{
-				Field<ComboBox>("chartStyleCombo").SelectedIndex = style;
-				Answer<NewTemplate>(dialog =>
-				{
-					Find<TextBox>(dialog, "templateName").Text = name;
-					Find<Button>(dialog, "OK").PerformClick();
-				});
-				Call("saveTemplate_Activate");
-			};
-			saveTemplate(2, "CJ candle");
+			SaveTemplate(2, "CJ candle");
 			panel.currentChart.addTrendLine(new TrendLine());
 			panel.currentChart.addOverlayChart("CJOVER");
-			saveTemplate(0, "Default");
-			SavedCharts templates;
-			using (StreamReader reader = new StreamReader(Path.Combine(TestHome.Dir, "config", "Templates.xml")))
-				templates = (SavedCharts)new System.Xml.Serialization.XmlSerializer(typeof(SavedCharts)).Deserialize(reader);
+			SaveTemplate(0, "Default");
+			SavedCharts templates = DialogTests.ReadCharts(Path.Combine(TestHome.Dir, "config", "Templates.xml"));
 			SavedChart saved = templates.m_savedCharts.Single(t => t.name == "Default");
 			Assert.Equal(1, saved.chartStyle);
 			Assert.Equal("", saved.equity);

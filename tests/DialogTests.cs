@@ -27,7 +27,7 @@ namespace GALVEFEN.Tests
 			Find<Button>(form, button).PerformClick();
 		}
 
-		static SavedCharts ReadCharts(string file)
+		internal static SavedCharts ReadCharts(string file)
 		{
 			using (StreamReader reader = new StreamReader(file))
 				return (SavedCharts)new XmlSerializer(typeof(SavedCharts)).Deserialize(reader);
