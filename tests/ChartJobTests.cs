@@ -420,7 +420,7 @@ namespace GALVEFEN.Tests
 		}
 
 		[Fact]
-		public void DailyProfileWritesSixSegmentsForEachDayOfTheChart()
+		public void DailyProfileWritesEverySegmentOfEachDayOfTheChart()
 		{
 			PricePanel panel = Chart("CJPROFILE");
 			// C:\ is taken as a folder "C:" of the working directory here (MONO_IOMAP maps no drives).
@@ -432,10 +432,11 @@ namespace GALVEFEN.Tests
 				Call("dailyProfile_Activate");
 				string[] lines = File.ReadAllLines(Path.Combine(folder, "DailyProfile.txt"));
 				Assert.StartsWith("Date,Name", lines[0]);
-				Assert.Equal(1 + 6 * Bars, lines.Length);
+				Assert.Equal(1 + 7 * Bars, lines.Length);
 				DateTime first = DateTime.Today.AddDays(-Bars);
 				Assert.Equal(first.ToShortDateString() + ",Pre-Open," + first + ",10,10,11,9,2,0,0", lines[1]);
 				Assert.StartsWith(first.ToShortDateString() + ",Close,", lines[6]);
+				Assert.StartsWith(first.ToShortDateString() + ",After Hours,", lines[7]);
 			}
 			finally
 			{

@@ -175,7 +175,11 @@ namespace GALVEFEN.Tests
 			File.WriteAllBytes(Path.Combine(letter, "F4.dat"), dat.ToArray());
 			MasterConfig mc = Profile(m => { m.useMetastockData = true; m.metastockDataLocation = db + "\\"; });
 
-			PriceData pd = Load(mc, "DSMETA", "Daily", Jan2, Jan2.AddDays(3));
+			PriceData pd;
+			// Another program holding the files open to read them does not stop the load.
+			using (File.Open(Path.Combine(letter, "EMASTER"), FileMode.Open, FileAccess.Read, FileShare.Read))
+			using (File.Open(Path.Combine(letter, "F4.dat"), FileMode.Open, FileAccess.Read, FileShare.Read))
+				pd = Load(mc, "DSMETA", "Daily", Jan2, Jan2.AddDays(3));
 
 			Assert.Equal(new[] { Jan2, Jan2.AddDays(1) }, Dates(pd));
 			Assert.Equal(new float[] { 11, 12 }, pd.m_open.Take(2));   // no open in a 5-field file: the close

@@ -313,6 +313,7 @@ namespace GALVEFEN.Tests
 			prices.currentChart.indexScale = 20;
 			prices.currentChart.pricePanelBaseY = 0;
 			prices.currentChart.pricePanelBaseX = 20 * prices.m_priceData.numPrices - prices.Width + 40;
+			prices.currentChart.chartStyle = 0;
 			Panel panel = Field<Panel>("valuePanel");
 			Application.DoEvents();
 			TestMainWindow.Call("valuePanel_Paint", panel, null);
@@ -330,7 +331,8 @@ namespace GALVEFEN.Tests
 			Assert.NotEmpty(line);
 			Assert.True(line.First().Y > line.Last().Y + plotHeight / 2);
 			Assert.InRange(line.Last().X, panel.Width - 60, panel.Width - 20);
-			Assert.Equal(2, prices.currentChart.chartStyle);
+			// Drawn as a line, the price chart keeps its own style.
+			Assert.Equal(0, prices.currentChart.chartStyle);
 		}
 
 		[Fact]

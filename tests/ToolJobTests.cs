@@ -120,8 +120,16 @@ namespace GALVEFEN.Tests
 		[Fact]
 		public void ImportedIndexSetTakesTheNameColumnOfEachRowAfterTheHeader()
 		{
+			Assert.Equal(new string[] { "TJA", "TJB" }, Import("TJIMPORT", "Code\tName\tSector\nTJA\tAlpha Ltd \tMining\nTJB\tBeta Ltd\tBanks\n", true));
+			// Skip First unticked: the first row is a member too, and so is a last row with no newline.
+			Assert.Equal(new string[] { "TJC", "TJD" }, Import("TJIMPORT2", "TJC\tGamma\tMining\nTJD\tDelta\tBanks", false));
+		}
+
+		/// <summary>Imports the text as a set of three columns, names in column 1; the file is closed after.</summary>
+		string[] Import(string set, string text, bool skipFirst)
+		{
 			string file = Path.Combine(TestHome.Dir, "tj-import.txt");
-			File.WriteAllText(file, "Code\tName\tSector\nTJA\tAlpha Ltd \tMining\nTJB\tBeta Ltd\tBanks\n");
+			File.WriteAllText(file, text);
 			Indices indices = new Indices();
 			indices.load();
 			NewIndice import = new NewIndice();
@@ -129,13 +137,13 @@ namespace GALVEFEN.Tests
 			import.setImportFile(file);
 			import.setMasterConfig(m_config);
 			import.Show();
-			Find<TextBox>(import, "indiceName").Text = "TJIMPORT";
+			Find<TextBox>(import, "indiceName").Text = set;
 			Find<TextBox>(import, "numColumns").Text = "3";
 			Find<TextBox>(import, "nameColumn").Text = "1";
-			Find<CheckBox>(import, "skipFirst").Checked = true;
+			Find<CheckBox>(import, "skipFirst").Checked = skipFirst;
 			Click(import, "OK");
-
-			Assert.Equal(new string[] { "TJA", "TJB" }, Indice.load("TJIMPORT", m_config).m_constituants);
+			File.Open(file, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Close();
+			return Indice.load(set, m_config).m_constituants;
 		}
 
 		[Fact]

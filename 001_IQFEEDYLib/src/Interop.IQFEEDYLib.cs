@@ -234,7 +234,7 @@ namespace IQFEEDYLib
 			System.Threading.Monitor.Enter(this);
 			try
 			{
-				int count = this.m_aEventSinkHelpers.Count;
+				int count = this.m_aEventSinkHelpers == null ? 0 : this.m_aEventSinkHelpers.Count;
 				int i = 0;
 				if (0 < count)
 				{
@@ -310,7 +310,7 @@ namespace IQFEEDYLib
 			System.Threading.Monitor.Enter(this);
 			try
 			{
-				int count = this.m_aEventSinkHelpers.Count;
+				int count = this.m_aEventSinkHelpers == null ? 0 : this.m_aEventSinkHelpers.Count;
 				int i = 0;
 				if (0 < count)
 				{
@@ -374,7 +374,7 @@ namespace IQFEEDYLib
 			System.Threading.Monitor.Enter(this);
 			try
 			{
-				int count = this.m_aEventSinkHelpers.Count;
+				int count = this.m_aEventSinkHelpers == null ? 0 : this.m_aEventSinkHelpers.Count;
 				int i = 0;
 				if (0 < count)
 				{
@@ -438,7 +438,7 @@ namespace IQFEEDYLib
 			System.Threading.Monitor.Enter(this);
 			try
 			{
-				int count = this.m_aEventSinkHelpers.Count;
+				int count = this.m_aEventSinkHelpers == null ? 0 : this.m_aEventSinkHelpers.Count;
 				int i = 0;
 				if (0 < count)
 				{
@@ -502,7 +502,7 @@ namespace IQFEEDYLib
 			System.Threading.Monitor.Enter(this);
 			try
 			{
-				int count = this.m_aEventSinkHelpers.Count;
+				int count = this.m_aEventSinkHelpers == null ? 0 : this.m_aEventSinkHelpers.Count;
 				int i = 0;
 				if (0 < count)
 				{
@@ -566,7 +566,7 @@ namespace IQFEEDYLib
 			System.Threading.Monitor.Enter(this);
 			try
 			{
-				int count = this.m_aEventSinkHelpers.Count;
+				int count = this.m_aEventSinkHelpers == null ? 0 : this.m_aEventSinkHelpers.Count;
 				int i = 0;
 				if (0 < count)
 				{
@@ -630,7 +630,7 @@ namespace IQFEEDYLib
 			System.Threading.Monitor.Enter(this);
 			try
 			{
-				int count = this.m_aEventSinkHelpers.Count;
+				int count = this.m_aEventSinkHelpers == null ? 0 : this.m_aEventSinkHelpers.Count;
 				int i = 0;
 				if (0 < count)
 				{
@@ -694,7 +694,7 @@ namespace IQFEEDYLib
 			System.Threading.Monitor.Enter(this);
 			try
 			{
-				int count = this.m_aEventSinkHelpers.Count;
+				int count = this.m_aEventSinkHelpers == null ? 0 : this.m_aEventSinkHelpers.Count;
 				int i = 0;
 				if (0 < count)
 				{

@@ -104,7 +104,7 @@ namespace GALVEFEN
 			for(int i=0; i < segmentArray.Count; i++){
 
 				// Write out the segments
-				for(int j=0; j < ((DailyProfile)segmentArray[i]).profileSegments.Count-1; j++){
+				for(int j=0; j < ((DailyProfile)segmentArray[i]).profileSegments.Count; j++){
 					fileWriter.Write(((DailyProfile)segmentArray[i]).segmentDate.ToShortDateString());	
 					
 					DailyProfile.DailySegment daySeg =(DailyProfile.DailySegment)((DailyProfile)segmentArray[i]).profileSegments[j];
@@ -160,7 +160,9 @@ namespace GALVEFEN
 			if(this.dividendsGrid.CurrentCell.RowNumber>=0 && ((DataSet)dividendsGrid.DataSource).Tables["Dividends"].Rows.Count > 0)
 			{
 				DividendForm editDividendForm = new DividendForm();
-				editDividendForm.setDataGrid(dividendsGrid,dividendsGrid.CurrentCell.RowNumber);
+				// The dialog takes the index in the table of the row the grid shows, sorted or not.
+				DataRow editRow = ((DataRowView)((CurrencyManager)dividendsGrid.BindingContext[dividendsGrid.DataSource, dividendsGrid.DataMember]).List[dividendsGrid.CurrentCell.RowNumber]).Row;
+				editDividendForm.setDataGrid(dividendsGrid,editRow.Table.Rows.IndexOf(editRow));
 				// Saving and refreshing run once the dialog closes, whatever it returned.
 				editDividendForm.ShowDialog();
 
@@ -194,9 +196,9 @@ namespace GALVEFEN
 				dr = MessageBox.Show("Are you sure you want to delete this entry?", "Delete Entry?", MessageBoxButtons.YesNo, MessageBoxIcon.Warning );
 				if (dr == DialogResult.Yes)
 				{
-					// The grid's current row number is used directly as the index into the
-					// Dividends rows.
-					DataRow deleteRow = ((DataSet)dividendsGrid.DataSource).Tables["Dividends"].Rows[dividendsGrid.CurrentCell.RowNumber];
+					// The grid's current row number counts the rows in the order the grid shows
+					// them, sorted or not, so the row is taken from the grid's own list.
+					DataRow deleteRow = ((DataRowView)((CurrencyManager)dividendsGrid.BindingContext[dividendsGrid.DataSource, dividendsGrid.DataMember]).List[dividendsGrid.CurrentCell.RowNumber]).Row;
 					((DataSet)dividendsGrid.DataSource).Tables["Dividends"].Rows.Remove(deleteRow);
 
 					// save changes to portfolio
@@ -223,9 +225,10 @@ namespace GALVEFEN
 		/// <param name="e"></param>
 		private void ReportPeriod_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			// The year list starts disabled on every change. Only Financial Year and Calendar Year
-			// turn it back on.
+			// The year list and the dates start disabled on every change. Only Financial Year and
+			// Calendar Year turn the list back on, and Date Range the dates.
 			financialYears.Enabled = false;
+			reportFromDate.Enabled = reportToDate.Enabled = false;
 			financialYears.Items.Clear();
 			// Ten entries, newest first: the current year, then the nine before it. Index 0
 			// selects the current year.
@@ -260,6 +263,7 @@ namespace GALVEFEN
 			// Same steps as ReportPeriod_SelectedIndexChanged, applied to the portfolio report
 			// controls.
 			financialYearsPort.Enabled = false;
+			reportFromDatePort.Enabled = reportToDatePort.Enabled = false;
 			financialYearsPort.Items.Clear();
 			for(int i=0; i < 10; i++){
 				financialYearsPort.Items.Add(DateTime.Now.AddYears(-1*i).Year);

@@ -248,8 +248,8 @@ namespace GALVEFEN
 		#endregion
 
 		/// <summary>
-		/// Any exception inside the body is swallowed, and the dialog is disposed whether or not
-		/// the row was written.
+		/// Any exception inside the body is told in a message box, and the dialog is disposed
+		/// whether or not the row was written.
 		/// </summary>
 		private void OK_Click(object sender, System.EventArgs e)
 		{
@@ -350,8 +350,9 @@ namespace GALVEFEN
 					}
 				}
 			}
-			catch (Exception)
+			catch (Exception e3)
 			{
+				MessageBox.Show("Could not save the purchase : " + e3.Message);
 			}
 			//destroy form
 			this.Dispose();

@@ -420,6 +420,9 @@ namespace GALVEFEN
 			else if (m_masterConfig.useIQFeed)
 			{
 				dataFormat.SelectedIndex = 5; 
+				// Choosing the format picks United States, so the saved country is put back.
+				if(countryCombo.Items.Contains(m_masterConfig.homeCountry))
+					countryCombo.SelectedIndex = countryCombo.Items.IndexOf(m_masterConfig.homeCountry);
 				intraday.Enabled = true;
 			}
 

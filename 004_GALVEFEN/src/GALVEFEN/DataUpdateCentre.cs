@@ -319,6 +319,8 @@ namespace GALVEFEN
             }
             catch (Exception exc)
             {
+                // A load that failed part way is not a success.
+                success = false;
                 Visible = false;
                 FindForm().Focus();
             }

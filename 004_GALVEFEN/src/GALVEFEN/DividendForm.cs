@@ -677,11 +677,12 @@ namespace GALVEFEN
                     dividendRow["NumberIssued"] = 0;
                 }
 			}
-			catch (Exception)
+			catch (Exception e3)
 			{
+				MessageBox.Show("Could not save the dividend : " + e3.Message);
 			}
-			// Dispose runs whether the row was written or an exception was swallowed, so a failure
-			// while writing leaves the dialog closed and the row possibly half filled.
+			// Dispose runs whether or not the row was written, so a failure while writing is told
+			// and leaves the dialog closed and the row possibly half filled.
 			Dispose();
 		}
 

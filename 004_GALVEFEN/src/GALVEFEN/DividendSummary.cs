@@ -85,9 +85,9 @@ namespace GALVEFEN
 				// Each file is read as a whole serialized DataSet, so any file matching the
 				// pattern must hold one.
 				XmlSerializer xs1 = new XmlSerializer(typeof(DataSet));
-				StreamReader reader1 = new StreamReader (files[i]);
-				System.Data.DataSet b = (System.Data.DataSet)xs1.Deserialize(reader1);
-				reader1.Close();
+				System.Data.DataSet b;
+				using(StreamReader reader1 = new StreamReader (files[i]))
+					b = (System.Data.DataSet)xs1.Deserialize(reader1);
 
 				for (int j = 0; j < b.Tables["Dividends"].Rows.Count; j++)
 				{

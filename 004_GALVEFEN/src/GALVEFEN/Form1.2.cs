@@ -16,6 +16,8 @@ namespace GALVEFEN
 		static void Main() 
 		{
 		    Form1 frm = new Form1();
+		    if (frm.IsDisposed)
+		        return;
 		    try
 		    {
   		        frm.Init();
@@ -69,9 +71,8 @@ namespace GALVEFEN
 				// An unreadable SavedCharts.xml falls back to an empty set rather than stopping
 				// start-up.
 				try{
-					StreamReader savedChartsRead = new StreamReader(masterConfig.masterHome+"\\config\\SavedCharts.xml");
-	    	    	savedCharts = (SavedCharts)savedChartsSer.Deserialize(savedChartsRead);    	    	
-	    	    	savedChartsRead.Close();
+					using(StreamReader savedChartsRead = new StreamReader(masterConfig.masterHome+"\\config\\SavedCharts.xml"))
+	    	    		savedCharts = (SavedCharts)savedChartsSer.Deserialize(savedChartsRead);
 				}
 				catch(Exception)
 				{
@@ -235,9 +236,9 @@ namespace GALVEFEN
 				// first.
 				if(File.Exists(masterConfig.masterHome+"\\data\\"+m_equity+"History.xml"))
 				{
-					StreamReader rs = new StreamReader(masterConfig.masterHome+"\\data\\"+m_equity+"History.xml");
-					pricePanel.priceDataSet = (DataSet)dataReader.Deserialize(rs);
-					rs.Close();
+					// Closed also when the file does not read, as the file is then written anew.
+					using(StreamReader rs = new StreamReader(masterConfig.masterHome+"\\data\\"+m_equity+"History.xml"))
+						pricePanel.priceDataSet = (DataSet)dataReader.Deserialize(rs);
 			
 					purchasesGrid.SetDataBinding(pricePanel.priceDataSet,"Purchases");
 					bStop=true;
@@ -260,7 +261,7 @@ namespace GALVEFEN
 				if(!bStop)
 					this.purchasesGridInit();
 				if(!divStop)
-					this.purchasesGridInit();
+					this.dividendsGridInit();
 				if(!struStop)
 					structureGridInit();
 
@@ -601,12 +602,13 @@ namespace GALVEFEN
 						rows[i]["Total Current"] = Convert.ToInt32(rows[i]["Total Current"])+Convert.ToInt32(prevRow["Total Current"]);
 						int prevCurrent = Convert.ToInt32(prevRow["Total Current"]);
 						int volume = Math.Abs(Convert.ToInt32(rows[i]["Volume"]));
-						// Walks the unsorted table rows from the end and uses up buy volumes until
-						// the sold volume is covered. The cost taken is subtracted from the
+						// Walks the rows before the sale, in date order, from the latest back and
+						// uses up buy volumes until the sold volume is covered, so the earliest
+						// parcels are the ones sold. The cost taken is subtracted from the
 						// previous total cost to give the new average.
-						for(int j=rows.Length-1;volume>0 && j>=0;j--)
+						for(int j=i-1;volume>0 && j>=0;j--)
 						{
-							DataRow buyRow = purchasesSet.Tables["Purchases"].Rows[j];
+							DataRow buyRow = rows[j];
 							if(
 							   Convert.ToString(buyRow["Operation"]) == "Bought" ||
 							   Convert.ToString(buyRow["Operation"]) == "Rights Issue" ||

@@ -111,29 +111,33 @@ namespace GALVEFEN
 			int baseX = pricePanel.currentChart.pricePanelBaseX;
 			pricePanel.currentChart.pricePanelBaseX -= pricePanel.currentChart.indexScale * (pricePanel.m_priceData.numPrices - priceData.numPrices) + ((Control)valuePanel).Width - pricePanel.Width;
 			
+			// Chart style 2 is forced on the shared currentChart while drawing, and restored below.
+			int style = pricePanel.currentChart.chartStyle;
 			if(!panelSelect)
 			{
-				// Chart style 2 is forced on the shared currentChart and is not restored
-				// afterwards.
 				pricePanel.currentChart.chartStyle = 2;
 				if(priceData.numPrices > 0)
 				{
-					// Plots are computed and drawn one bar at a time, and each call makes a new
-					// Graphics object from the panel.
+					// Plots are computed and drawn one bar at a time, on one Graphics object of
+					// the panel that is released after the axes.
+					Graphics valueGraphics = ((Control)valuePanel).CreateGraphics();
 					for(int i = 0; i < priceData.numPrices; i++)
 					{
 						// The plot height leaves out dateBorder so the date axis fits beneath the
 						// bars.
-						TTDraw.calculatePlots(((Control)valuePanel).CreateGraphics(), (((Control)valuePanel).Height - pricePanel.dateBorder), ((Control)valuePanel).Width, priceData, i, 0, pricePanel.currentChart);
-						TTDraw.drawPrice(((Control)valuePanel).CreateGraphics(), ((Control)valuePanel).Height, ((Control)valuePanel).Width, priceData, i, Color.Black, pricePanel.currentChart);
+						TTDraw.calculatePlots(valueGraphics, (((Control)valuePanel).Height - pricePanel.dateBorder), ((Control)valuePanel).Width, priceData, i, 0, pricePanel.currentChart);
+						TTDraw.drawPrice(valueGraphics, ((Control)valuePanel).Height, ((Control)valuePanel).Width, priceData, i, Color.Black, pricePanel.currentChart);
 					}
 					// The price axis is drawn on its own control, separate from the value panel.
-					pricePanel.drawPriceAxis(((Control)valueDataPriceAxis).CreateGraphics(),((Control)valueDataPriceAxis).Height, ((Control)valueDataPriceAxis).Width, priceData, 100000);
-					pricePanel.drawPriceAxisLines(((Control)valuePanel).CreateGraphics(), (((Control)valuePanel).Height - pricePanel.dateBorder), ((Control)valuePanel).Width, priceData, 100000);
-					pricePanel.drawDateAxis(((Control)valuePanel).CreateGraphics(), (((Control)valuePanel).Height - pricePanel.dateBorder), ((Control)valuePanel).Width, priceData);
+					using(Graphics axisGraphics = ((Control)valueDataPriceAxis).CreateGraphics())
+						pricePanel.drawPriceAxis(axisGraphics,((Control)valueDataPriceAxis).Height, ((Control)valueDataPriceAxis).Width, priceData, 100000);
+					pricePanel.drawPriceAxisLines(valueGraphics, (((Control)valuePanel).Height - pricePanel.dateBorder), ((Control)valuePanel).Width, priceData, 100000);
+					pricePanel.drawDateAxis(valueGraphics, (((Control)valuePanel).Height - pricePanel.dateBorder), ((Control)valuePanel).Width, priceData);
+					valueGraphics.Dispose();
 				}
 			}
-			// Restores the dynamic-range flag and the scroll offset saved above.
+			// Restores the chart style, the dynamic-range flag and the scroll offset saved above.
+			pricePanel.currentChart.chartStyle = style;
 			pricePanel.currentChart.useDynamicPriceRange = dynamic;
 			pricePanel.currentChart.pricePanelBaseX = baseX;
 		}
@@ -362,9 +366,8 @@ namespace GALVEFEN
 					pricePanel.currentChart.addIndicator(indicator);
 				}
 			}
-			// The check mark flips only when a panel was chosen. When removing, panelIndex stays
-			// -1, so a checked item stays checked after its indicator is removed.
-			if(panelIndex != -1)
+			// The check mark flips when the indicator was removed or a panel was chosen for it.
+			if(menuItem.Checked || panelIndex != -1)
 			{
 				menuItem.Checked = !(menuItem.Checked);
 			}

@@ -435,6 +435,8 @@ namespace GALVEFEN
 					FileStream impFile = System.IO.File.Open(open.FileName,System.IO.FileMode.Open,System.IO.FileAccess.Read,System.IO.FileShare.Read);
 					StreamReader impReader = new StreamReader(impFile);
 					string markers = impReader.ReadToEnd();
+					// Closed once read, so a record that does not parse leaves no file open.
+					impReader.Close();
 					// Splitting on both comma and newline turns the file into one flat list, so
 					// each record must be exactly three fields: date, price, colour. A missing
 					// field shifts every record after it.

@@ -156,6 +156,7 @@ namespace GALVEFEN
             RiskEvaluation eval = new RiskEvaluation();
             eval.setMasterConfig(masterConfig);
             eval.ShowDialog();
+            eval.Dispose();
             // The panel is given the configuration again after the dialog closes, in case the risk
             // evaluation changed it.
             pricePanel.m_masterConfig = masterConfig;

@@ -311,11 +311,11 @@ namespace GALVEFEN
 			}
 			catch
 			{
-				// If the designer code throws, the form is disposed, but execution still falls
-				// through into the second try block. That block then works on controls that may be
-				// null, and any resulting exception is reported by the catch below.
+				// If the designer code throws, the form is disposed and construction ends here;
+				// Main then starts nothing.
 				MessageBox.Show("Your installation is not correct, please reinstall or contact " + TTBuildInfo.CYNENOR_SUPPORT_EMAIL);
 				Dispose();
+				return;
 			}
 			try
 			{

@@ -397,15 +397,17 @@ namespace GALVEFEN
 				// generate path
 				if(File.Exists(masterConfig.masterHome+"\\indices\\"+name+".xml")){
 					XmlSerializer soap = new XmlSerializer(typeof(Indice));
-					StreamReader sr = new StreamReader(masterConfig.masterHome+"\\indices\\"+name+".xml");
-					XmlTextReader xr = new XmlTextReader(sr);
-					// External resources are not resolved while reading.
-					xr.XmlResolver = null;
-					xr.WhitespaceHandling = WhitespaceHandling.Significant;
-					xr.Normalization = true;
-					Indice temp = (Indice)soap.Deserialize(xr);
-					sr.Close();
-					return temp;
+					// Closed also when the file does not read.
+					using(StreamReader sr = new StreamReader(masterConfig.masterHome+"\\indices\\"+name+".xml"))
+					{
+						XmlTextReader xr = new XmlTextReader(sr);
+						// External resources are not resolved while reading.
+						xr.XmlResolver = null;
+						xr.WhitespaceHandling = WhitespaceHandling.Significant;
+						xr.Normalization = true;
+						Indice temp = (Indice)soap.Deserialize(xr);
+						return temp;
+					}
 				}else{
 					Indice nI = new Indice();
 					nI.m_name = name;
@@ -446,13 +448,15 @@ namespace GALVEFEN
 				// generate path
 				if(File.Exists(masterConfig.masterHome+"\\config\\indices.xml")){
 					XmlSerializer soap = new XmlSerializer(typeof(DataSet));
-					StreamReader sr = new StreamReader(masterConfig.masterHome+"\\config\\indices.xml");
-					XmlTextReader xr = new XmlTextReader(sr);
-					xr.XmlResolver = null;
-					xr.WhitespaceHandling = WhitespaceHandling.Significant;
-					xr.Normalization = true;
-					indices = (DataSet)soap.Deserialize(xr);
-					sr.Close();
+					// Closed also when the file does not read.
+					using(StreamReader sr = new StreamReader(masterConfig.masterHome+"\\config\\indices.xml"))
+					{
+						XmlTextReader xr = new XmlTextReader(sr);
+						xr.XmlResolver = null;
+						xr.WhitespaceHandling = WhitespaceHandling.Significant;
+						xr.Normalization = true;
+						indices = (DataSet)soap.Deserialize(xr);
+					}
 				}else{
 					// The fallback is an empty Indices table with string Name and FileName
 					// columns. It is built the same way whether the file is absent or reading it

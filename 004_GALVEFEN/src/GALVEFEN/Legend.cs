@@ -70,8 +70,7 @@ namespace GALVEFEN
 		private void Legend_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
 		{
 			// Draws on a new Graphics from CreateGraphics rather than e.Graphics. The font,
-			// brushes, pen and this Graphics are never disposed, so each repaint allocates new GDI
-			// objects.
+			// brushes, pen and this Graphics are released at the end of each repaint.
 			Graphics g = CreateGraphics();
 			Font f = new Font("Arial", 10, GraphicsUnit.Pixel);
 			SolidBrush b = new SolidBrush(Color.Black);
@@ -95,6 +94,8 @@ namespace GALVEFEN
 			SolidBrush b4 = new SolidBrush(Color.Blue);
 			g.DrawRectangle(pen, Width - 20, 21, 8, 8);
 			g.FillRectangle(b4, Width - 20, 21, 8, 8);			
+			foreach (IDisposable gdiObject in new IDisposable[] { g, f, b, pen, b2, b3, b4 })
+				gdiObject.Dispose();
 		}
 	}
 }

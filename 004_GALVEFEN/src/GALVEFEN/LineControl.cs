@@ -58,10 +58,9 @@ namespace GALVEFEN
 		{
 			base.OnPaint (pe);
 			this.BackColor = Color.Transparent;
-			Pen pen = new Pen(Color.Aqua);
-			// Location is in parent coordinates but is drawn here in this control's own space, so
-			// the line runs from the control's offset back to its top-left corner.
-			pe.Graphics.DrawLine(pen, Location.X, Location.Y, 0, 0);
+			// The line runs across the control's own area, from its far corner to its top-left.
+			using(Pen pen = new Pen(Color.Aqua))
+				pe.Graphics.DrawLine(pen, Width, Height, 0, 0);
 		}
 	}
 

@@ -289,9 +289,8 @@ namespace GALVEFEN
 
 					constList.Items.Clear();
 
-					// Jumps to the last index, not the one being edited, before the list is
-					// refreshed.
-					indiceList.SelectedIndex = indiceList.Items.Count - 1;
+					// The edited index stays selected while the list is refreshed.
+					indiceList.SelectedItem = row;
 					indiceList_SelectedIndexChanged(sender, e);
 				}
 
@@ -326,7 +325,7 @@ namespace GALVEFEN
 
 				constList.Items.Clear();
 
-				indiceList.SelectedIndex = indiceList.Items.Count - 1;
+				indiceList.SelectedItem = row;
 			}
 
 			indiceList_SelectedIndexChanged(sender, e);

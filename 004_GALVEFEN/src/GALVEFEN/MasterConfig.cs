@@ -172,18 +172,16 @@ namespace GALVEFEN
 			}
 			catch(Exception )
 			{
-				// Unlike the registry path, this one has no trailing backslash; the separator
-				// check below allows for both.
-				masterHome = Directory.GetCurrentDirectory();
+				// The working directory, with the same trailing backslash as the registry path.
+				masterHome = Directory.GetCurrentDirectory()+"\\";
 			}
 			MasterConfig tm;
 			// A missing or unreadable file falls back to the constructor defaults.
 			try
 			{
 				XmlSerializer deserializer = new XmlSerializer(typeof(MasterConfig));
-				StreamReader reader = new StreamReader(masterHome+"MasterConfig.xml");
-				tm = (MasterConfig)deserializer.Deserialize(reader);
-				reader.Close();
+				using(StreamReader reader = new StreamReader(masterHome+"MasterConfig.xml"))
+					tm = (MasterConfig)deserializer.Deserialize(reader);
 			}
 			catch
 			{
@@ -219,21 +217,21 @@ namespace GALVEFEN
 			//NETQUOTE Auto setup
 			if (TTBuildInfo.TTNetQuoteVersion)
 			{
-				useCSVData=true;
-				useMetastockData=false;
-				useOnlineData=false;
-				useNetQuoteData=true;
-				useCSVEquityIndexedData=false;
-				dataAvailableHour=16;
-				dataAvailableMinute=30;
-				country="Australia";
-				homeCountry="Australia";
+				tm.useCSVData=true;
+				tm.useMetastockData=false;
+				tm.useOnlineData=false;
+				tm.useNetQuoteData=true;
+				tm.useCSVEquityIndexedData=false;
+				tm.dataAvailableHour=16;
+				tm.dataAvailableMinute=30;
+				tm.country="Australia";
+				tm.homeCountry="Australia";
 				if (!System.IO.Directory.Exists(masterHome+"\\nqdata\\"))
 				{
 					System.IO.Directory.CreateDirectory(masterHome+"\\nqdata\\");
 				}
-				csvDataLocation=masterHome+"\\nqdata\\";
-				csvExtension="TXT";
+				tm.csvDataLocation=masterHome+"\\nqdata\\";
+				tm.csvExtension="TXT";
 			}
 
 			s_masterConfig = tm;

@@ -35,9 +35,12 @@ namespace GALVEFEN
                 MessageBox.Show("Error while reading from MetaStock Database");
                 return false;
             }
+            // Kept outside the try, so a failed read still closes the files.
+            FileStream eMasterFile = null, equityDatFile = null;
             try
             {
-                FileStream eMasterFile = File.Open(metaHome + "\\EMASTER", FileMode.Open);
+                // The files are only read, so they open read-only and may be held open by others.
+                eMasterFile = File.Open(metaHome + "\\EMASTER", FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
                 Byte[] bytes = new byte[eMasterFile.Length];
                 emashdr eMasterHeader = new emashdr();
                 emasdat eMasterData = new emasdat();
@@ -58,7 +61,7 @@ namespace GALVEFEN
                         // The record's file number names the price file, e.g. 12 gives F12.dat in
                         // the same folder.
                         String equityFile = metaHome + "\\F" + Convert.ToString((int)eMasterData.file_num) + ".dat";
-                        FileStream equityDatFile = File.Open(equityFile, FileMode.Open);
+                        equityDatFile = File.Open(equityFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
                         Byte[] myEquityArray = new byte[equityDatFile.Length];
                         equityDatFile.Read(myEquityArray, 0, (int)equityDatFile.Length);
                         // A 7-field file stores an open price. The 5-field layout has none, so
@@ -122,6 +125,8 @@ namespace GALVEFEN
             }
             catch
             {
+                if (eMasterFile != null) eMasterFile.Close();
+                if (equityDatFile != null) equityDatFile.Close();
                 MessageBox.Show("Error while reading from MetaStock Database");
                 return false;
             }

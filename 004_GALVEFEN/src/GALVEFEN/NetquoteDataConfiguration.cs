@@ -199,13 +199,14 @@ namespace GALVEFEN
 				m_masterConfig.homeCountry = "Australia";
 				m_masterConfig.cynenorUser = cynenorUser.Text;
 				m_masterConfig.cynenorPassword = cynenorPassword.Text;
-				// This is the only field that can fail to parse. When it does, the earlier
-				// assignments stay in place and the config is still saved below.
+				// This is the only field that can fail to parse. When it does, the dialog stays
+				// open to correct it, and nothing is saved yet.
 				m_masterConfig.defaultDisplayDays = Convert.ToInt32(daysToLoad.Text);
 			}
 			catch(Exception)
 			{
 				MessageBox.Show("Please ensure you have entered valid details, such as a number for the days to display");
+				return;
 			}
 			m_masterConfig.save();
 			this.Dispose();

@@ -230,6 +230,7 @@ namespace GALVEFEN
                         string filePath = this.m_importFile;
                         StreamReader fileReader = new StreamReader(filePath);
                         string fileBuffer = fileReader.ReadToEnd();
+                        fileReader.Close();
                         // Tabs and newlines both split, so every row is flattened into one array.
                         // numColumns must match the file's column count for the rows to line up.
                         string[] fields = fileBuffer.Split('\t', '\n');
@@ -237,17 +238,19 @@ namespace GALVEFEN
                         int i = 0;
                         if (skipFirst.Checked == true)
                         {
-                            i = nColumns - 1;
+                            i = nColumns;
                         }
-                        for (int j = i; j < fields.Length - nColumns; j += nColumns)
+                        // A row counts when all its columns are there, the last row too when no
+                        // newline follows it.
+                        for (int j = i; j <= fields.Length - nColumns; j += nColumns)
                         {
                             nNames++;
                         }
                         string[] names = new string[nNames];
                         int k = 0;
-                        // Names start at the second row. With 6 columns and name column 1, fields
-                        // 6, 12, 18... are read, and the name column is 1-based.
-                        for (int j = nColumns; j < fields.Length - nColumns; j += nColumns)
+                        // With skip-first, names start at the second row: with 6 columns and name
+                        // column 1, fields 6, 12, 18... are read, and the name column is 1-based.
+                        for (int j = i; j <= fields.Length - nColumns; j += nColumns)
                         {
                             // Trailing spaces are trimmed from each name.
                             names[k] = fields[j+nNameColumn-1].TrimEnd(' ');

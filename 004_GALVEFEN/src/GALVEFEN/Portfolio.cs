@@ -152,9 +152,8 @@ namespace GALVEFEN
 			try
 			{
 				XmlSerializer deserializer = new XmlSerializer(typeof(Portfolio));
-				StreamReader reader = new System.IO.StreamReader(masterConfig.masterHome + m_name + ".xml");
-				p = (Portfolio)deserializer.Deserialize(reader);
-				reader.Close();
+				using(StreamReader reader = new System.IO.StreamReader(masterConfig.masterHome + m_name + ".xml"))
+					p = (Portfolio)deserializer.Deserialize(reader);
 			}
 			catch
 			{

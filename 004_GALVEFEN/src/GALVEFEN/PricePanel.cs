@@ -201,10 +201,10 @@ namespace GALVEFEN
             this.equityDetail.Width = base.Width - (controlSpacing * 2);
             this.mouseDetail.Top = this.equityDetail.Bottom;
             this.mouseDetail.Width = this.equityDetail.Width;
-            // The price panel's Top is set only after the detail boxes are placed under panelTop.
-            // The axis panel's Top was copied from the old Top earlier in this method, so it lines
-            // up with the new position only on the next call.
+            // The price panel's Top is set only after the detail boxes are placed under panelTop,
+            // and the axis panel then takes the new Top.
             base.Top = this.mouseDetail.Bottom;
+            this.priceAxisPanel.Top = base.Top;
             base.Left = panelLeft + controlSpacing;
             for (int j = 0; j < num; j++)
             {
@@ -246,12 +246,18 @@ namespace GALVEFEN
                 this.crossHairDetails.crossHairsDrawn = false;
                 if (Width == 0 || Height == 0) return;
 
+                // The pictures of the last redraw are released before new ones are made.
+                foreach (Bitmap[] images in new Bitmap[][] { new Bitmap[] { this.pricePanelImage, this.pricePanelAxisImage }, this.indicatorPanelImage, this.indicatorPanelAxisImage })
+                    if (images != null)
+                        foreach (Bitmap image in images)
+                            if (image != null)
+                                image.Dispose();
                 this.pricePanelImage = new Bitmap(this.Width, this.Height);
                 this.pricePanelAxisImage = new Bitmap(this.priceAxisPanel.Width, this.priceAxisPanel.Height);
 
                 Indicators.PanelInfo primaryPanelInfo = new Indicators.PanelInfo();
                 primaryPanelInfo.g = Graphics.FromImage(this.pricePanelImage);
-                primaryPanelInfo.g.FillRectangle(new SolidBrush(Color.White), 0, 0, this.Width, this.Height);
+                primaryPanelInfo.g.FillRectangle(Brushes.White, 0, 0, this.Width, this.Height);
                 // The bottom dateBorder pixels are reserved for date labels, so the plot height
                 // excludes them. The same Height - dateBorder is passed to every price/mouse-Y
                 // conversion so they stay consistent.
@@ -259,7 +265,7 @@ namespace GALVEFEN
                 primaryPanelInfo.maxWidth = this.Width;
 
                 primaryPanelInfo.axisg = Graphics.FromImage(this.pricePanelAxisImage);
-                primaryPanelInfo.axisg.FillRectangle(new SolidBrush(Color.White), 0, 0, this.priceAxisPanel.Width, this.priceAxisPanel.Height);
+                primaryPanelInfo.axisg.FillRectangle(Brushes.White, 0, 0, this.priceAxisPanel.Width, this.priceAxisPanel.Height);
                 primaryPanelInfo.axisMaxHeight = this.priceAxisPanel.Height;
                 primaryPanelInfo.axisMaxWidth = this.priceAxisPanel.Width;
 
@@ -274,12 +280,12 @@ namespace GALVEFEN
 
                     secondaryPanelInfo[i] = new Indicators.PanelInfo();
                     secondaryPanelInfo[i].g = Graphics.FromImage(this.indicatorPanelImage[i]);
-                    secondaryPanelInfo[i].g.FillRectangle(new SolidBrush(Color.White), 0, 0, this.indicatorPanels[i].Width, this.indicatorPanels[i].Height);
+                    secondaryPanelInfo[i].g.FillRectangle(Brushes.White, 0, 0, this.indicatorPanels[i].Width, this.indicatorPanels[i].Height);
                     secondaryPanelInfo[i].maxHeight = this.indicatorPanels[i].Height;
                     secondaryPanelInfo[i].maxWidth = this.indicatorPanels[i].Width;
 
                     secondaryPanelInfo[i].axisg = Graphics.FromImage(this.indicatorPanelAxisImage[i]);
-                    secondaryPanelInfo[i].axisg.FillRectangle(new SolidBrush(Color.White), 0, 0, this.indicatorAxisPanels[i].Width, this.indicatorAxisPanels[i].Height);
+                    secondaryPanelInfo[i].axisg.FillRectangle(Brushes.White, 0, 0, this.indicatorAxisPanels[i].Width, this.indicatorAxisPanels[i].Height);
                     secondaryPanelInfo[i].axisMaxHeight = this.indicatorAxisPanels[i].Height;
                     secondaryPanelInfo[i].axisMaxWidth = this.indicatorAxisPanels[i].Width;
                 }
@@ -357,35 +363,45 @@ namespace GALVEFEN
 
                 if (this.pricePanelAxisImage != null)
                 {
-                    this.paintPriceAxis(Graphics.FromImage(
-                        this.pricePanelAxisImage),
+                    this.paintPriceAxis(primaryPanelInfo.axisg,
                         maxHeight,
                         this.priceAxisPanel.Width,
                         this.m_priceData);
                 }
                 if (this.pricePanelImage != null)
                 {
-                    this.paintPriceAxisLines(Graphics.FromImage(
-                        this.pricePanelImage),
+                    this.paintPriceAxisLines(primaryPanelInfo.g,
                         this.Height - this.dateBorder,
                         this.Width,
                         this.m_priceData);
+                }
+                // The pictures are drawn; their Graphics objects are released.
+                primaryPanelInfo.g.Dispose();
+                primaryPanelInfo.axisg.Dispose();
+                foreach (Indicators.PanelInfo panelInfo in secondaryPanelInfo)
+                {
+                    panelInfo.g.Dispose();
+                    panelInfo.axisg.Dispose();
                 }
 
                 // Rendering goes to off-screen bitmaps first and is then copied to each panel.
                 // Paint only re-blits these bitmaps, so the chart is not recomputed on every
                 // repaint.
                 if (this.pricePanelImage != null)
-                    this.CreateGraphics().DrawImage(this.pricePanelImage, 0, 0);
+                    using (Graphics screen = this.CreateGraphics())
+                        screen.DrawImage(this.pricePanelImage, 0, 0);
                 if (this.pricePanelAxisImage != null)
-                    this.priceAxisPanel.CreateGraphics().DrawImage(this.pricePanelAxisImage, 0, 0);
+                    using (Graphics screen = this.priceAxisPanel.CreateGraphics())
+                        screen.DrawImage(this.pricePanelAxisImage, 0, 0);
 
                 for (int i = 0; i < this.indicatorPanels.Length; i++)
                 {
                     if (this.indicatorPanelImage != null && this.indicatorPanelImage[i] != null)
-                        this.indicatorPanels[i].CreateGraphics().DrawImage(this.indicatorPanelImage[i], 0, 0);
+                        using (Graphics screen = this.indicatorPanels[i].CreateGraphics())
+                            screen.DrawImage(this.indicatorPanelImage[i], 0, 0);
                     if (this.indicatorPanelAxisImage != null && this.indicatorPanelAxisImage[i] != null)
-                        this.indicatorAxisPanels[i].CreateGraphics().DrawImage(this.indicatorPanelAxisImage[i], 0, 0);
+                        using (Graphics screen = this.indicatorAxisPanels[i].CreateGraphics())
+                            screen.DrawImage(this.indicatorPanelAxisImage[i], 0, 0);
                 }
             }
             catch (Exception)
@@ -402,16 +418,20 @@ namespace GALVEFEN
                     return;
 
                 if (this.pricePanelImage != null)
-                    this.CreateGraphics().DrawImage(this.pricePanelImage, 0, 0);
+                    using (Graphics screen = this.CreateGraphics())
+                        screen.DrawImage(this.pricePanelImage, 0, 0);
                 if (this.pricePanelAxisImage != null)
-                    this.priceAxisPanel.CreateGraphics().DrawImage(this.pricePanelAxisImage, 0, 0);
+                    using (Graphics screen = this.priceAxisPanel.CreateGraphics())
+                        screen.DrawImage(this.pricePanelAxisImage, 0, 0);
 
                 for (int i = 0; i < this.indicatorPanels.Length; i++)
                 {
                     if (this.indicatorPanelImage != null && this.indicatorPanelImage[i] != null)
-                        this.indicatorPanels[i].CreateGraphics().DrawImage(this.indicatorPanelImage[i], 0, 0);
+                        using (Graphics screen = this.indicatorPanels[i].CreateGraphics())
+                            screen.DrawImage(this.indicatorPanelImage[i], 0, 0);
                     if (this.indicatorPanelAxisImage != null && this.indicatorPanelAxisImage[i] != null)
-                        this.indicatorAxisPanels[i].CreateGraphics().DrawImage(this.indicatorPanelAxisImage[i], 0, 0);
+                        using (Graphics screen = this.indicatorAxisPanels[i].CreateGraphics())
+                            screen.DrawImage(this.indicatorPanelAxisImage[i], 0, 0);
                 }
             }
             catch (Exception)
@@ -1075,6 +1095,7 @@ namespace GALVEFEN
                 this.fibonacci.Y1 = base.PointToClient(new Point(e.X, e.Y)).Y;
                 this.fibonacci.fromDate = TTDraw.convertMouseXToDate(fibonacci.X1, this.m_priceData, this.currentChart);
                 this.fibonacci.fromPrice = TTDraw.convertMouseYToPrice(fibonacci.Y1, this.m_priceData, this.Height - this.dateBorder, this.currentChart);
+                this.fibonacci.horizontal = true;
                 this.fibonacci.complete = false;
             }
         }

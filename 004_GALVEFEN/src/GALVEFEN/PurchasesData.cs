@@ -68,9 +68,9 @@ namespace GALVEFEN
 			for (int i=0;i<files.Length;i++)
 			{
 				XmlSerializer serializer = new XmlSerializer(typeof(System.Data.DataSet));
-				StreamReader reader = new StreamReader(files[i]);
-				System.Data.DataSet ds = (System.Data.DataSet)serializer.Deserialize(reader);
-				reader.Close();
+				System.Data.DataSet ds;
+				using(StreamReader reader = new StreamReader(files[i]))
+					ds = (System.Data.DataSet)serializer.Deserialize(reader);
 
 				for (int j=0;j<ds.Tables["Purchases"].Rows.Count;j++)
 				{

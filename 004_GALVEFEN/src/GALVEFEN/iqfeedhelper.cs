@@ -71,6 +71,8 @@ namespace GALVEFEN
                 return true;
             }
 
+            // Counts the 100 ms steps of the wait below; all 200 mean that no reply came.
+            int wait = 0;
             switch(Period)
             {
                 case "Daily":
@@ -88,12 +90,14 @@ namespace GALVEFEN
                     }
 
                     // Weekly and Monthly also request daily bars here.
+                    // A reply that came after an earlier wait gave up must not end this one.
+                    m_resetEvent.Reset();
                     m_iqfeedHistoryDay.RequestDayHistory(equity, (int)numDays);
 
                     // This polls for the completion event for up to 200 x 100 ms, which is about
                     // 20 seconds. DoEvents keeps the UI pumping so that COM callbacks can arrive.
-                    // If nothing arrives, the method returns true anyway.
-                    for (int i = 0; i < 200; i++)
+                    // If nothing arrives, the method returns false.
+                    for (wait = 0; wait < 200; wait++)
                     {
                         if (m_resetEvent.WaitOne(0, true) == true)
                         {
@@ -119,8 +123,9 @@ namespace GALVEFEN
 
                     // Minute history is requested for all three minute periods, with 1 passed as
                     // the last argument.
+                    m_resetEvent.Reset();
                     m_iqfeedHistoryMinute.RequestMinuteHistory(equity, (int)numDays, 1);
-                    for (int i = 0; i < 200; i++)
+                    for (wait = 0; wait < 200; wait++)
                     {
                         if (m_resetEvent.WaitOne(0, true) == true)
                         {
@@ -142,8 +147,9 @@ namespace GALVEFEN
                         m_resetEvent = new AutoResetEvent(false);
                     }
 
+                    m_resetEvent.Reset();
                     m_iqfeedHistoryTick.RequestTickHistory(equity, (int)numDays);
-                    for (int i = 0; i < 200; i++)
+                    for (wait = 0; wait < 200; wait++)
                     {
                         if (m_resetEvent.WaitOne(0, true) == true)
                         {
@@ -164,7 +170,7 @@ namespace GALVEFEN
                 }
              }
 
-            return true;
+            return wait < 200;
         }
 
         /// <summary>

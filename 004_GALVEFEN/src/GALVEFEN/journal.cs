@@ -388,6 +388,7 @@ namespace GALVEFEN
                     m_journalSet.WriteXml(m_journalFile, XmlWriteMode.WriteSchema);
                 }
           }
+          newEntry.Dispose();
         }
 
         private void newTask_Enter(object sender, System.EventArgs e)

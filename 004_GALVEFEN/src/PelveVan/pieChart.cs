@@ -64,7 +64,7 @@ namespace PelveVan
             pieGraph.FillRectangle(shadowBrush, new Rectangle(legendRect.X + 5, legendRect.Y + 5, legendRect.Width, legendRect.Height));
             // Drawn over the grey box that sits 5 px lower and to the right, so only a shadow
             // strip on the right and bottom stays visible.
-            pieGraph.FillRectangle(new SolidBrush(Color.White), legendRect);
+            pieGraph.FillRectangle(Brushes.White, legendRect);
             pieGraph.DrawRectangle(BorderPen, legendRect);
 
             // 3) Pie Drawing 
@@ -77,7 +77,8 @@ namespace PelveVan
                 for (int k = 0; k <= (mychartdata.elements) - 1; k++)
                 {
                     rect = new Rectangle(drawData.pieRect[k].X, drawData.pieRect[k].Y + i, drawData.pieRect[k].Width, drawData.pieRect[k].Height);
-                    pieGraph.FillPie(new System.Drawing.Drawing2D.HatchBrush(System.Drawing.Drawing2D.HatchStyle.Percent50, mychartdata.colorVal[k]), rect, mychartdata.startAngle[k], mychartdata.span[k]);
+                    using (Brush hatchBrush = new System.Drawing.Drawing2D.HatchBrush(System.Drawing.Drawing2D.HatchStyle.Percent50, mychartdata.colorVal[k]))
+                        pieGraph.FillPie(hatchBrush, rect, mychartdata.startAngle[k], mychartdata.span[k]);
                 }
             }
 
@@ -86,23 +87,28 @@ namespace PelveVan
             {
                 // The solid top face at offset 0 covers the last hatched layer, leaving only the
                 // hatched rim showing below it.
-                pieGraph.FillPie(new SolidBrush(mychartdata.colorVal[k]), drawData.pieRect[k], mychartdata.startAngle[k], mychartdata.span[k]);
+                SolidBrush elementBrush = new SolidBrush(mychartdata.colorVal[k]);
+                pieGraph.FillPie(elementBrush, drawData.pieRect[k], mychartdata.startAngle[k], mychartdata.span[k]);
                 // Legend columns run swatch, value, label, percent, each placed from pieWidth plus
                 // leftMargin. Rows are fontHeight apart, starting 4 px below topMargin.
-                pieGraph.DrawString("(" + mychartdata.percentVal[k] + "%)", Legfont, new SolidBrush(System.Drawing.Color.Blue), (float)(int)((pieWidth + drawData.fontHeight * 2.0) + mychartdata.leftMargin + valWidth + legendWidth), (float)(k * (drawData.fontHeight) +4 + mychartdata.topMargin));
+                pieGraph.DrawString("(" + mychartdata.percentVal[k] + "%)", Legfont, Brushes.Blue, (float)(int)((pieWidth + drawData.fontHeight * 2.0) + mychartdata.leftMargin + valWidth + legendWidth), (float)(k * (drawData.fontHeight) +4 + mychartdata.topMargin));
                 pieGraph.DrawString("$"+mychartdata.Vals[k].ToString() , Legfont, StringBrush, (float)(int)((pieWidth + drawData.fontHeight * 1.5) + mychartdata.leftMargin), (float)(k * (drawData.fontHeight) + 4 + mychartdata.topMargin));
                 pieGraph.DrawString(mychartdata.Legends[k], Legfont, StringBrush, (float)(int)((pieWidth + drawData.fontHeight * 1.75) + valWidth + mychartdata.leftMargin), (float)(k * (drawData.fontHeight) + 4 + mychartdata.topMargin));
                 // The swatch is 0.7 font heights square and lowered by fontHeight/5 to sit level
                 // with its text row.
-                pieGraph.FillRectangle(new SolidBrush(mychartdata.colorVal[k]), new Rectangle(
+                pieGraph.FillRectangle(elementBrush, new Rectangle(
                 (int)((float)pieWidth + drawData.fontHeight * 0.75 + mychartdata.leftMargin), k * (drawData.fontHeight) + (drawData.fontHeight) / 5 + 4 + mychartdata.topMargin,
                 (int)((float)drawData.fontHeight * 0.7), (int)((float)drawData.fontHeight * 0.7)));
-                pieGraph.DrawRectangle(new Pen(Color.Black), new Rectangle((int)(pieWidth + drawData.fontHeight * 0.75 + mychartdata.leftMargin), k * (drawData.fontHeight) + (drawData.fontHeight) / 5 + 4 + mychartdata.topMargin,
+                pieGraph.DrawRectangle(Pens.Black, new Rectangle((int)(pieWidth + drawData.fontHeight * 0.75 + mychartdata.leftMargin), k * (drawData.fontHeight) + (drawData.fontHeight) / 5 + 4 + mychartdata.topMargin,
                 (int)(drawData.fontHeight * 0.7), (int)(drawData.fontHeight * 0.7)));
+                elementBrush.Dispose();
             }
             // Save leaves the MemoryStream positioned at its end, so a reader has to seek to 0
             // first.
             pieBit.Save(s, imgFormat[mychartdata.imageFormat]);
+            // The picture is in the stream; the drawing objects are released.
+            foreach (System.IDisposable gdiObject in new System.IDisposable[] { pieGraph, pieBit, StringBrush, shadowBrush, BorderPen })
+                gdiObject.Dispose();
 
             return (s);
         }

@@ -121,7 +121,7 @@ namespace ndisplaydata
 					if( mQuoteList.Count == 0)
 					{
 						// Put a default message up saying that there are no stocks in the portfolio
-						_draw("No stocks in portfolio or could not download price data",new Point(0,0),new SolidBrush(Color.Black));
+						_draw("No stocks in portfolio or could not download price data",new Point(0,0),(SolidBrush)Brushes.Black);
 					}
 					else
 					{
@@ -181,7 +181,7 @@ namespace ndisplaydata
 								{
 									// Stocks with no downloaded data show their symbol in black
 									// instead of a price.
-									s.mBrush = new SolidBrush(Color.Black);
+									s.mBrush = (SolidBrush)Brushes.Black;
 									_draw(s.symbol + " No Data",s.loc1,s.mBrush);
 								}
 							}

@@ -168,9 +168,6 @@ namespace nquote
 					}
 					record = StockStreamReader.ReadLine();
 				}
-				// An open response holds one of the two connections allowed to the server, so the
-				// third request would wait for ever on the window's thread.
-				wresp.Close();
 			}
 			catch(Exception)
 			{
@@ -178,6 +175,13 @@ namespace nquote
                 // updated with their new values and the rest unchanged.
                 error = "Could not retrieve price data";         
 
+			}
+			finally
+			{
+				// An open response holds one of the two connections allowed to the server, so the
+				// third request would wait for ever on the window's thread.
+				if (wresp != null)
+					wresp.Close();
 			}
 		}
 	}

@@ -875,7 +875,9 @@ namespace nsettingsdlg
 		private void OnClickFontButton(object sender, System.EventArgs e)
 		{
 			DisplayFontDialog.Font = mFont;
-			DisplayFontDialog.ShowDialog();
+			// OK takes the chosen font as Apply does.
+			if (DisplayFontDialog.ShowDialog() == DialogResult.OK)
+				OnClickFontApply(sender, e);
 		}
 
 		private void OnClickFontApply(object sender, System.EventArgs e)

@@ -97,17 +97,19 @@ namespace nticker
 
 			mLen = displayString1.Length;
 
-			// The change must parse as a number in the current culture. An empty or quoted value
-			// throws here, after the fields above have already been overwritten.
-			if(Convert.ToDouble(mChange.ToString())<0)
+			// The change is read as a number in the current culture; an empty, quoted or N/A
+			// value shows as no change.
+			double changeValue;
+			Double.TryParse(mChange, out changeValue);
+			if(changeValue<0)
 			{
 				mBrush	= new SolidBrush(Color.Red);
 			}
-			if(Convert.ToDouble(mChange.ToString())==0)
+			if(changeValue==0)
 			{
 				mBrush	= new SolidBrush(Color.Black);
 			}
-			if(Convert.ToDouble(mChange.ToString())>0)
+			if(changeValue>0)
 			{
 				mBrush	= new SolidBrush(Color.Green);
 			}
@@ -144,16 +146,19 @@ namespace nticker
 			mLen = displayString1.Length;
 
 			// Exactly one of these three tests holds for any parsed number, so a brush is always
-			// assigned: red for a fall, black for no change, green for a rise.
-			if(Convert.ToDouble(mChange.ToString())<0)
+			// assigned: red for a fall, black for no change (or a change that is no number), green
+			// for a rise.
+			double changeValue;
+			Double.TryParse(mChange, out changeValue);
+			if(changeValue<0)
 			{
 				mBrush	= new SolidBrush(Color.Red);
 			}
-			if(Convert.ToDouble(mChange.ToString())==0)
+			if(changeValue==0)
 			{
 				mBrush	= new SolidBrush(Color.Black);
 			}
-			if(Convert.ToDouble(mChange.ToString())>0)
+			if(changeValue>0)
 			{
 				mBrush	= new SolidBrush(Color.Green);
 			}
@@ -402,7 +407,7 @@ namespace nticker
 		/// <summary>
 		/// The order matters: the preference object fills mQAllStkList before LoadDisplayList
 		/// filters it, and the quote and display objects are built only after the lists exist. Any
-		/// exception leaves the form partly built and bReadyForUpdates false.
+		/// exception goes on to the caller.
 		/// </summary>
 		public ticker()
 		{
@@ -430,6 +435,8 @@ namespace nticker
 			}
 			catch(System.Exception)
 			{
+				// The caller tells the user that the ticker could not be shown.
+				throw;
 			}
 		}
 
@@ -662,8 +669,9 @@ namespace nticker
 			if(bReadyForUpdates)
 			{
 				GetDisplay.SuspendDisplay();
-				// A fresh Graphics object is made for the new client size. The previous one is not
-				// disposed here.
+				// A fresh Graphics object is made for the new client size, and the previous one is
+				// released.
+				GetDisplay.dc.Dispose();
 				GetDisplay.dc	= this.CreateGraphics();
 				GetDisplay.ResumeDisplay();
 			}
