@@ -183,6 +183,28 @@ namespace GALVEFEN.Tests
 			Assert.Equal(200, chart.fibonaccis[0].X2);
 		}
 
+		[Fact]
+		public void FibonacciDroppedAfterAVerticalOneEndsWhereItIsClicked()
+		{
+			SavedChart chart = new SavedChart();
+			chart.indexScale = 10;
+			PricePanel panel = newPricePanel(chart, Rising(30));
+			panel.drawChart();
+			panel.dragCommand = 3;
+			panel.drawMode = true;
+			panel.pricePanel_MouseDown(panel, new MouseEventArgs(MouseButtons.Left, 1, 100, 50, 0));
+			Assert.False(chart.fibonaccis[0].horizontal);
+
+			// The horizontal tool dropped on the chart, then the far corner clicked.
+			panel.dragCommand = 2;
+			Point drop = panel.PointToScreen(new Point(60, 200));
+			panel.pricePanel_DragDrop(panel, new DragEventArgs(null, 0, drop.X, drop.Y, DragDropEffects.Copy, DragDropEffects.Copy));
+			panel.pricePanel_MouseDown(panel, new MouseEventArgs(MouseButtons.Left, 1, 250, 60, 0));
+			Assert.Equal(2, chart.fibonaccis.Length);
+			Assert.True(chart.fibonaccis[1].horizontal);
+			Assert.Equal(TTDraw.convertMouseXToDate(250, panel.m_priceData, chart), chart.fibonaccis[1].toDate);
+		}
+
 		/// <summary>A plug-in whose one line item holds the values 0, 5, 10.</summary>
 		class ThreeValues : TTPlugins.IIndicator
 		{

@@ -87,6 +87,10 @@ namespace GALVEFEN.Tests
 			Assert.Equal(new float[] { 1.0f, 1.2f }, pd.m_open.Take(2));
 			Assert.Equal(new float[] { 1.2f, 1.4f }, pd.m_close.Take(2));
 			Assert.Equal(new long[] { 100, 200 }, pd.m_volume.Take(2));
+
+			// A load that breaks off (here on no price data object at all) is not reported as loaded.
+			PriceData none = null;
+			Assert.False(DataUpdateCentre.getDataUpdateCentre().loadEquityPriceData("DSDATE", ref none, "Daily", Jan2, Jan2.AddDays(3)));
 		}
 
 		[Fact]
@@ -270,6 +274,10 @@ namespace GALVEFEN.Tests
 				Assert.Equal("DSTICK.AX 1.8 (+0.10)", s.displayString1);
 				Assert.Equal("400", s.displayString2);
 				Assert.Equal(System.Drawing.Color.Green, s.mBrush.Color);
+				// A change that is no number, as for a code not traded, shows as unchanged.
+				s.UpdateStock("1.8", "\"1/8/2024\"", "\"4:00pm\"", "N/A", "1.8", "1.8", "1.8", "0", "0", "1.8", "\"N/A\"", "\"1 - 2\"", "0", "0", "\"DSTICK\"");
+				Assert.Equal("DSTICK.AX 1.8 (N/A)", s.displayString1);
+				Assert.Equal(System.Drawing.Color.Black, s.mBrush.Color);
 				Assert.Null(none.displayString1);
 				// laid out in key order from the left edge, a code without a quote taking 15 characters
 				Assert.Equal(new System.Drawing.Point(0, 0), none.loc1);

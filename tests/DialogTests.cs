@@ -34,7 +34,7 @@ namespace GALVEFEN.Tests
 		}
 
 		/// <summary>The holding's Purchases grid, with the columns Form1.purchasesGridInit gives it.</summary>
-		static DataGrid PurchasesGrid()
+		internal static DataGrid PurchasesGrid()
 		{
 			DataTable table = new DataTable("Purchases");
 			table.Columns.Add("Operation", typeof(string));
@@ -122,6 +122,46 @@ namespace GALVEFEN.Tests
 			Sell(edit, Day.AddDays(2), "4", "200");
 			Assert.Equal(3, table.Rows.Count);
 			Assert.Equal(-200, last["Volume"]);
+		}
+
+		[Fact]
+		public void SaleCostsTheEarliestParcelsAndNotABuyEnteredAfterIt()
+		{
+			DataGrid grid = PurchasesGrid();
+			DataSet set = (DataSet)grid.DataSource;
+			Buy(grid, Day, "2", "100");
+			Buy(grid, Day.AddDays(1), "3", "100");
+			SellForm sell = new SellForm();
+			sell.setDataGrid(grid);
+			Sell(sell, Day.AddDays(2), "4", "50");
+			Buy(grid, Day.AddDays(5), "10", "100");
+
+			CalculatePriceAverages(set);
+			DataRow sale = set.Tables["Purchases"].Select("", "Date")[2];
+			Assert.Equal(150, sale["Total Current"]);
+			Assert.Equal(400f / 150, (float)sale["Average Price"], 4);   // 50 at 2 sold, 50 at 2 and 100 at 3 left
+		}
+
+		[Fact]
+		public void NetQuoteBuildSetsItsDataSourceOnTheLoadedConfiguration()
+		{
+			MasterConfig shared = TestHome.Config;
+			FieldInfo loaded = typeof(MasterConfig).GetField("s_masterConfig", BindingFlags.NonPublic | BindingFlags.Static);
+			loaded.SetValue(null, null);
+			TTBuildInfo.TTNetQuoteVersion = true;
+			try
+			{
+				MasterConfig config = new MasterConfig().load();
+				Assert.True(config.useCSVData && config.useNetQuoteData);
+				Assert.False(config.useOnlineData || config.useMetastockData || config.useCSVEquityIndexedData);
+				Assert.Equal(config.masterHome + "\\nqdata\\", config.csvDataLocation);
+				Assert.Equal("TXT", config.csvExtension);
+			}
+			finally
+			{
+				TTBuildInfo.TTNetQuoteVersion = false;
+				loaded.SetValue(null, shared);
+			}
 		}
 
 		[Fact]

@@ -210,6 +210,19 @@ namespace GALVEFEN.Tests
 			ShowHolding("PJTRADE");
 			Buy(Today.AddDays(-20), "12", "100");
 			Buy(Today.AddDays(-10), "15", "50");
+			// A purchase type typed in that is not in the list is refused, and the dialog stays open.
+			Answer<BuyForm>(buy =>
+			{
+				Find<ComboBox>(buy, "purchaseType").Text = "Gift";
+				Find<TextBox>(buy, "purchasePrice").Text = "1";
+				Find<TextBox>(buy, "volume").Text = "10";
+				Click(buy, "button1");
+				Assert.False(buy.IsDisposed);
+				Click(buy, "button2");
+			});
+			Call("buttonBuy_Click");
+			Assert.StartsWith("The purchase information you have entered could not be read.", m_messages.Single());
+			m_messages.Clear();
 			Assert.True(Window.Enabled);
 			Assert.Equal(2, Ledger("PJTRADE").Tables["Purchases"].Rows.Count);
 			Assert.Equal("150", Field<Label>("currentHoldings").Text);
@@ -273,10 +286,33 @@ namespace GALVEFEN.Tests
 			Call("EditDividendButton_Click");
 			Assert.Equal(6f, Ledger("PJDIV").Tables["Dividends"].Select("", "Date")[1]["Dividend"]);
 
-			grid.CurrentCell = new DataGridCell(0, 0);
+			// Sorted newest first, as a click on the Date heading sorts it, the grid's second row is the first dividend.
+			((DataView)((CurrencyManager)grid.BindingContext[grid.DataSource, grid.DataMember]).List).Sort = "Date DESC";
+			grid.CurrentCell = new DataGridCell(1, 0);
 			m_messageButton = "Yes";
 			Call("RemoveDividend_Click");
 			Assert.Equal(6f, Assert.Single(Ledger("PJDIV").Tables["Dividends"].Rows.Cast<DataRow>())["Dividend"]);
+		}
+
+		[Fact]
+		public void UnreadableLedgerIsWrittenAnewAndALedgerWithoutDividendsKeepsItsPurchases()
+		{
+			WritePrices("PJBAD");
+			File.WriteAllText(Path.Combine(TestHome.Dir, "data", "PJBADHistory.xml"), "<DataSet><broken");
+			ShowHolding("PJBAD");
+			DataSet anew = Ledger("PJBAD");
+			Assert.Equal(new[] { 0, 0, 0 }, new[] { "Purchases", "Dividends", "Structure" }.Select(t => anew.Tables[t].Rows.Count));
+
+			DataSet purchasesOnly = (DataSet)DialogTests.PurchasesGrid().DataSource;
+			purchasesOnly.Tables["Purchases"].Rows.Add("Bought", Today.AddDays(-20), 12f, 100, 0f, 0f, 1200f, false, 100, 12f);
+			WritePrices("PJNODIV");
+			using (StreamWriter writer = new StreamWriter(Path.Combine(TestHome.Dir, "data", "PJNODIVHistory.xml")))
+				new XmlSerializer(typeof(DataSet)).Serialize(writer, purchasesOnly);
+			ShowHolding("PJNODIV");
+			DataSet kept = Ledger("PJNODIV");
+			Assert.Equal("Bought", Assert.Single(kept.Tables["Purchases"].Rows.Cast<DataRow>())["Operation"]);
+			Assert.Equal(0, kept.Tables["Dividends"].Rows.Count);
+			Assert.Equal("100", Field<Label>("currentHoldings").Text);
 		}
 
 		[Fact]

@@ -482,6 +482,11 @@ namespace GALVEFEN
 					this.brokerage.Text = "0";
 				}
 				Convert.ToSingle(this.brokerage.Text);
+				// Only a type of the list can be saved as an operation.
+				if(!this.purchaseType.Items.Contains(this.purchaseType.Text))
+				{
+					return false;
+				}
 			}
 			catch
 			{
