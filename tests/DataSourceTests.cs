@@ -309,6 +309,23 @@ namespace GALVEFEN.Tests
 				Func<string, System.Windows.Forms.Control> control = name => dialog.Controls.Find(name, true)[0];
 				control("OpacityTextBox").Text = "50";
 				control("QRefreshTimeTB").Text = "3000";
+				// The font chosen in the font dialog is taken on its OK.
+				System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer();
+				answer.Interval = 50;
+				answer.Tick += delegate
+				{
+					System.Windows.Forms.Form fonts = System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().FirstOrDefault(f => f.Modal && f.Visible);
+					if (fonts == null)
+						return;
+					answer.Stop();
+					System.Windows.Forms.ListBox sizes = fonts.Controls.OfType<System.Windows.Forms.ListBox>().First();
+					sizes.SelectedIndex = sizes.Items.Cast<object>().ToList().FindIndex(size => size.ToString() == "12");
+					fonts.Controls.OfType<System.Windows.Forms.Button>().First(b => b.Text == "OK").PerformClick();
+				};
+				answer.Start();
+				((System.Windows.Forms.Button)control("FontButton")).PerformClick();
+				answer.Dispose();
+				Assert.Equal(12, t.GetDisplay.DisplayFont.Size);
 				System.Windows.Forms.CheckedListBox stocks = (System.Windows.Forms.CheckedListBox)control("StockCLBox");
 				stocks.SetItemChecked(stocks.Items.IndexOf("DSWATCH.AX"), false);   // a Watch code, filed under its symbol
 				((System.Windows.Forms.Button)control("SaveButton")).PerformClick();
