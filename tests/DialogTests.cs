@@ -34,7 +34,7 @@ namespace GALVEFEN.Tests
 		}
 
 		/// <summary>The holding's Purchases grid, with the columns Form1.purchasesGridInit gives it.</summary>
-		internal static DataGrid PurchasesGrid()
+		static DataGrid PurchasesGrid()
 		{
 			DataTable table = new DataTable("Purchases");
 			table.Columns.Add("Operation", typeof(string));

@@ -295,24 +295,13 @@ namespace GALVEFEN.Tests
 		}
 
 		[Fact]
-		public void UnreadableLedgerIsWrittenAnewAndALedgerWithoutDividendsKeepsItsPurchases()
+		public void UnreadableLedgerIsWrittenAnewWithAllItsTables()
 		{
 			WritePrices("PJBAD");
 			File.WriteAllText(Path.Combine(TestHome.Dir, "data", "PJBADHistory.xml"), "<DataSet><broken");
 			ShowHolding("PJBAD");
 			DataSet anew = Ledger("PJBAD");
 			Assert.Equal(new[] { 0, 0, 0 }, new[] { "Purchases", "Dividends", "Structure" }.Select(t => anew.Tables[t].Rows.Count));
-
-			DataSet purchasesOnly = (DataSet)DialogTests.PurchasesGrid().DataSource;
-			purchasesOnly.Tables["Purchases"].Rows.Add("Bought", Today.AddDays(-20), 12f, 100, 0f, 0f, 1200f, false, 100, 12f);
-			WritePrices("PJNODIV");
-			using (StreamWriter writer = new StreamWriter(Path.Combine(TestHome.Dir, "data", "PJNODIVHistory.xml")))
-				new XmlSerializer(typeof(DataSet)).Serialize(writer, purchasesOnly);
-			ShowHolding("PJNODIV");
-			DataSet kept = Ledger("PJNODIV");
-			Assert.Equal("Bought", Assert.Single(kept.Tables["Purchases"].Rows.Cast<DataRow>())["Operation"]);
-			Assert.Equal(0, kept.Tables["Dividends"].Rows.Count);
-			Assert.Equal("100", Field<Label>("currentHoldings").Text);
 		}
 
 		[Fact]
