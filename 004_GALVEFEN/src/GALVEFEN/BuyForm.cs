@@ -290,8 +290,8 @@ namespace GALVEFEN
 				row["Total Price"] = Convert.ToSingle(this.totalPrice.Text);
 				row["Brokerage"] = Convert.ToSingle(this.brokerage.Text);
 
-				// Any text not in the list leaves "Operation" unchanged: null on a new row, or the
-				// old value on an edited row.
+				// validateForm lets only the texts of the list through, so one of these cases sets
+				// "Operation".
 				switch(purchaseType.Text)
 				{
 					case("New Purchase"):

@@ -883,7 +883,7 @@ namespace nsettingsdlg
 		private void OnClickFontApply(object sender, System.EventArgs e)
 		{
 			// Runs on the font dialog's Apply, so the ticker changes font at once without closing
-			// the dialog.
+			// the dialog, and after its OK.
 			mFont = DisplayFontDialog.Font;
 			mFontStyle = mFont.Style;
 			DisplayFontLabel.Font = mFont;
