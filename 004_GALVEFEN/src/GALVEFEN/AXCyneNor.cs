@@ -161,7 +161,7 @@ namespace GALVEFEN
 			{
 				DividendForm editDividendForm = new DividendForm();
 				// The dialog takes the index in the table of the row the grid shows, sorted or not.
-				DataRow editRow = ((DataRowView)((CurrencyManager)dividendsGrid.BindingContext[dividendsGrid.DataSource, dividendsGrid.DataMember]).List[dividendsGrid.CurrentCell.RowNumber]).Row;
+				DataRow editRow = selectedDividend();
 				editDividendForm.setDataGrid(dividendsGrid,editRow.Table.Rows.IndexOf(editRow));
 				// Saving and refreshing run once the dialog closes, whatever it returned.
 				editDividendForm.ShowDialog();
@@ -181,6 +181,15 @@ namespace GALVEFEN
 
 
 		/// <summary>
+		/// The dividend of the grid's current row. The row number counts the rows in the order the
+		/// grid shows them, sorted or not, so the row is taken from the grid's own list.
+		/// </summary>
+		private DataRow selectedDividend()
+		{
+			return ((DataRowView)((CurrencyManager)dividendsGrid.BindingContext[dividendsGrid.DataSource, dividendsGrid.DataMember]).List[dividendsGrid.CurrentCell.RowNumber]).Row;
+		}
+
+		/// <summary>
 		/// Will remove the selected dividend. Date must be viewed to identify which one it is to remove.
 		/// </summary>
 		/// <param name="sender"></param>
@@ -196,9 +205,7 @@ namespace GALVEFEN
 				dr = MessageBox.Show("Are you sure you want to delete this entry?", "Delete Entry?", MessageBoxButtons.YesNo, MessageBoxIcon.Warning );
 				if (dr == DialogResult.Yes)
 				{
-					// The grid's current row number counts the rows in the order the grid shows
-					// them, sorted or not, so the row is taken from the grid's own list.
-					DataRow deleteRow = ((DataRowView)((CurrencyManager)dividendsGrid.BindingContext[dividendsGrid.DataSource, dividendsGrid.DataMember]).List[dividendsGrid.CurrentCell.RowNumber]).Row;
+					DataRow deleteRow = selectedDividend();
 					((DataSet)dividendsGrid.DataSource).Tables["Dividends"].Rows.Remove(deleteRow);
 
 					// save changes to portfolio
