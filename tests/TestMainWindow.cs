@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -24,6 +25,8 @@ namespace GALVEFEN.Tests
 				if (s_form == null)
 				{
 					string home = TestHome.Dir;
+					// The pointer is kept off the window, so no control under it shows a tooltip over what a test reads off the screen.
+					Cursor.Position = Point.Empty;
 					Form1 form = new Form1();
 					form.Init();
 					form.Show();
