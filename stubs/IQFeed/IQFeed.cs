@@ -1,5 +1,5 @@
 // Stand-in for the IQFeed quote feed: the AxIQFEEDYLib.AxIQFeedY ActiveX wrapper, the history
-// look-up coclass ObvaVan.HistoryLookupClass and DTNSYMBOLLOOKUPLib.SymbolLookup.
+// look-up coclass DTNHISTORYLOOKUPLib.HistoryLookupClass and DTNSYMBOLLOOKUPLib.SymbolLookup.
 // History and symbol look-ups are answered from price files in the folder named by the
 // environment variable IQFEED_DATA: one file <SYMBOL>.csv per symbol, one line per bar or tick,
 // "yyyy-MM-dd HH:mm:ss,open,high,low,close,volume".
@@ -66,7 +66,7 @@ namespace AxIQFEEDYLib
 #pragma warning restore 67
 }
 
-namespace ObvaVan
+namespace DTNHISTORYLOOKUPLib
 {
 	/// <summary>
 	/// Answers history requests at once from the price file of the symbol, raising the
@@ -211,7 +211,7 @@ namespace DTNSYMBOLLOOKUPLib
 		/// </summary>
 		public void LookupSymbol(string symbol, ref string result)
 		{
-			string file = ObvaVan.PriceFolder.fileOf(symbol);
+			string file = DTNHISTORYLOOKUPLib.PriceFolder.fileOf(symbol);
 			result = file == null ? "" : Path.GetFileNameWithoutExtension(file);
 		}
 	}

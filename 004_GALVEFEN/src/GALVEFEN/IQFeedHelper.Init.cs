@@ -2,7 +2,7 @@ namespace GALVEFEN
 {
 	using System.Windows.Forms;
 	using AxIQFEEDYLib;
-	using ObvaVan;
+	using DTNHISTORYLOOKUPLib;
 	using DTNSYMBOLLOOKUPLib;
 
 	public partial class IQFeedHelper

@@ -4,7 +4,7 @@ namespace GALVEFEN
     using System.Windows.Forms;
     using System.Threading;
     using AxIQFEEDYLib;
-    using ObvaVan;
+    using DTNHISTORYLOOKUPLib;
     using DTNSYMBOLLOOKUPLib;
 
 

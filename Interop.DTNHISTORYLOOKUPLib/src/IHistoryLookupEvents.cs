@@ -1,4 +1,4 @@
-namespace ObvaVan
+namespace DTNHISTORYLOOKUPLib
 {
     using System;
     using System.Runtime.InteropServices;
