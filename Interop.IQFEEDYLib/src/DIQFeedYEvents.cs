@@ -3,14 +3,14 @@ namespace IQFEEDYLib {
     
     
     /// <summary>
-    /// Flag 4096 marks this interface as dispatchable, and interface type 2 makes it a pure
+    /// FDispatchable marks this interface as dispatchable, and InterfaceIsIDispatch makes it a pure
     /// IDispatch source interface. The feed therefore calls these methods through Invoke by
     /// dispatch ID, not by their position in the list. Member order here carries no meaning, but
     /// each DispId must keep matching the ID the feed sends. The GUID must stay equal to the source
     /// interface ID the feed advertises, or no connection point will be found for it.
     /// </summary>
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(4096)))]
-    [System.Runtime.InteropServices.InterfaceTypeAttribute(((short)(2)))]
+    [System.Runtime.InteropServices.TypeLibTypeAttribute(System.Runtime.InteropServices.TypeLibTypeFlags.FDispatchable)]
+    [System.Runtime.InteropServices.InterfaceTypeAttribute(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
     [System.Runtime.InteropServices.GuidAttribute("8BFB318B-FFCB-4502-9EDA-709114D95F19")]
     [System.Runtime.InteropServices.ComImportAttribute()]
     public interface _DIQFeedYEvents {
@@ -55,8 +55,8 @@ namespace IQFEEDYLib {
         
         /// <summary>
         /// DispId 8 is the highest in use. Each delegate below mirrors one of these signatures,
-        /// including the by-reference BSTR parameter. Flag 16 hides the delegates in type
-        /// libraries, and ComVisible(false) keeps them from being exposed to COM.
+        /// including the by-reference BSTR parameter. ComVisible(false) keeps them from being
+        /// exposed to COM.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         [System.Runtime.InteropServices.DispIdAttribute(8)]
