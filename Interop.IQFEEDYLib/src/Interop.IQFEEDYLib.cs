@@ -85,70 +85,70 @@ namespace IQFEEDYLib
 		/// </summary>
 		public int m_dwCookie;
 		
-		public void FundamentalMessage(ref string a)
+		public void FundamentalMessage(ref string strFundamentalData)
 		{
 			// The null check is needed for two reasons. The other seven delegates are always null
 			// on this helper. Also, Advise runs before the delegate is assigned, so an event can
 			// arrive while it is still null, and such events are dropped.
 			if (this.m_FundamentalMessageDelegate != null)
 			{
-				this.m_FundamentalMessageDelegate(ref a);
+				this.m_FundamentalMessageDelegate(ref strFundamentalData);
 			}
 		}
 		
-		public void RegionalMessage(ref string a)
+		public void RegionalMessage(ref string strRegionalData)
 		{
 			if (this.m_RegionalMessageDelegate != null)
 			{
-				this.m_RegionalMessageDelegate(ref a);
+				this.m_RegionalMessageDelegate(ref strRegionalData);
 			}
 		}
 		
-		public void SummaryMessage(ref string a)
+		public void SummaryMessage(ref string strSummaryData)
 		{
 			if (this.m_SummaryMessageDelegate != null)
 			{
-				this.m_SummaryMessageDelegate(ref a);
+				this.m_SummaryMessageDelegate(ref strSummaryData);
 			}
 		}
 		
-		public void QuoteMessage(ref string a)
+		public void QuoteMessage(ref string strQuoteData)
 		{
 			if (this.m_QuoteMessageDelegate != null)
 			{
-				this.m_QuoteMessageDelegate(ref a);
+				this.m_QuoteMessageDelegate(ref strQuoteData);
 			}
 		}
 		
-		public void TimeStampMessage(ref string a)
+		public void TimeStampMessage(ref string strTimeStampData)
 		{
 			if (this.m_TimeStampMessageDelegate != null)
 			{
-				this.m_TimeStampMessageDelegate(ref a);
+				this.m_TimeStampMessageDelegate(ref strTimeStampData);
 			}
 		}
 		
-		public void SystemMessage(ref string a)
+		public void SystemMessage(ref string strSystemData)
 		{
 			if (this.m_SystemMessageDelegate != null)
 			{
-				this.m_SystemMessageDelegate(ref a);
+				this.m_SystemMessageDelegate(ref strSystemData);
 			}
 		}
 		
-		public void NewsMessage(ref string a)
+		public void NewsMessage(ref string strNewsData)
 		{
 			if (this.m_NewsMessageDelegate != null)
 			{
-				this.m_NewsMessageDelegate(ref a);
+				this.m_NewsMessageDelegate(ref strNewsData);
 			}
 		}
 		
-		public void IQConnectStatus(ref string a)
+		public void IQConnectStatus(ref string strStatus)
 		{
 			if (this.m_IQConnectStatusDelegate != null)
 			{
-				this.m_IQConnectStatusDelegate(ref a);
+				this.m_IQConnectStatusDelegate(ref strStatus);
 			}
 		}
 		/// <summary>
@@ -184,16 +184,10 @@ namespace IQFEEDYLib
 		/// </summary>
 		private void Init()
 		{
-			UCOMIConnectionPoint cpoint = null;
 			// Identifier of the event interface passed to FindConnectionPoint; it has to match one
 			// the component's container exposes.
-			Guid IID_I_DIQFeed_Y_Events = new Guid(new byte[]
-				{
-					0x8B, 0x31, 0xFB, 0x8B, 0xCB, 0xFF, 0x02, 0x45,
-					0x9E, 0xDA, 0x70, 0x91, 0x14, 0xD9, 0x5F, 0x19
-				});
-			this.m_ConnectionPointContainer.FindConnectionPoint(ref IID_I_DIQFeed_Y_Events, out cpoint);
-			this.m_ConnectionPoint = cpoint;
+			Guid eventsIid = typeof(_DIQFeedYEvents).GUID;
+			this.m_ConnectionPointContainer.FindConnectionPoint(ref eventsIid, out this.m_ConnectionPoint);
 			this.m_aEventSinkHelpers = new System.Collections.ArrayList();
 		}
 		
@@ -211,11 +205,9 @@ namespace IQFEEDYLib
 					this.Init();
 				}
 				_DIQFeedYEvents_SinkHelper sinkHelper = new _DIQFeedYEvents_SinkHelper();
-				int dwCookie = 0;
 				// There is one Advise per handler. Subscribing the same handler twice gives two
 				// helpers and two cookies, and the handler is then called twice per message.
-				this.m_ConnectionPoint.Advise(sinkHelper, out dwCookie);
-				sinkHelper.m_dwCookie = dwCookie;
+				this.m_ConnectionPoint.Advise(sinkHelper, out sinkHelper.m_dwCookie);
 				sinkHelper.m_FundamentalMessageDelegate = handler;
 				this.m_aEventSinkHelpers.Add(sinkHelper);
 			}
@@ -289,9 +281,7 @@ namespace IQFEEDYLib
 					this.Init();
 				}
 				_DIQFeedYEvents_SinkHelper sinkHelper = new _DIQFeedYEvents_SinkHelper();
-				int dwCookie = 0;
-				this.m_ConnectionPoint.Advise(sinkHelper, out dwCookie);
-				sinkHelper.m_dwCookie = dwCookie;
+				this.m_ConnectionPoint.Advise(sinkHelper, out sinkHelper.m_dwCookie);
 				sinkHelper.m_RegionalMessageDelegate = handler;
 				this.m_aEventSinkHelpers.Add(sinkHelper);
 			}
@@ -353,9 +343,7 @@ namespace IQFEEDYLib
 					this.Init();
 				}
 				_DIQFeedYEvents_SinkHelper sinkHelper = new _DIQFeedYEvents_SinkHelper();
-				int dwCookie = 0;
-				this.m_ConnectionPoint.Advise(sinkHelper, out dwCookie);
-				sinkHelper.m_dwCookie = dwCookie;
+				this.m_ConnectionPoint.Advise(sinkHelper, out sinkHelper.m_dwCookie);
 				sinkHelper.m_SummaryMessageDelegate = handler;
 				this.m_aEventSinkHelpers.Add(sinkHelper);
 			}
@@ -417,9 +405,7 @@ namespace IQFEEDYLib
 					this.Init();
 				}
 				_DIQFeedYEvents_SinkHelper sinkHelper = new _DIQFeedYEvents_SinkHelper();
-				int dwCookie = 0;
-				this.m_ConnectionPoint.Advise(sinkHelper, out dwCookie);
-				sinkHelper.m_dwCookie = dwCookie;
+				this.m_ConnectionPoint.Advise(sinkHelper, out sinkHelper.m_dwCookie);
 				sinkHelper.m_QuoteMessageDelegate = handler;
 				this.m_aEventSinkHelpers.Add(sinkHelper);
 			}
@@ -481,9 +467,7 @@ namespace IQFEEDYLib
 					this.Init();
 				}
 				_DIQFeedYEvents_SinkHelper sinkHelper = new _DIQFeedYEvents_SinkHelper();
-				int dwCookie = 0;
-				this.m_ConnectionPoint.Advise(sinkHelper, out dwCookie);
-				sinkHelper.m_dwCookie = dwCookie;
+				this.m_ConnectionPoint.Advise(sinkHelper, out sinkHelper.m_dwCookie);
 				sinkHelper.m_TimeStampMessageDelegate = handler;
 				this.m_aEventSinkHelpers.Add(sinkHelper);
 			}
@@ -545,9 +529,7 @@ namespace IQFEEDYLib
 					this.Init();
 				}
 				_DIQFeedYEvents_SinkHelper sinkHelper = new _DIQFeedYEvents_SinkHelper();
-				int dwCookie = 0;
-				this.m_ConnectionPoint.Advise(sinkHelper, out dwCookie);
-				sinkHelper.m_dwCookie = dwCookie;
+				this.m_ConnectionPoint.Advise(sinkHelper, out sinkHelper.m_dwCookie);
 				sinkHelper.m_SystemMessageDelegate = handler;
 				this.m_aEventSinkHelpers.Add(sinkHelper);
 			}
@@ -609,9 +591,7 @@ namespace IQFEEDYLib
 					this.Init();
 				}
 				_DIQFeedYEvents_SinkHelper sinkHelper = new _DIQFeedYEvents_SinkHelper();
-				int dwCookie = 0;
-				this.m_ConnectionPoint.Advise(sinkHelper, out dwCookie);
-				sinkHelper.m_dwCookie = dwCookie;
+				this.m_ConnectionPoint.Advise(sinkHelper, out sinkHelper.m_dwCookie);
 				sinkHelper.m_NewsMessageDelegate = handler;
 				this.m_aEventSinkHelpers.Add(sinkHelper);
 			}
@@ -673,9 +653,7 @@ namespace IQFEEDYLib
 					this.Init();
 				}
 				_DIQFeedYEvents_SinkHelper sinkHelper = new _DIQFeedYEvents_SinkHelper();
-				int dwCookie = 0;
-				this.m_ConnectionPoint.Advise(sinkHelper, out dwCookie);
-				sinkHelper.m_dwCookie = dwCookie;
+				this.m_ConnectionPoint.Advise(sinkHelper, out sinkHelper.m_dwCookie);
 				sinkHelper.m_IQConnectStatusDelegate = handler;
 				this.m_aEventSinkHelpers.Add(sinkHelper);
 			}
