@@ -301,9 +301,8 @@ namespace GALVEFEN
 						index = dt.Year*366 + dt.DayOfYear;
 						break;
 					case ("30 Minutes"):
-						// Minute keys overflow int in the current era: year 2020 times 366*24*60
-						// is about 1.06e9, plus day offsets up to 527040 minutes, and the sum can
-						// exceed int.MaxValue.
+						// Minute keys fit in an int: year 2020 times 366*24*60 is about 1.06e9,
+						// and the minutes of the year add at most 527040, well under int.MaxValue.
 						index = dt.Year*366*24*60 + dt.DayOfYear*24*60 + dt.Hour*60 + (dt.Minute - dt.Minute%30);
 						break;
 					case ("5 Minutes"):
