@@ -49,10 +49,10 @@ namespace GALVEFEN
 
             //Calculate the number of calendar days to request for this situation.
             DateTime dSpan = new DateTime(DateTime.Now.Ticks - updateFromDate.Ticks);
-            // 864000000000 is the number of ticks in one day, so this counts the whole days
+            // Dividing by the ticks in one day counts the whole days
             // elapsed since updateFromDate. For example, 36 hours elapsed gives 1 day, and after
             // the increment below it becomes 2.
-            long numDays = dSpan.Ticks / 864000000000;
+            long numDays = dSpan.Ticks / TimeSpan.TicksPerDay;
             numDays++;
             // A request that starts today gives numDays of 1 at this point. It is raised to 2 so
             // that the previous day is covered too.
