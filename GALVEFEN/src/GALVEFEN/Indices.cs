@@ -396,7 +396,7 @@ namespace GALVEFEN
 			try{
 				// generate path
 				if(File.Exists(masterConfig.masterHome+"\\indices\\"+name+".xml")){
-					XmlSerializer soap = new XmlSerializer(typeof(Indice));
+					XmlSerializer serializer = new XmlSerializer(typeof(Indice));
 					// Closed also when the file does not read.
 					using(StreamReader sr = new StreamReader(masterConfig.masterHome+"\\indices\\"+name+".xml"))
 					{
@@ -405,8 +405,7 @@ namespace GALVEFEN
 						xr.XmlResolver = null;
 						xr.WhitespaceHandling = WhitespaceHandling.Significant;
 						xr.Normalization = true;
-						Indice temp = (Indice)soap.Deserialize(xr);
-						return temp;
+						return (Indice)serializer.Deserialize(xr);
 					}
 				}else{
 					Indice nI = new Indice();
@@ -421,10 +420,10 @@ namespace GALVEFEN
 		}
 
 		public void save(MasterConfig masterConfig){
-			XmlSerializer soap = new XmlSerializer(typeof(Indice));
+			XmlSerializer serializer = new XmlSerializer(typeof(Indice));
 			// The file name comes from m_name, and any existing file of that name is overwritten.
 			StreamWriter sw = new StreamWriter(masterConfig.masterHome+"\\indices\\"+m_name+".xml");
-			soap.Serialize(sw,this);
+			serializer.Serialize(sw,this);
 			sw.Close();
 		}
 	}
@@ -447,7 +446,7 @@ namespace GALVEFEN
 			try{
 				// generate path
 				if(File.Exists(masterConfig.masterHome+"\\config\\indices.xml")){
-					XmlSerializer soap = new XmlSerializer(typeof(DataSet));
+					XmlSerializer serializer = new XmlSerializer(typeof(DataSet));
 					// Closed also when the file does not read.
 					using(StreamReader sr = new StreamReader(masterConfig.masterHome+"\\config\\indices.xml"))
 					{
@@ -455,7 +454,7 @@ namespace GALVEFEN
 						xr.XmlResolver = null;
 						xr.WhitespaceHandling = WhitespaceHandling.Significant;
 						xr.Normalization = true;
-						indices = (DataSet)soap.Deserialize(xr);
+						indices = (DataSet)serializer.Deserialize(xr);
 					}
 				}else{
 					// The fallback is an empty Indices table with string Name and FileName
@@ -474,9 +473,9 @@ namespace GALVEFEN
 		}
 
 		public void save(){
-			XmlSerializer soap = new XmlSerializer(typeof(DataSet));
+			XmlSerializer serializer = new XmlSerializer(typeof(DataSet));
 			StreamWriter sw = new StreamWriter(masterConfig.masterHome+"\\config\\indices.xml");
-			soap.Serialize(sw,indices);
+			serializer.Serialize(sw,indices);
 			sw.Close();
 		}
 	}
