@@ -84,22 +84,22 @@ namespace GALVEFEN
 			{
 				// Each file is read as a whole serialized DataSet, so any file matching the
 				// pattern must hold one.
-				XmlSerializer xs1 = new XmlSerializer(typeof(DataSet));
-				System.Data.DataSet b;
-				using(StreamReader reader1 = new StreamReader (files[i]))
-					b = (System.Data.DataSet)xs1.Deserialize(reader1);
+				XmlSerializer serializer = new XmlSerializer(typeof(DataSet));
+				System.Data.DataSet ds;
+				using(StreamReader reader = new StreamReader (files[i]))
+					ds = (System.Data.DataSet)serializer.Deserialize(reader);
 
-				for (int j = 0; j < b.Tables["Dividends"].Rows.Count; j++)
+				for (int j = 0; j < ds.Tables["Dividends"].Rows.Count; j++)
 				{
 					// One slot longer than the source row, because slot 0 holds the holding code
 					// and the source columns follow shifted by one place.
-					object [] objects = new object[(b.Tables["Dividends"].Rows[j].ItemArray.Length + 1)];				
+					object [] objects = new object[(ds.Tables["Dividends"].Rows[j].ItemArray.Length + 1)];				
 					// The holding code is the file name before its "History.xml" suffix, matched
 					// ignoring case; for "C:\home\data\BHPHistory.XML" it is "BHP".
 					string name = Path.GetFileName(files[i]);
 					name = name.Substring(0, name.LastIndexOf("History.xml", StringComparison.OrdinalIgnoreCase));
 					objects[0] = name;
-					DateTime dividendDate = (DateTime) b.Tables["Dividends"].Rows[j]["Date"];
+					DateTime dividendDate = (DateTime) ds.Tables["Dividends"].Rows[j]["Date"];
 					// Both ends of the range are inclusive; a date with a time part later than
 					// midnight on the to-date falls outside it.
 					if (dividendDate >= m_fromDate && dividendDate <= m_toDate)
@@ -107,9 +107,9 @@ namespace GALVEFEN
 						// Source column k-1 goes to target column k, so a history file's Dividends
 						// columns must match this table's columns after Equity in order and type,
 						// or Rows.Add fails or misplaces values.
-						for (int k = 1; k < (b.Tables["Dividends"].Rows[j].ItemArray.Length + 1); k++)
+						for (int k = 1; k < (ds.Tables["Dividends"].Rows[j].ItemArray.Length + 1); k++)
 						{
-							objects[k] = b.Tables["Dividends"].Rows[j].ItemArray[k - 1];
+							objects[k] = ds.Tables["Dividends"].Rows[j].ItemArray[k - 1];
 						}
 						Tables["Dividends"].Rows.Add(objects);
 					}
