@@ -246,8 +246,8 @@ namespace GALVEFEN
 				// With the default 1000 days, Monthly goes back 250 months, Weekly 500 days, 30
 				// Minutes 30000 minutes and Tick 25000 minutes. The int cast truncates, so a
 				// setting of 3 gives -0.75 and Monthly then goes back no months at all.
-				case("Monthly"): returnD=dateTo.AddMonths((int)(-0.25*(double)defaultDisplayDays));break;
-				case("Weekly"):returnD=dateTo.AddDays((int)(-0.5*(double)defaultDisplayDays));break;
+				case("Monthly"): returnD=dateTo.AddMonths((int)(-0.25*defaultDisplayDays));break;
+				case("Weekly"):returnD=dateTo.AddDays((int)(-0.5*defaultDisplayDays));break;
 				case("Daily"):returnD=dateTo.AddDays(-1*defaultDisplayDays);break;
 				case("30 Minutes"):returnD=dateTo.AddMinutes(-30*defaultDisplayDays);break;
 				case("5 Minutes"):returnD=dateTo.AddMinutes(-5*defaultDisplayDays);break;
