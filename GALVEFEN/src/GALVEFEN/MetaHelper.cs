@@ -148,8 +148,7 @@ namespace GALVEFEN
                 startOffset++;
             }
             _fmsbintoieee(written, ref bytePrice);
-            float price = System.BitConverter.ToSingle(bytePrice, 0);
-            return price;
+            return System.BitConverter.ToSingle(bytePrice, 0);
         }
 
         /// <summary>
@@ -182,8 +181,7 @@ namespace GALVEFEN
             // Converts Unix seconds to FILETIME, i.e. 100 ns units since 1601. The constant is the
             // gap up to 1970, so time_t 0 gives 1970-01-01 UTC.
             long win32FileTime = 10000000L * (long)time_t + 116444736000000000L;
-            DateTime DT = DateTime.FromFileTimeUtc(win32FileTime);
-            return DT;
+            return DateTime.FromFileTimeUtc(win32FileTime);
         }
 
         /// <summary>
@@ -208,8 +206,7 @@ namespace GALVEFEN
                 month += Convert.ToInt32(first_date.Substring(2, 2));
                 day += Convert.ToInt32(first_date.Substring(4, 2));
             }
-            System.DateTime newDate = new DateTime(year, month, day);
-            return newDate;
+            return new DateTime(year, month, day);
         }
     }
 
