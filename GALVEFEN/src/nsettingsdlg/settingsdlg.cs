@@ -924,7 +924,7 @@ namespace nsettingsdlg
 
 		private void OnSymDetailKeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
 		{
-			if (e.KeyChar == 13)
+			if (e.KeyChar == (char)Keys.Enter)
 			{
 				// Runs on Enter (character 13) only. Only symbols in the display list are found,
 				// so hidden stocks show no details.
