@@ -30,8 +30,7 @@ namespace PelveVan
             Brush shadowBrush = new SolidBrush(Color.FromArgb(204, 204, 204));
             Pen BorderPen = new Pen(Color.FromArgb(204, 204, 204), 1);
 
-            ushort pieRatio = mychartdata.pieDia;
-            ushort pieRat = mychartdata.pieRatio;
+            ushort pieDia = mychartdata.pieDia;
             Font Legfont = mychartdata.chartFont;
 
             // Layout sizes come from the chart data. pieRect, colorVal, startAngle, span,
@@ -70,9 +69,9 @@ namespace PelveVan
             // 3) Pie Drawing 
             Rectangle rect;
             // Hatched layers are drawn from the deepest offset up to 0 so each higher layer
-            // overlaps the one below. pieDia 200 (held in pieRatio) with pie3dRatio 10 gives
+            // overlaps the one below. pieDia 200 with pie3dRatio 10 gives
             // offsets 20 down to 0.
-            for (int i = (int)(pieRatio * mychartdata.pie3dRatio * 0.01f); i >= 0; i--)
+            for (int i = (int)(pieDia * mychartdata.pie3dRatio * 0.01f); i >= 0; i--)
             {
                 for (int k = 0; k <= (mychartdata.elements) - 1; k++)
                 {
