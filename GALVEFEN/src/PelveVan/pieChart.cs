@@ -53,7 +53,7 @@ namespace PelveVan
             // 2) Get the Legend detail out side the the Border
             Rectangle legendRect = new Rectangle(0, 0, 0, 0);
             legendRect.X = (int)(mychartdata.leftMargin + pieWidth + drawData.fontHeight * 0.5);
-            legendRect.Y = (int)(mychartdata.topMargin);
+            legendRect.Y = mychartdata.topMargin;
             // Width is 2.2 font heights for the swatch and gaps, plus the three text columns and
             // 10 px. For example, fontHeight 10 with widths 40, 60 and 30 gives 162.
             legendRect.Width = (int)((drawData.fontHeight * 2.2) + valWidth + legendWidth + PercentWidth + 10.0);
@@ -90,14 +90,14 @@ namespace PelveVan
                 pieGraph.FillPie(elementBrush, drawData.pieRect[k], mychartdata.startAngle[k], mychartdata.span[k]);
                 // Legend columns run swatch, value, label, percent, each placed from pieWidth plus
                 // leftMargin. Rows are fontHeight apart, starting 4 px below topMargin.
-                pieGraph.DrawString("(" + mychartdata.percentVal[k] + "%)", Legfont, Brushes.Blue, (float)(int)((pieWidth + drawData.fontHeight * 2.0) + mychartdata.leftMargin + valWidth + legendWidth), (float)(k * (drawData.fontHeight) +4 + mychartdata.topMargin));
-                pieGraph.DrawString("$"+mychartdata.Vals[k].ToString() , Legfont, StringBrush, (float)(int)((pieWidth + drawData.fontHeight * 1.5) + mychartdata.leftMargin), (float)(k * (drawData.fontHeight) + 4 + mychartdata.topMargin));
-                pieGraph.DrawString(mychartdata.Legends[k], Legfont, StringBrush, (float)(int)((pieWidth + drawData.fontHeight * 1.75) + valWidth + mychartdata.leftMargin), (float)(k * (drawData.fontHeight) + 4 + mychartdata.topMargin));
+                pieGraph.DrawString("(" + mychartdata.percentVal[k] + "%)", Legfont, Brushes.Blue, (int)((pieWidth + drawData.fontHeight * 2.0) + mychartdata.leftMargin + valWidth + legendWidth), k * (drawData.fontHeight) +4 + mychartdata.topMargin);
+                pieGraph.DrawString("$"+mychartdata.Vals[k].ToString() , Legfont, StringBrush, (int)((pieWidth + drawData.fontHeight * 1.5) + mychartdata.leftMargin), k * (drawData.fontHeight) + 4 + mychartdata.topMargin);
+                pieGraph.DrawString(mychartdata.Legends[k], Legfont, StringBrush, (int)((pieWidth + drawData.fontHeight * 1.75) + valWidth + mychartdata.leftMargin), k * (drawData.fontHeight) + 4 + mychartdata.topMargin);
                 // The swatch is 0.7 font heights square and lowered by fontHeight/5 to sit level
                 // with its text row.
                 pieGraph.FillRectangle(elementBrush, new Rectangle(
-                (int)((float)pieWidth + drawData.fontHeight * 0.75 + mychartdata.leftMargin), k * (drawData.fontHeight) + (drawData.fontHeight) / 5 + 4 + mychartdata.topMargin,
-                (int)((float)drawData.fontHeight * 0.7), (int)((float)drawData.fontHeight * 0.7)));
+                (int)(pieWidth + drawData.fontHeight * 0.75 + mychartdata.leftMargin), k * (drawData.fontHeight) + (drawData.fontHeight) / 5 + 4 + mychartdata.topMargin,
+                (int)(drawData.fontHeight * 0.7), (int)(drawData.fontHeight * 0.7)));
                 pieGraph.DrawRectangle(Pens.Black, new Rectangle((int)(pieWidth + drawData.fontHeight * 0.75 + mychartdata.leftMargin), k * (drawData.fontHeight) + (drawData.fontHeight) / 5 + 4 + mychartdata.topMargin,
                 (int)(drawData.fontHeight * 0.7), (int)(drawData.fontHeight * 0.7)));
                 elementBrush.Dispose();
