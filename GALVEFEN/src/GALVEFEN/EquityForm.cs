@@ -133,8 +133,8 @@ namespace GALVEFEN
 
 		private void textBox1_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
 		{
-			// Character 13 is Enter, which commits like the OK button.
-			if (e.KeyChar == 13)
+			// Enter commits like the OK button.
+			if (e.KeyChar == '\r')
 			{
 				portfolio.addHolding(textBox1.Text.ToUpper());
 				portfolio.save(new MasterConfig().load());

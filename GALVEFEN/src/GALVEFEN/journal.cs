@@ -416,7 +416,7 @@ namespace GALVEFEN
         private void newTask_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
         {
             // Pressing Enter moves focus away, which fires Leave and commits the task.
-            if (e.KeyChar == (char)13) //Enter key pressed
+            if (e.KeyChar == '\r') //Enter key pressed
             {
                 this.taskListBox.Focus();
             }
@@ -489,7 +489,7 @@ namespace GALVEFEN
 
         private void journalText_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
         {
-            if (e.KeyChar == (char)13) //Enter key pressed
+            if (e.KeyChar == '\r') //Enter key pressed
             {
                 this.journalEntries.Focus();
             }
