@@ -189,7 +189,7 @@ namespace GALVEFEN
             this.journalEntries.Name = "journalEntries";
             this.journalEntries.Size = new System.Drawing.Size(456, 160);
             this.journalEntries.TabIndex = 7;
-            this.journalEntries.DoubleClick += new System.EventHandler(this.listBox1_DoubleClick);
+            this.journalEntries.DoubleClick += new System.EventHandler(this.journalEntries_DoubleClick);
             this.journalEntries.SelectedIndexChanged += new System.EventHandler(this.journalEntries_SelectedIndexChanged);
             // 
             // journalText
@@ -354,7 +354,7 @@ namespace GALVEFEN
 
         }
 
-        private void listBox1_DoubleClick(object sender, System.EventArgs e)
+        private void journalEntries_DoubleClick(object sender, System.EventArgs e)
         {
           JournalEntry newEntry = new JournalEntry();
 
