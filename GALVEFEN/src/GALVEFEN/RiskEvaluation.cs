@@ -267,16 +267,16 @@ namespace GALVEFEN
 				}
 				float individualTradeRisk = Convert.ToSingle(purchasePrice.Text) - Convert.ToSingle(stopPrice.Text);
 				float totalTradeRisk = individualTradeRisk * Convert.ToInt32(volume.Text);
-				float tradeRiskTotal = m_masterConfig.capitalRiskRate/100*m_capital;
+				float maxTradeRisk = m_masterConfig.capitalRiskRate/100*m_capital;
 				// A risk exactly equal to the limit counts as within it.
-				if (totalTradeRisk > tradeRiskTotal)
+				if (totalTradeRisk > maxTradeRisk)
 				{
 					// Raises the stop so that the risk per share times the entered volume equals
 					// the limit exactly.
-					float newStop = Convert.ToSingle(purchasePrice.Text) - tradeRiskTotal / Convert.ToInt32(volume.Text);
+					float newStop = Convert.ToSingle(purchasePrice.Text) - maxTradeRisk / Convert.ToInt32(volume.Text);
 					// The cast truncates toward zero, so the suggested volume never takes the risk
 					// above the limit.
-					int newVolume = (int)(tradeRiskTotal / individualTradeRisk);
+					int newVolume = (int)(maxTradeRisk / individualTradeRisk);
 
 					MessageBox.Show("Based on your current capital of "+m_masterConfig.currentCapital
 						+" and your capital risk set at "+m_masterConfig.capitalRiskRate
