@@ -227,8 +227,7 @@ namespace GALVEFEN
                         int nColumns = Convert.ToInt32(numColumns.Text);
                         int nNameColumn = Convert.ToInt32(nameColumn.Text);
                         Indice ind = Indice.load(indiceName.Text, m_masterConfig);
-                        string filePath = this.m_importFile;
-                        StreamReader fileReader = new StreamReader(filePath);
+                        StreamReader fileReader = new StreamReader(this.m_importFile);
                         string fileBuffer = fileReader.ReadToEnd();
                         fileReader.Close();
                         // Tabs and newlines both split, so every row is flattened into one array.
