@@ -109,7 +109,7 @@ namespace GALVEFEN
 			// it lacks and by the difference in width, to end where the price chart ends; the
 			// price chart's scroll offset is restored below.
 			int baseX = pricePanel.currentChart.pricePanelBaseX;
-			pricePanel.currentChart.pricePanelBaseX -= pricePanel.currentChart.indexScale * (pricePanel.m_priceData.numPrices - priceData.numPrices) + ((Control)valuePanel).Width - pricePanel.Width;
+			pricePanel.currentChart.pricePanelBaseX -= pricePanel.currentChart.indexScale * (pricePanel.m_priceData.numPrices - priceData.numPrices) + valuePanel.Width - pricePanel.Width;
 			
 			// Chart style 2 is forced on the shared currentChart while drawing, and restored below.
 			int style = pricePanel.currentChart.chartStyle;
@@ -120,19 +120,19 @@ namespace GALVEFEN
 				{
 					// Plots are computed and drawn one bar at a time, on one Graphics object of
 					// the panel that is released after the axes.
-					Graphics valueGraphics = ((Control)valuePanel).CreateGraphics();
+					Graphics valueGraphics = valuePanel.CreateGraphics();
 					for(int i = 0; i < priceData.numPrices; i++)
 					{
 						// The plot height leaves out dateBorder so the date axis fits beneath the
 						// bars.
-						TTDraw.calculatePlots(valueGraphics, (((Control)valuePanel).Height - pricePanel.dateBorder), ((Control)valuePanel).Width, priceData, i, 0, pricePanel.currentChart);
-						TTDraw.drawPrice(valueGraphics, ((Control)valuePanel).Height, ((Control)valuePanel).Width, priceData, i, Color.Black, pricePanel.currentChart);
+						TTDraw.calculatePlots(valueGraphics, (valuePanel.Height - pricePanel.dateBorder), valuePanel.Width, priceData, i, 0, pricePanel.currentChart);
+						TTDraw.drawPrice(valueGraphics, valuePanel.Height, valuePanel.Width, priceData, i, Color.Black, pricePanel.currentChart);
 					}
 					// The price axis is drawn on its own control, separate from the value panel.
-					using(Graphics axisGraphics = ((Control)valueDataPriceAxis).CreateGraphics())
-						pricePanel.drawPriceAxis(axisGraphics,((Control)valueDataPriceAxis).Height, ((Control)valueDataPriceAxis).Width, priceData, 100000);
-					pricePanel.drawPriceAxisLines(valueGraphics, (((Control)valuePanel).Height - pricePanel.dateBorder), ((Control)valuePanel).Width, priceData, 100000);
-					pricePanel.drawDateAxis(valueGraphics, (((Control)valuePanel).Height - pricePanel.dateBorder), ((Control)valuePanel).Width, priceData);
+					using(Graphics axisGraphics = valueDataPriceAxis.CreateGraphics())
+						pricePanel.drawPriceAxis(axisGraphics,valueDataPriceAxis.Height, valueDataPriceAxis.Width, priceData, 100000);
+					pricePanel.drawPriceAxisLines(valueGraphics, (valuePanel.Height - pricePanel.dateBorder), valuePanel.Width, priceData, 100000);
+					pricePanel.drawDateAxis(valueGraphics, (valuePanel.Height - pricePanel.dateBorder), valuePanel.Width, priceData);
 					valueGraphics.Dispose();
 				}
 			}
@@ -149,7 +149,7 @@ namespace GALVEFEN
 		private void technicalGroup_Resize(object sender, System.EventArgs e) 
 		{
 			// Skipped while hidden, because hidden layout sizes are not meaningful.
-			if(!((Control)technicalGroup).Visible)
+			if(!technicalGroup.Visible)
 			{
 				return;
 			}
@@ -157,37 +157,37 @@ namespace GALVEFEN
 			// Layout errors are swallowed so a resize never stops the form.
 			try
 			{
-				((Control)dateFrom).Top = controlSpacing;
-				((Control)dateFrom).Left = ((Control)technicalGroup).Width - controlSpacing - ((Control)dateFrom).Width;
-				((Control)dateTo).Top = ((Control)dateFrom).Bottom + controlSpacing;
-				((Control)dateTo).Left = ((Control)technicalGroup).Width - controlSpacing - ((Control)dateFrom).Width;
+				dateFrom.Top = controlSpacing;
+				dateFrom.Left = technicalGroup.Width - controlSpacing - dateFrom.Width;
+				dateTo.Top = dateFrom.Bottom + controlSpacing;
+				dateTo.Left = technicalGroup.Width - controlSpacing - dateFrom.Width;
 
-				((Control)enableFilter).Top = controlSpacing;
-				((Control)enableFilter).Left = ((Control)dateFrom).Left - controlSpacing - ((Control)enableFilter).Width;
+				enableFilter.Top = controlSpacing;
+				enableFilter.Left = dateFrom.Left - controlSpacing - enableFilter.Width;
 			
-				((Control)showPositions).Top = ((Control)enableFilter).Bottom;
-				((Control)showPositions).Left = ((Control)enableFilter).Left;
+				showPositions.Top = enableFilter.Bottom;
+				showPositions.Left = enableFilter.Left;
 			
-				((Control)dynamicScalesCheckBox).Top = ((Control)showPositions).Bottom;
-				((Control)dynamicScalesCheckBox).Left = ((Control)enableFilter).Left;
+				dynamicScalesCheckBox.Top = showPositions.Bottom;
+				dynamicScalesCheckBox.Left = enableFilter.Left;
 
-				((Control)chartStyleCombo).Top = controlSpacing;
-				((Control)chartStyleCombo).Left = ((Control)enableFilter).Left - controlSpacing - ((Control)chartStyleCombo).Width;
+				chartStyleCombo.Top = controlSpacing;
+				chartStyleCombo.Left = enableFilter.Left - controlSpacing - chartStyleCombo.Width;
 
-				((Control)periodComboBox).Top = ((Control)chartStyleCombo).Bottom + controlSpacing;
-				((Control)periodComboBox).Left = ((Control)enableFilter).Left - controlSpacing - ((Control)periodComboBox).Width;
+				periodComboBox.Top = chartStyleCombo.Bottom + controlSpacing;
+				periodComboBox.Left = enableFilter.Left - controlSpacing - periodComboBox.Width;
 
-				((Control)currentTemplateLabel).Top = controlSpacing;
-				((Control)currentTemplateLabel).Left = ((Control)chartStyleCombo).Left - controlSpacing - ((Control)currentTemplateLabel).Width;
+				currentTemplateLabel.Top = controlSpacing;
+				currentTemplateLabel.Left = chartStyleCombo.Left - controlSpacing - currentTemplateLabel.Width;
 			
-				((Control)templateCombo).Top = ((Control)currentTemplateLabel).Bottom + controlSpacing;
-				((Control)templateCombo).Left = ((Control)chartStyleCombo).Left - controlSpacing - ((Control)templateCombo).Width;
+				templateCombo.Top = currentTemplateLabel.Bottom + controlSpacing;
+				templateCombo.Left = chartStyleCombo.Left - controlSpacing - templateCombo.Width;
 
 				// pricePanel can still be null during startup resizes.
 				if(pricePanel != null)
 				{
-					((Control)pricePanel.enableCrosshairs).Top = ((Control)currentTemplateLabel).Top;
-					((Control)pricePanel.enableCrosshairs).Left = ((Control)currentTemplateLabel).Left - controlSpacing - ((Control)pricePanel.enableCrosshairs).Width;
+					pricePanel.enableCrosshairs.Top = currentTemplateLabel.Top;
+					pricePanel.enableCrosshairs.Left = currentTemplateLabel.Left - controlSpacing - pricePanel.enableCrosshairs.Width;
 				}
 
 			}
@@ -199,26 +199,26 @@ namespace GALVEFEN
 			{
 				// The price panel fills the height below dateTo, keeping one spacing above and two
 				// spacings below.
-				int height = ((Control)technicalGroup).Height - (((Control)dateTo).Bottom + controlSpacing) - controlSpacing*2;
+				int height = technicalGroup.Height - (dateTo.Bottom + controlSpacing) - controlSpacing*2;
 			
 				if(pricePanel != null)
 				{
-					pricePanel.resizePricePanel(((Control)dateTo).Bottom, 0, ((Control)technicalGroup).Width, height, controlSpacing);
+					pricePanel.resizePricePanel(dateTo.Bottom, 0, technicalGroup.Width, height, controlSpacing);
 				}
 
-				((Control)equityLabel).Top = ((Control)templateCombo).Top ;
-				((Control)equityHeading).Top = ((Control)templateCombo).Top ;
+				equityLabel.Top = templateCombo.Top ;
+				equityHeading.Top = templateCombo.Top ;
 				// The equity label and heading are hidden once the template combo would overlap
 				// them.
-				if(((Control)templateCombo).Left <= ((Control)equityLabel).Right)
+				if(templateCombo.Left <= equityLabel.Right)
 				{
-					((Control)equityHeading).Visible = false;
-					((Control)equityLabel).Visible = false;
+					equityHeading.Visible = false;
+					equityLabel.Visible = false;
 				}
 				else
 				{
-					((Control)equityHeading).Visible = true;
-					((Control)equityLabel).Visible = true;
+					equityHeading.Visible = true;
+					equityLabel.Visible = true;
 				}
 			}
 			catch(Exception )
@@ -228,12 +228,12 @@ namespace GALVEFEN
 
 		private void Form1_Resize(object sender, System.EventArgs e) 
 		{
-			((Control)technicalGroup).Dock = DockStyle.Fill;
-			((Control)configurationGroup).Dock = DockStyle.Fill;
-			((Control)postsGroup).Dock = DockStyle.Fill;
-			((Control)watchGroup).Dock = DockStyle.Fill;
-			((Control)notAvailableGroup).Dock = DockStyle.Fill;
-			((Control)alertGroup).Dock = DockStyle.Fill;
+			technicalGroup.Dock = DockStyle.Fill;
+			configurationGroup.Dock = DockStyle.Fill;
+			postsGroup.Dock = DockStyle.Fill;
+			watchGroup.Dock = DockStyle.Fill;
+			notAvailableGroup.Dock = DockStyle.Fill;
+			alertGroup.Dock = DockStyle.Fill;
 		}
 
 		/// <summary>
@@ -307,7 +307,7 @@ namespace GALVEFEN
 			// throws.
 			newPost.setPost((MelreVex.Post)m_posts[postsListView.SelectedItems[0].Index]);
 			Panel panel1 = new Panel();
-			((Control)newPost).Controls.Add(panel1);
+			newPost.Controls.Add(panel1);
 			panel1.Show();
 			newPost.ShowDialog();
 		}
@@ -326,11 +326,11 @@ namespace GALVEFEN
 			MenuItem menuItem = null;
 			if(subMenuIndex == -1)
 			{
-				menuItem = (MenuItem)((Menu)((Menu)panelMenu).MenuItems[panelMenu.MenuItems.Count - 6]).MenuItems[menuIndex];
+				menuItem = panelMenu.MenuItems[panelMenu.MenuItems.Count - 6].MenuItems[menuIndex];
 			}
 			else
 			{
-				menuItem = (MenuItem)((Menu)((Menu)((Menu)panelMenu).MenuItems[panelMenu.MenuItems.Count - 6]).MenuItems[menuIndex]).MenuItems[subMenuIndex];
+				menuItem = panelMenu.MenuItems[panelMenu.MenuItems.Count - 6].MenuItems[menuIndex].MenuItems[subMenuIndex];
 			}
 
 			if(menuItem.Checked) // remove the indicator from the chart
@@ -394,18 +394,18 @@ namespace GALVEFEN
 				fromTime = DateTime.Now.AddYears(-10);
 				toTime = DateTime.Now.AddYears(10);
 				
-				switch(((Control)ReportPeriod).Text)
+				switch(ReportPeriod.Text)
 				{
 					case "Financial Year":
 						// A financial year named N runs from 1 July of N-1 to 30 June of N; for
 						// example, 2005 covers 1 July 2004 to 30 June 2005.
-						fromTime = new DateTime(Convert.ToInt32(((Control)financialYears).Text)-1, 7, 1);
-						toTime = new DateTime(Convert.ToInt32(((Control)financialYears).Text), 6, 30);
+						fromTime = new DateTime(Convert.ToInt32(financialYears.Text)-1, 7, 1);
+						toTime = new DateTime(Convert.ToInt32(financialYears.Text), 6, 30);
 						break;
 
 					case "Calendar Year":
-						fromTime = new DateTime(Convert.ToInt32(((Control)financialYears).Text), 1, 1);
-						toTime = new DateTime(Convert.ToInt32(((Control)financialYears).Text), 12, 31);
+						fromTime = new DateTime(Convert.ToInt32(financialYears.Text), 1, 1);
+						toTime = new DateTime(Convert.ToInt32(financialYears.Text), 12, 31);
 						break;
 					
 					case "Date Range":
@@ -423,17 +423,17 @@ namespace GALVEFEN
 				dividendsData.AddData(masterConfig);
 				
 				ReportDocument crystalReport1 = new ReportDocument();
-				if(((Control)reportToExecute).Text == "Transaction Summary")
+				if(reportToExecute.Text == "Transaction Summary")
 				{
 					crystalReport1.Load(masterConfig.masterHome+"\\reports\\TransactionSummary.rpt");
 					crystalReport1.SetDataSource(purchasesData);
 				}
-				else if(((Control)reportToExecute).Text == "Brokerage Summary")
+				else if(reportToExecute.Text == "Brokerage Summary")
 				{
 					crystalReport1.Load(masterConfig.masterHome+"\\reports\\BrokerageSummary.rpt");
 					crystalReport1.SetDataSource(purchasesData);
 				}
-				else if(((Control)reportToExecute).Text == "Dividend Summary")
+				else if(reportToExecute.Text == "Dividend Summary")
 				{
 					crystalReport1.Load(masterConfig.masterHome+"\\reports\\DividendSummary.rpt");
 					crystalReport1.SetDataSource(dividendsData);
@@ -453,7 +453,7 @@ namespace GALVEFEN
 		/// </summary>
 		private void capitalGroupBox_Paint(object sender, System.Windows.Forms.PaintEventArgs e) 
 		{			
-			((Control)currentCapital).Text = Convert.ToString(masterConfig.currentCapital);
+			currentCapital.Text = Convert.ToString(masterConfig.currentCapital);
 		}
 
 		private void updateButton_Click(object sender, System.EventArgs e) 
@@ -462,7 +462,7 @@ namespace GALVEFEN
 			try 
 			{
 				// The text must parse as a float; if it does not, nothing is saved.
-				newCapital = Convert.ToSingle(((Control)currentCapital).Text);
+				newCapital = Convert.ToSingle(currentCapital.Text);
 			}
 			catch
 			{
@@ -480,27 +480,27 @@ namespace GALVEFEN
 
 		private void configurationGroup_Resize(object sender, System.EventArgs e)
 		{
-			((Control)portfolioDistribution).Top = controlSpacing;
-			((Control)portfolioDistribution).Left = controlSpacing;
-			((Control)portfolioDistribution).Width = ((Control)configurationGroup).Width * 2 / 3;
-			((Control)equityDet).Top = controlSpacing;
-			((Control)equityDet).Left = ((Control)portfolioDistribution).Right + controlSpacing;
-			((Control)equityDet).Width = ((Control)configurationGroup).Width - ((Control)portfolioDistribution).Right - controlSpacing - controlSpacing;
-			((Control)equityDet).Height = ((Control)portfolioDistribution).Height;
-			((Control)configurationTabs).Top = ((Control)equityDet).Bottom + controlSpacing;
-			((Control)configurationTabs).Left = controlSpacing;
-			((Control)configurationTabs).Width = ((Control)configurationGroup).Width- controlSpacing - controlSpacing;
-			((Control)configurationTabs).Height = ((Control)configurationGroup).Height - controlSpacing - ((Control)configurationTabs).Top;		
+			portfolioDistribution.Top = controlSpacing;
+			portfolioDistribution.Left = controlSpacing;
+			portfolioDistribution.Width = configurationGroup.Width * 2 / 3;
+			equityDet.Top = controlSpacing;
+			equityDet.Left = portfolioDistribution.Right + controlSpacing;
+			equityDet.Width = configurationGroup.Width - portfolioDistribution.Right - controlSpacing - controlSpacing;
+			equityDet.Height = portfolioDistribution.Height;
+			configurationTabs.Top = equityDet.Bottom + controlSpacing;
+			configurationTabs.Left = controlSpacing;
+			configurationTabs.Width = configurationGroup.Width- controlSpacing - controlSpacing;
+			configurationTabs.Height = configurationGroup.Height - controlSpacing - configurationTabs.Top;		
 			
-			((Control)portfolioTabs).Top = ((Control)equityDet).Bottom + controlSpacing;
-			((Control)portfolioTabs).Left = controlSpacing;
-			((Control)portfolioTabs).Width = ((Control)configurationGroup).Width- controlSpacing - controlSpacing;
-			((Control)portfolioTabs).Height = ((Control)configurationGroup).Height - controlSpacing - ((Control)portfolioTabs).Top;
+			portfolioTabs.Top = equityDet.Bottom + controlSpacing;
+			portfolioTabs.Left = controlSpacing;
+			portfolioTabs.Width = configurationGroup.Width- controlSpacing - controlSpacing;
+			portfolioTabs.Height = configurationGroup.Height - controlSpacing - portfolioTabs.Top;
 
-			((Control)capitalGroupBox).Top = ((Control)equityDet).Bottom + controlSpacing;
-			((Control)capitalGroupBox).Left = controlSpacing;
-			((Control)capitalGroupBox).Width = ((Control)configurationGroup).Width- controlSpacing - controlSpacing;
-			((Control)capitalGroupBox).Height = ((Control)configurationGroup).Height - controlSpacing - ((Control)capitalGroupBox).Top;
+			capitalGroupBox.Top = equityDet.Bottom + controlSpacing;
+			capitalGroupBox.Left = controlSpacing;
+			capitalGroupBox.Width = configurationGroup.Width- controlSpacing - controlSpacing;
+			capitalGroupBox.Height = configurationGroup.Height - controlSpacing - capitalGroupBox.Top;
 			
 		}
 
@@ -565,25 +565,25 @@ namespace GALVEFEN
 		private void quickButton_Click(object sender, System.EventArgs e) 
 		{
 			// Equity codes are upper-cased before use as chart and file keys.
-			m_equity = ((Control)quickChartEquity).Text.ToUpper();
-			((Control)configurationGroup).Visible = false;
-			((Control)technicalGroup).Visible = true;
-			((Control)watchGroup).Visible = false;
-			((ToolbarItemBase)printMenu).Enabled = ((Control)technicalGroup).Visible;
-			((ToolbarItemBase)printPreview).Enabled = ((Control)technicalGroup).Visible;
-			enableToolbar(((Control)technicalGroup).Visible);
-			((Control)postsGroup).Visible = false;
-			((Control)axWebBrowser1).Visible = false;
-			((Control)notAvailableGroup).Visible = false;
-			((Control)alertGroup).Visible = false;
+			m_equity = quickChartEquity.Text.ToUpper();
+			configurationGroup.Visible = false;
+			technicalGroup.Visible = true;
+			watchGroup.Visible = false;
+			printMenu.Enabled = technicalGroup.Visible;
+			printPreview.Enabled = technicalGroup.Visible;
+			enableToolbar(technicalGroup.Visible);
+			postsGroup.Visible = false;
+			axWebBrowser1.Visible = false;
+			notAvailableGroup.Visible = false;
+			alertGroup.Visible = false;
 		
-			((Control)periodComboBox).Text = "Daily";
+			periodComboBox.Text = "Daily";
 			
 			SavedChart currentTechnicalParameters = pricePanel.currentChart;
 			// The default template is copied into the existing chart object and then assigned
 			// back.
 			m_defaultTemplate.CopyTo(ref currentTechnicalParameters);
-			((ListControl)chartStyleCombo).SelectedIndex = (m_defaultTemplate.chartStyle -1);
+			chartStyleCombo.SelectedIndex = (m_defaultTemplate.chartStyle -1);
 			dynamicScalesCheckBox.Checked = m_defaultTemplate.useDynamicPriceRange;
 			
 			pricePanel.currentChart = currentTechnicalParameters;
@@ -596,7 +596,7 @@ namespace GALVEFEN
 			}
 
 			dateTo.Value = System.DateTime.Now;						
-			dateFrom.Value = masterConfig.getFromDate(dateTo.Value , ((Control)periodComboBox).Text);  
+			dateFrom.Value = masterConfig.getFromDate(dateTo.Value , periodComboBox.Text);  
 
 			// Filter dates must be set before the data loads so the first draw uses the new range.
 			pricePanel.currentChart.filterToDate = dateTo.Value;
@@ -613,7 +613,7 @@ namespace GALVEFEN
 
 		private void quickChartEquity_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e) 
 		{
-			if(e.KeyChar == (char)'\r')
+			if(e.KeyChar == '\r')
 			{
 				quickButton_Click(sender, e);
 			}
@@ -723,7 +723,7 @@ namespace GALVEFEN
 			// The anchor's date and price are recomputed from pixels so the redraw starts at the
 			// same chart point.
 			pricePanel.fibonacci.fromDate = TTDraw.convertMouseXToDate(pricePanel.fibonacci.X1,pricePanel.m_priceData,pricePanel.currentChart);
-			pricePanel.fibonacci.fromPrice = TTDraw.convertMouseYToPrice(pricePanel.fibonacci.Y1, pricePanel.m_priceData, (((Control)pricePanel).Height - pricePanel.dateBorder), pricePanel.currentChart);
+			pricePanel.fibonacci.fromPrice = TTDraw.convertMouseYToPrice(pricePanel.fibonacci.Y1, pricePanel.m_priceData, (pricePanel.Height - pricePanel.dateBorder), pricePanel.currentChart);
 			pricePanel.fibonacci.selected = false;
 			pricePanel.fibonacci.complete = false;
 		}
@@ -769,7 +769,7 @@ namespace GALVEFEN
 		private void sectorComboBox_SelectedIndexChanged(object sender, System.EventArgs e) 
 		{
 			// The sector choice is saved to disk right away.
-			pricePanel.m_priceData.sector = (string) ((ComboBox)sectorComboBox).SelectedItem;
+			pricePanel.m_priceData.sector = (string) sectorComboBox.SelectedItem;
 			pricePanel.m_priceData.save(masterConfig.masterHome);
 		}
 
@@ -779,7 +779,7 @@ namespace GALVEFEN
 
 		private void templateCombo_SelectedIndexChanged(object sender, System.EventArgs e) 
 		{
-			if(!((Control)technicalGroup).Visible)
+			if(!technicalGroup.Visible)
 			{
 				return;
 			}
@@ -797,7 +797,7 @@ namespace GALVEFEN
 				// indicators, period and panel count are copied.
 				for(int i = 0; i < savedCharts.m_savedCharts.Length; i++)
 				{
-					if(savedCharts.m_savedCharts[i].name.CompareTo(((Control)templateCombo).Text) == 0)
+					if(savedCharts.m_savedCharts[i].name.CompareTo(templateCombo.Text) == 0)
 					{
 						pricePanel.currentChart.chartStyle = savedCharts.m_savedCharts[i].chartStyle;
 						pricePanel.currentChart.indicators = savedCharts.m_savedCharts[i].indicators;
@@ -820,17 +820,17 @@ namespace GALVEFEN
 				StreamReader reader2 = new StreamReader(masterConfig.masterHome+"\\config\\Templates.xml");
 				savedCharts = (SavedCharts) serializer2.Deserialize(reader2); 
 				reader2.Close();
-				((ComboBox)templateCombo).Items.Clear();
+				templateCombo.Items.Clear();
 				for(int i = 0; i < savedCharts.m_savedCharts.Length; i++)
 				{								
-					((ComboBox)templateCombo).Items.Add(savedCharts.m_savedCharts[i].name);
+					templateCombo.Items.Add(savedCharts.m_savedCharts[i].name);
 				}
 				if(loadDefaultTemplate)
 				{
-					((ComboBox)templateCombo).SelectedItem = "Default";
-					if(((ListControl)templateCombo).SelectedIndex < 0 && ((ComboBox)templateCombo).Items.Count > 0)
+					templateCombo.SelectedItem = "Default";
+					if(templateCombo.SelectedIndex < 0 && templateCombo.Items.Count > 0)
 					{
-						((ListControl)templateCombo).SelectedIndex = 0;
+						templateCombo.SelectedIndex = 0;
 					}
 				}
 			}
