@@ -471,7 +471,7 @@ namespace GALVEFEN
 						}
 						else
 						{
-							impMarker.markerColor = Color.FromName(((string)sMarkers[idx+2]).Trim().Replace("\r","")).ToArgb();
+							impMarker.markerColor = Color.FromName(sMarkers[idx+2].Trim().Replace("\r","")).ToArgb();
 						}
 						pricePanel.currentChart.addMarker(impMarker);
 					}
@@ -702,7 +702,7 @@ namespace GALVEFEN
 				gridData.Columns.Add("Right Value");
 				ds.Tables.Add(gridData);
 			}
-			alertGrid.DataSource = (DataTable)ds.Tables[0];
+			alertGrid.DataSource = ds.Tables[0];
 
 			try
 			{

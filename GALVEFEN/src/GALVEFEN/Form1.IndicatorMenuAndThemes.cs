@@ -23,7 +23,7 @@ namespace GALVEFEN
             // equity.
             if (watchMembers.Text != "" && watchMembers.Text != "Detail")
             {
-                m_equity = (string)watchMembers.Text;
+                m_equity = watchMembers.Text;
                 configurationGroup.Visible = false;
                 technicalGroup.Visible = true;
                 watchGroup.Visible = false;
@@ -57,7 +57,7 @@ namespace GALVEFEN
                 pricePanel.currentChart.filterToDate = System.Convert.ToDateTime(DateTime.Now.ToShortDateString());
                 pricePanel.currentChart.equity = m_equity;
                 loadEquityDataSet(m_equity);
-                loadEquityPriceData((string)m_equity, true);
+                loadEquityPriceData(m_equity, true);
                 enableToolbar(technicalGroup.Visible);
             }
         }
