@@ -402,22 +402,22 @@ namespace GALVEFEN
 							// Round the change to cents, half away from zero. For example, 1.234 -
 							// 1.20 = 3.4 cents, which becomes 3.9 after adding .5, truncates to 3,
 							// and shows as 0.03.
-							float dismantlerTest = weightPriceData.m_close[weightPriceData.numPrices-1]*100 - weightPriceData.m_close[weightPriceData.numPrices-2]*100;
-							if(dismantlerTest>0)
-								dismantlerTest+=.5f;
+							float change = weightPriceData.m_close[weightPriceData.numPrices-1]*100 - weightPriceData.m_close[weightPriceData.numPrices-2]*100;
+							if(change>0)
+								change+=.5f;
 							else
-								dismantlerTest-=.5f;
-							holdingsRow["Change"]=Convert.ToString((float)((int)(dismantlerTest))/100);
+								change-=.5f;
+							holdingsRow["Change"]=Convert.ToString((float)((int)(change))/100);
 
 
 							// Percentage change kept to two decimals. It is scaled by 10000,
 							// rounded half away from zero, then divided by 100.
-							dismantlerTest = (weightPriceData.m_close[weightPriceData.numPrices-1]-weightPriceData.m_close[weightPriceData.numPrices-2])/weightPriceData.m_close[weightPriceData.numPrices-2]*10000;
-							if(dismantlerTest>0)
-								dismantlerTest+=.5f;
+							change = (weightPriceData.m_close[weightPriceData.numPrices-1]-weightPriceData.m_close[weightPriceData.numPrices-2])/weightPriceData.m_close[weightPriceData.numPrices-2]*10000;
+							if(change>0)
+								change+=.5f;
 							else
-								dismantlerTest-=.5f;
-							holdingsRow["% Change"]=Convert.ToString((float)((int)(dismantlerTest))/100);
+								change-=.5f;
+							holdingsRow["% Change"]=Convert.ToString((float)((int)(change))/100);
 							
 						}
 												
