@@ -863,7 +863,7 @@ namespace GALVEFEN
 				"OHLC", "Line", "Candle", "Equivolume", "Candlevolume"});
 			this.chartStyleCombo.Name = "chartStyleCombo";
 			this.chartStyleCombo.Size = new System.Drawing.Size(100, 21);
-			this.chartStyleCombo.SelectedIndexChanged += new System.EventHandler(this.comboBox1_SelectedIndexChanged);
+			this.chartStyleCombo.SelectedIndexChanged += new System.EventHandler(this.chartStyleCombo_SelectedIndexChanged);
 			this.periodComboBox.Items.AddRange(new object[] {"Monthly", "Weekly", "Daily"});
 			this.periodComboBox.Name = "periodComboBox";
 			this.periodComboBox.Size = new System.Drawing.Size(100, 21);

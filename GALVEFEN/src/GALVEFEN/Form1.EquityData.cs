@@ -475,7 +475,7 @@ namespace GALVEFEN
 			pieChartDirty = true;
 		}
 
-		private void comboBox1_SelectedIndexChanged(object sender, System.EventArgs e)
+		private void chartStyleCombo_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 		  if(this.chartStyleCombo.Text=="OHLC")
 			pricePanel.currentChart.chartStyle = 1;
