@@ -495,7 +495,7 @@ namespace GALVEFEN
                     loadEquityConfiguration(true);
                 }
             }
-            catch (Exception aaa) { }
+            catch (Exception) { }
         }
 
         private void viewJournal_Activate(object sender, System.EventArgs e)
