@@ -10,7 +10,7 @@ namespace GALVEFEN
 	/// </summary>
 	public class proxyConfig : System.Windows.Forms.Form
 	{
-		private System.Windows.Forms.Label sellDateLabel;
+		private System.Windows.Forms.Label addressLabel;
 		private System.Windows.Forms.CheckBox requiresAuthentication;
 		private System.Windows.Forms.Label label4;
 		private System.Windows.Forms.TextBox proxyPassword;
@@ -58,7 +58,7 @@ namespace GALVEFEN
 		/// </summary>
 		private void InitializeComponent()
 		{
-			this.sellDateLabel = new System.Windows.Forms.Label();
+			this.addressLabel = new System.Windows.Forms.Label();
 			this.requiresAuthentication = new System.Windows.Forms.CheckBox();
 			this.label4 = new System.Windows.Forms.Label();
 			this.proxyPassword = new System.Windows.Forms.TextBox();
@@ -72,13 +72,13 @@ namespace GALVEFEN
 			this.proxyAddress = new System.Windows.Forms.TextBox();
 			this.SuspendLayout();
 			// 
-			// sellDateLabel
+			// addressLabel
 			// 
-			this.sellDateLabel.Location = new System.Drawing.Point(8, 40);
-			this.sellDateLabel.Name = "sellDateLabel";
-			this.sellDateLabel.Size = new System.Drawing.Size(88, 16);
-			this.sellDateLabel.TabIndex = 32;
-			this.sellDateLabel.Text = "Address";
+			this.addressLabel.Location = new System.Drawing.Point(8, 40);
+			this.addressLabel.Name = "addressLabel";
+			this.addressLabel.Size = new System.Drawing.Size(88, 16);
+			this.addressLabel.TabIndex = 32;
+			this.addressLabel.Text = "Address";
 			// 
 			// requiresAuthentication
 			// 
@@ -173,7 +173,7 @@ namespace GALVEFEN
 			this.ClientSize = new System.Drawing.Size(224, 254);
 			this.Controls.Add(this.proxyAddress);
 			this.Controls.Add(this.useProxy);
-			this.Controls.Add(this.sellDateLabel);
+			this.Controls.Add(this.addressLabel);
 			this.Controls.Add(this.requiresAuthentication);
 			this.Controls.Add(this.label4);
 			this.Controls.Add(this.proxyPassword);
