@@ -299,7 +299,7 @@ namespace GALVEFEN
 			this.unfrankedAmount.Size = new System.Drawing.Size(88, 20);
 			this.unfrankedAmount.TabIndex = 34;
 			this.unfrankedAmount.Text = "";
-			this.unfrankedAmount.TextChanged += new System.EventHandler(this.textBox1_TextChanged);
+			this.unfrankedAmount.TextChanged += new System.EventHandler(this.unfrankedAmount_TextChanged);
 			// 
 			// label6
 			// 
@@ -783,7 +783,7 @@ namespace GALVEFEN
 			NumberIssued.Enabled = Reinvested.Checked;
 		}
 
-		private void textBox1_TextChanged(object sender, System.EventArgs e)
+		private void unfrankedAmount_TextChanged(object sender, System.EventArgs e)
 		{
 		
 		}
