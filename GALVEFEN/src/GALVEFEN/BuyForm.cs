@@ -264,7 +264,6 @@ namespace GALVEFEN
 
 				//create a purchase portfolio using the dataset containing the history for this equity.
 				DataTable dataTable = ((DataSet)m_dataGrid.DataSource).Tables["Purchases"];
-				int numRows = dataTable.Rows.Count;
 				DataRow row = null;
 				// When m_row is -1 the row is added to the table before its fields are set. If a
 				// conversion below then throws, a partly filled row stays in the table.

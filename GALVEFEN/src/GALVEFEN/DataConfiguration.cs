@@ -601,7 +601,7 @@ namespace GALVEFEN
 					{
 						// The configuration is saved and the dialog disposed only when creation
 						// succeeds; on failure the dialog stays open so the path can be corrected.
-						DirectoryInfo dirInfo = Directory.CreateDirectory(csvLocation.Text);  
+						Directory.CreateDirectory(csvLocation.Text);  
 
 						m_masterConfig.csvDataLocation = csvLocation.Text;
 						m_masterConfig.csvExtension = csvExtension.Text;
@@ -642,7 +642,7 @@ namespace GALVEFEN
 				{
 					try
 					{
-						DirectoryInfo dirInfo = Directory.CreateDirectory(metastockLocation.Text);  
+						Directory.CreateDirectory(metastockLocation.Text);  
 
 						m_masterConfig.metastockDataLocation = metastockLocation.Text;
 						m_masterConfig.save();

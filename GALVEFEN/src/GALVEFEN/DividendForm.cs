@@ -626,8 +626,6 @@ namespace GALVEFEN
 						System.Type.GetType("System.Int32")));
 				}
 		
-				int rowCount = dividendTable.Rows.Count;
-
                 System.Data.DataRow dividendRow;
 
                 // A row index of -1 means a new dividend; the new row is added to the table before
