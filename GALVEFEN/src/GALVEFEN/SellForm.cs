@@ -232,8 +232,8 @@ namespace GALVEFEN
 
 		/// <summary>
 		/// Refuses a sale of more units than are held: the refusal is shown under the fields and
-		/// the dialog stays open. Any other exception is swallowed, as in BuyForm, and the dialog
-		/// is disposed.
+		/// the dialog stays open. Any other exception is swallowed (BuyForm tells it in a message
+		/// box), and the dialog is disposed.
 		/// </summary>
 		private void OK_Click(object sender, System.EventArgs e)
 		{
