@@ -924,9 +924,9 @@ namespace nsettingsdlg
 
 		private void OnSymDetailKeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
 		{
-			if (e.KeyChar == (char)Keys.Enter)
+			if (e.KeyChar == '\r')
 			{
-				// Runs on Enter (character 13) only. Only symbols in the display list are found,
+				// Runs on Enter only. Only symbols in the display list are found,
 				// so hidden stocks show no details.
 				int index = t.GetStockDisplayList.IndexOfKey(sdSym.Text.ToUpper());
 				if (index >= 0)
