@@ -71,9 +71,9 @@ namespace GALVEFEN
             base.BackColor = Color.White;
             base.BorderStyle = BorderStyle.FixedSingle;
             this.Cursor = Cursors.Cross;
-            base.Location = new Point(8, 0x60);
+            base.Location = new Point(8, 96);
             base.Name = "pricePanel";
-            base.Size = new Size(0x2c0, 0x178);
+            base.Size = new Size(704, 376);
             base.TabIndex = 2;
             base.DragEnter += new DragEventHandler(this.pricePanel_DragEnter);
             base.MouseUp += new MouseEventHandler(this.pricePanel_MouseUp);
@@ -90,23 +90,23 @@ namespace GALVEFEN
             this.priceAxisPanel.BorderStyle = BorderStyle.FixedSingle;
 
             this.equityDetail.Anchor = AnchorStyles.None;
-            this.equityDetail.Location = new Point(8, 0x40);
+            this.equityDetail.Location = new Point(8, 64);
             this.equityDetail.Name = "equityDetail";
-            this.equityDetail.Size = new Size(0x2d8, 20);
+            this.equityDetail.Size = new Size(728, 20);
             this.equityDetail.TabIndex = 5;
             this.equityDetail.Text = "";
 
             this.mouseDetail.Anchor = AnchorStyles.None;
-            this.mouseDetail.Location = new Point(8, 0x50);
+            this.mouseDetail.Location = new Point(8, 80);
             this.mouseDetail.Name = "mouseDetail";
-            this.mouseDetail.Size = new Size(0x2d8, 20);
-            this.mouseDetail.TabIndex = 0x13;
+            this.mouseDetail.Size = new Size(728, 20);
+            this.mouseDetail.TabIndex = 19;
             this.mouseDetail.Text = "";
 
-            this.enableCrosshairs.Location = new Point(0x130, 40);
+            this.enableCrosshairs.Location = new Point(304, 40);
             this.enableCrosshairs.Name = "enableCrosshairs";
-            this.enableCrosshairs.Size = new Size(0x70, 0x10);
-            this.enableCrosshairs.TabIndex = 0x12;
+            this.enableCrosshairs.Size = new Size(112, 16);
+            this.enableCrosshairs.TabIndex = 18;
             this.enableCrosshairs.Text = "Enable Crosshairs";
             this.enableCrosshairs.CheckedChanged += new EventHandler(this.enableCrosshairs_CheckedChanged);
         }
@@ -1026,16 +1026,16 @@ namespace GALVEFEN
             int centsInterval;
             if (this.currentChart.useDynamicPriceRange == true)
             {
-                // A gridline is placed about every 25 px (0x19). The interval is in cents: range *
+                // A gridline is placed about every 25 px. The interval is in cents: range *
                 // 100 / (height / 25). For example, a 10.00 range over 250 px gives 100 cents. A
                 // plot height under 25 px divides by zero, giving an infinite float whose int cast
                 // is undefined.
-                centsInterval = (int)((num2 * 100f) / ((float)(maxHeight / 0x19)));
+                centsInterval = (int)((num2 * 100f) / ((float)(maxHeight / 25)));
                 this.drawPriceAxisLines(g, maxHeight, maxWidth, priceData, centsInterval);
             }
             else
             {
-                centsInterval = (int)((num * 100f) / ((float)(maxHeight / 0x19)));
+                centsInterval = (int)((num * 100f) / ((float)(maxHeight / 25)));
                 this.drawPriceAxisLines(g, maxHeight, maxWidth, priceData, centsInterval);
             }
         }
@@ -1047,12 +1047,12 @@ namespace GALVEFEN
             int centsInterval;
             if (this.currentChart.useDynamicPriceRange == true)
             {
-                centsInterval = (int)((num2 * 100f) / ((float)(maxHeight / 0x19)));
+                centsInterval = (int)((num2 * 100f) / ((float)(maxHeight / 25)));
                 this.drawPriceAxis(axisg, maxHeight, maxWidth, priceData, centsInterval);
             }
             else
             {
-                centsInterval = (int)((num * 100f) / ((float)(maxHeight / 0x19)));
+                centsInterval = (int)((num * 100f) / ((float)(maxHeight / 25)));
                 this.drawPriceAxis(axisg, maxHeight, maxWidth, priceData, centsInterval);
             }
         }
