@@ -166,30 +166,30 @@ namespace GALVEFEN
 
         public void resizePricePanel(int panelTop, int panelLeft, int TotalWidth, int priceIndicatorHeight, int controlSpacing)
         {
-            int num = 0;
+            int panelCount = 0;
             if (this.indicatorAxisPanels != null)
             {
                 for (int i = 0; i < this.indicatorAxisPanels.Length; i++)
                 {
                     if (this.indicatorAxisPanels[i] != null)
                     {
-                        num++;
+                        panelCount++;
                     }
                 }
             }
-            float num3 = 0f;
-            if (num != 0)
+            float indicatorPercent = 0f;
+            if (panelCount != 0)
             {
                 // Each indicator panel gets 100/(n+3) percent of the height, and the price panel
                 // gets 95 minus n times that share after truncation to int. For example, with 2
                 // panels the share is 20%, so price gets 55% and each indicator 20%. With none the
                 // price panel gets 95%.
-                num3 = 100f * (((float)1f) / ((float)(num + 3)));
+                indicatorPercent = 100f * (((float)1f) / ((float)(panelCount + 3)));
             }
             // The share is truncated to int before multiplying, so with 1 panel it is 25 (from
             // 25.0), and with 4 it is 14 (from 14.28). The price panel then gets 95 - 56 = 39%.
-            int num4 = 95 - (num * ((int)num3));
-            base.Height = (priceIndicatorHeight * num4) / 100;
+            int pricePercent = 95 - (panelCount * ((int)indicatorPercent));
+            base.Height = (priceIndicatorHeight * pricePercent) / 100;
             this.priceAxisPanel.Top = base.Top;
             this.priceAxisPanel.Height = base.Height;
             this.priceAxisPanel.Width = 40;
@@ -206,11 +206,11 @@ namespace GALVEFEN
             base.Top = this.mouseDetail.Bottom;
             this.priceAxisPanel.Top = base.Top;
             base.Left = panelLeft + controlSpacing;
-            for (int j = 0; j < num; j++)
+            for (int j = 0; j < panelCount; j++)
             {
-                // This is computed from the same truncated percentage as num4, so the price and
-                // indicator heights add up to at most 95% of priceIndicatorHeight.
-                int num5 = (priceIndicatorHeight * ((int)num3)) / 100;
+                // This is computed from the same truncated percentage as pricePercent, so the price
+                // and indicator heights add up to at most 95% of priceIndicatorHeight.
+                int indicatorHeight = (priceIndicatorHeight * ((int)indicatorPercent)) / 100;
                 if (j == 0)
                 {
                     this.indicatorPanels[j].Top = base.Bottom;
@@ -219,7 +219,7 @@ namespace GALVEFEN
                 {
                     this.indicatorPanels[j].Top = this.indicatorPanels[j - 1].Bottom;
                 }
-                this.indicatorPanels[j].Height = num5;
+                this.indicatorPanels[j].Height = indicatorHeight;
                 this.indicatorPanels[j].Left = base.Left;
                 this.indicatorPanels[j].Width = base.Width;
                 this.indicatorPanels[j].BackColor = Color.White;
@@ -1021,8 +1021,8 @@ namespace GALVEFEN
 
         public void paintPriceAxisLines(Graphics g, int maxHeight, int maxWidth, PriceData priceData)
         {
-            float num = priceData.maxHigh - priceData.minLow;
-            float num2 = priceData.m_lastRangeMax - priceData.m_lastRangeMin;
+            float seriesRange = priceData.maxHigh - priceData.minLow;
+            float visibleRange = priceData.m_lastRangeMax - priceData.m_lastRangeMin;
             int centsInterval;
             if (this.currentChart.useDynamicPriceRange == true)
             {
@@ -1030,29 +1030,29 @@ namespace GALVEFEN
                 // 100 / (height / 25). For example, a 10.00 range over 250 px gives 100 cents. A
                 // plot height under 25 px divides by zero, giving an infinite float whose int cast
                 // is undefined.
-                centsInterval = (int)((num2 * 100f) / ((float)(maxHeight / 25)));
+                centsInterval = (int)((visibleRange * 100f) / ((float)(maxHeight / 25)));
                 this.drawPriceAxisLines(g, maxHeight, maxWidth, priceData, centsInterval);
             }
             else
             {
-                centsInterval = (int)((num * 100f) / ((float)(maxHeight / 25)));
+                centsInterval = (int)((seriesRange * 100f) / ((float)(maxHeight / 25)));
                 this.drawPriceAxisLines(g, maxHeight, maxWidth, priceData, centsInterval);
             }
         }
 
         public void paintPriceAxis(Graphics axisg, int maxHeight, int maxWidth, PriceData priceData)
         {
-            float num = priceData.maxHigh - priceData.minLow;
-            float num2 = priceData.m_lastRangeMax - priceData.m_lastRangeMin;
+            float seriesRange = priceData.maxHigh - priceData.minLow;
+            float visibleRange = priceData.m_lastRangeMax - priceData.m_lastRangeMin;
             int centsInterval;
             if (this.currentChart.useDynamicPriceRange == true)
             {
-                centsInterval = (int)((num2 * 100f) / ((float)(maxHeight / 25)));
+                centsInterval = (int)((visibleRange * 100f) / ((float)(maxHeight / 25)));
                 this.drawPriceAxis(axisg, maxHeight, maxWidth, priceData, centsInterval);
             }
             else
             {
-                centsInterval = (int)((num * 100f) / ((float)(maxHeight / 25)));
+                centsInterval = (int)((seriesRange * 100f) / ((float)(maxHeight / 25)));
                 this.drawPriceAxis(axisg, maxHeight, maxWidth, priceData, centsInterval);
             }
         }
