@@ -184,7 +184,7 @@ namespace GALVEFEN
                 // gets 95 minus n times that share after truncation to int. For example, with 2
                 // panels the share is 20%, so price gets 55% and each indicator 20%. With none the
                 // price panel gets 95%.
-                indicatorPercent = 100f * (((float)1f) / ((float)(panelCount + 3)));
+                indicatorPercent = 100f * (1f / (panelCount + 3));
             }
             // The share is truncated to int before multiplying, so with 1 panel it is 25 (from
             // 25.0), and with 4 it is 14 (from 14.28). The price panel then gets 95 - 56 = 39%.
@@ -534,7 +534,7 @@ namespace GALVEFEN
                     // A drag scrolls only after the mouse moves more than scrollSensitivity pixels
                     // from the last anchor. The anchor is then moved, so small jitter never
                     // scrolls. Zero means no anchor has been set by MouseDown.
-                    if (this.lastScrollMouseX != 0 && (Math.Abs((int)(this.lastScrollMouseX - e.X)) > this.m_masterConfig.scrollSensitivity))
+                    if (this.lastScrollMouseX != 0 && (Math.Abs(this.lastScrollMouseX - e.X) > this.m_masterConfig.scrollSensitivity))
                     {
                         // Offset is clamped to between -40 and indexScale * numPrices - 80. For
                         // example, with indexScale 5 and 200 bars the max is 920. With few bars
@@ -552,7 +552,7 @@ namespace GALVEFEN
                         this.lastScrollMouseX = e.X;
                         this.scrollOccured = true;
                     }
-                    if (this.lastScrollMouseY != 0 && (Math.Abs((int)(this.lastScrollMouseY - e.Y)) > this.m_masterConfig.scrollSensitivity))
+                    if (this.lastScrollMouseY != 0 && (Math.Abs(this.lastScrollMouseY - e.Y) > this.m_masterConfig.scrollSensitivity))
                     {
                         this.currentChart.pricePanelBaseY += this.m_masterConfig.scrollSpeed * (e.Y - this.lastScrollMouseY);
                         // Vertical pan is limited to half the panel height either way. For
@@ -1030,12 +1030,12 @@ namespace GALVEFEN
                 // 100 / (height / 25). For example, a 10.00 range over 250 px gives 100 cents. A
                 // plot height under 25 px divides by zero, giving an infinite float whose int cast
                 // is undefined.
-                centsInterval = (int)((visibleRange * 100f) / ((float)(maxHeight / 25)));
+                centsInterval = (int)((visibleRange * 100f) / (maxHeight / 25));
                 this.drawPriceAxisLines(g, maxHeight, maxWidth, priceData, centsInterval);
             }
             else
             {
-                centsInterval = (int)((seriesRange * 100f) / ((float)(maxHeight / 25)));
+                centsInterval = (int)((seriesRange * 100f) / (maxHeight / 25));
                 this.drawPriceAxisLines(g, maxHeight, maxWidth, priceData, centsInterval);
             }
         }
@@ -1047,12 +1047,12 @@ namespace GALVEFEN
             int centsInterval;
             if (this.currentChart.useDynamicPriceRange == true)
             {
-                centsInterval = (int)((visibleRange * 100f) / ((float)(maxHeight / 25)));
+                centsInterval = (int)((visibleRange * 100f) / (maxHeight / 25));
                 this.drawPriceAxis(axisg, maxHeight, maxWidth, priceData, centsInterval);
             }
             else
             {
-                centsInterval = (int)((seriesRange * 100f) / ((float)(maxHeight / 25)));
+                centsInterval = (int)((seriesRange * 100f) / (maxHeight / 25));
                 this.drawPriceAxis(axisg, maxHeight, maxWidth, priceData, centsInterval);
             }
         }
@@ -1217,8 +1217,8 @@ namespace GALVEFEN
 
             float range = maxHeight - minLow;
             int yOffset = this.currentChart.pricePanelBaseY * -1;
-            float priceInterval = (float)0.01;
-            float priceToOffset = ((float)priceInterval / (float)range) * (float)priceHeight;
+            float priceInterval = 0.01f;
+            float priceToOffset = priceInterval / range * (float)priceHeight;
             float priceDrawOffset = 0;
 
             if (yOffset != 0)
