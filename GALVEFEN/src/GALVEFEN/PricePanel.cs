@@ -1341,14 +1341,14 @@ namespace GALVEFEN
         {
             // Drawn into pricePanelImage, so the marks are copied to the screen with the chart.
             Graphics g = Graphics.FromImage(this.pricePanelImage);
-            Pen myPen = new Pen(Color.Green);
-            myPen.Width = 1;
+            Pen myGreenPen = new Pen(Color.Green);
+            myGreenPen.Width = 1;
 
-            Pen myBluePen = new Pen(Color.Red);
-            myBluePen.Width = 1;
-
-            Pen myRedPen = new Pen(Color.Blue);
+            Pen myRedPen = new Pen(Color.Red);
             myRedPen.Width = 1;
+
+            Pen myBluePen = new Pen(Color.Blue);
+            myBluePen.Width = 1;
 
             Pen drawPen;
             Point[] points;
@@ -1357,11 +1357,11 @@ namespace GALVEFEN
             int xp = TTDraw.convertDateTimeToMouseX(operationDate, this.m_priceData, this.currentChart);
 
             // Purchases are compared with the latest close. Above it gives a red downward
-            // triangle, below a green upward triangle, equal a blue square. The pen names do not
-            // match their colours. This needs at least one bar.
+            // triangle, below a green upward triangle, equal a blue square. This needs at least
+            // one bar.
             if (price > m_priceData.m_close[m_priceData.numPrices - 1])
             {
-                drawPen = myBluePen;
+                drawPen = myRedPen;
                 points = new Point[3];
                 points[0].X = xp - size;
                 points[0].Y = yp;
@@ -1372,7 +1372,7 @@ namespace GALVEFEN
             }
             else if (price < m_priceData.m_close[m_priceData.numPrices - 1])
             {
-                drawPen = myPen;
+                drawPen = myGreenPen;
                 points = new Point[3];
                 points[0].X = xp - size;
                 points[0].Y = yp;
@@ -1383,7 +1383,7 @@ namespace GALVEFEN
             }
             else
             {
-                drawPen = myRedPen;
+                drawPen = myBluePen;
                 points = new Point[4];
                 points[0].X = xp - size;
                 points[0].Y = yp - size;
