@@ -1128,20 +1128,20 @@ namespace GALVEFEN
             StringFormat drawFormat = new StringFormat();
             SolidBrush drawBrush = new SolidBrush(Color.Black);
 
-            float maxHeight, minLow;
+            float maxHigh, minLow;
 
             if (currentChart.useDynamicPriceRange)
             {
-                maxHeight = priceData.m_lastRangeMax;
+                maxHigh = priceData.m_lastRangeMax;
                 minLow = priceData.m_lastRangeMin;
             }
             else
             {
-                maxHeight = priceData.maxHigh;
+                maxHigh = priceData.maxHigh;
                 minLow = priceData.minLow;
             }
 
-            float range = maxHeight - minLow;
+            float range = maxHigh - minLow;
             // pricePanelBaseY is in pixels. It is converted to a price shift so the labels follow
             // the vertical pan: 0.01 maps to priceToOffset pixels, and the result is divided by
             // 100 to turn cents back into price units.
@@ -1156,12 +1156,12 @@ namespace GALVEFEN
                 priceDrawOffset /= (float)100;
             }
 
-            maxHeight += priceDrawOffset;
+            maxHigh += priceDrawOffset;
             minLow += priceDrawOffset;
 
             // Labels run in integer cents from the shifted low to the shifted high. Using int
             // cents avoids float drift accumulating across many steps.
-            for (int i = Convert.ToInt32((minLow) * 100); i <= Convert.ToInt32((maxHeight) * 100); i += centsInterval)
+            for (int i = Convert.ToInt32((minLow) * 100); i <= Convert.ToInt32((maxHigh) * 100); i += centsInterval)
             {
                 string y = Convert.ToString((float)i / (float)100);
 
@@ -1202,20 +1202,20 @@ namespace GALVEFEN
             StringFormat drawFormat = new StringFormat();
             SolidBrush drawBrush = new SolidBrush(Color.Black);
 
-            float maxHeight, minLow;
+            float maxHigh, minLow;
 
             if (currentChart.useDynamicPriceRange == true)
             {
-                maxHeight = priceData.m_lastRangeMax;
+                maxHigh = priceData.m_lastRangeMax;
                 minLow = priceData.m_lastRangeMin;
             }
             else
             {
-                maxHeight = priceData.maxHigh;
+                maxHigh = priceData.maxHigh;
                 minLow = priceData.minLow;
             }
 
-            float range = maxHeight - minLow;
+            float range = maxHigh - minLow;
             int yOffset = this.currentChart.pricePanelBaseY * -1;
             float priceInterval = 0.01f;
             float priceToOffset = priceInterval / range * (float)priceHeight;
@@ -1227,10 +1227,10 @@ namespace GALVEFEN
                 priceDrawOffset /= (float)100;
             }
 
-            maxHeight += priceDrawOffset;
+            maxHigh += priceDrawOffset;
             minLow += priceDrawOffset;
 
-            for (int i = Convert.ToInt32((minLow) * 100); i <= Convert.ToInt32((maxHeight) * 100); i += centsInterval)
+            for (int i = Convert.ToInt32((minLow) * 100); i <= Convert.ToInt32((maxHigh) * 100); i += centsInterval)
             {
                 string y = Convert.ToString((float)i / (float)100);
 
