@@ -343,7 +343,7 @@ namespace GALVEFEN
                         // Purchases rows are read by position: column 0 a string, column 1 a
                         // DateTime, column 2 a float. The casts throw on any other stored type,
                         // and the outer catch then abandons the rest of the redraw.
-                        string str = (string)this.priceDataSet.Tables["Purchases"].Rows[i].ItemArray.GetValue(0);
+                        string operation = (string)this.priceDataSet.Tables["Purchases"].Rows[i].ItemArray.GetValue(0);
                         DateTime time = (DateTime)this.priceDataSet.Tables["Purchases"].Rows[i].ItemArray.GetValue(1);
                         float price = (float)this.priceDataSet.Tables["Purchases"].Rows[i].ItemArray.GetValue(2);
                         this.drawOperation(price, time);
