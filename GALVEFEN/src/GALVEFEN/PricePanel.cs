@@ -86,7 +86,7 @@ namespace GALVEFEN
             base.MouseHover += new EventHandler(this.pricePanel_MouseHover);
 
             this.priceAxisPanel.BackColor = Color.White;
-            this.priceAxisPanel.Paint += new PaintEventHandler(this.panel2_Paint);
+            this.priceAxisPanel.Paint += new PaintEventHandler(this.priceAxisPanel_Paint);
             this.priceAxisPanel.BorderStyle = BorderStyle.FixedSingle;
 
             this.equityDetail.Anchor = AnchorStyles.None;
@@ -1057,7 +1057,7 @@ namespace GALVEFEN
             }
         }
 
-        public void panel2_Paint(object sender, PaintEventArgs e)
+        public void priceAxisPanel_Paint(object sender, PaintEventArgs e)
         {
             if (this.pricePanelAxisImage != null)
                 e.Graphics.DrawImage(this.pricePanelAxisImage, 0, 0);
